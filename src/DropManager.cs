@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// Receives the pickup that was collected.
+/// </summary>
+public delegate void DropPickedEventHandler(DropPickup PickedDrop);

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public enum HinderProperty
+{
+	/// <summary>
+	/// Names which behaviour a hindrance blocks.
+	/// </summary>
+	MOVEMENT,
+	ATTACK
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[System.Serializable]
+public class LocLanguageRepresentation
+{
+    public Sprite Icon;
+    public string Name;
+}
