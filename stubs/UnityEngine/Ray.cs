@@ -1,0 +1,32 @@
+// Stand-in for the engine's math types (UnityEngine): Ray; written from what the game's scripts call.
+namespace UnityEngine
+{
+	/// <summary>Half-line from origin along a direction that is always kept normalized.</summary>
+	public struct Ray
+	{
+		Vector3 m_Origin;
+		Vector3 m_Direction;
+
+		public Ray(Vector3 origin, Vector3 direction)
+		{
+			m_Origin = origin;
+			m_Direction = direction.normalized;
+		}
+
+		public Vector3 origin
+		{
+			get { return m_Origin; }
+			set { m_Origin = value; }
+		}
+
+		/// <summary>Unit direction; a value set here is normalized.</summary>
+		public Vector3 direction
+		{
+			get { return m_Direction; }
+			set { m_Direction = value.normalized; }
+		}
+
+		/// <summary>The point distance units along the ray.</summary>
+		public Vector3 GetPoint(float distance) { return m_Origin + m_Direction * distance; }
+	}
+}
