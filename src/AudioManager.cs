@@ -77,7 +77,7 @@ public class AudioManager : MonoBehaviour
 
     }
 
-    public static void PlaySoundOnTarget(GameObject Requester, GameObject Target, AudioClip Sound, bool isLoop)
+    public static void PlaySoundOnTarget(GameObject Requester, GameObject Target, AudioClip Sound, bool isLoop = false)
     {
         AudioManagerRef.RequestPlaySound(Requester, Target, Sound, isLoop);
     }

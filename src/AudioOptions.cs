@@ -1,6 +1,8 @@
 using System;
 using UnityEngine;
 
+public delegate void OnAudioSettingsChangedEventHandler();
+
 /// <summary>
 /// Mute and volume come from the static Music or Sound settings chosen by AudioTypeName;
 /// InitializeAudioOptions must run before any instance starts, or the lookup finds null and nothing

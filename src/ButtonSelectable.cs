@@ -1,6 +1,8 @@
 using UnityEngine;
 using UnityEngine.UI;
 
+public delegate void SelectionChangedEventHandler(ButtonSelectable ButtonRef);
+
 [RequireComponent(typeof(Button))]
 public class ButtonSelectable : MonoBehaviour
 {

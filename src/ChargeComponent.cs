@@ -8,4 +8,13 @@ public delegate void ChargeReleasedEventHandler();
 /// </summary>
 public class ChargeComponent : WeaponFunctionaity
 {
+    public override void InitializeWeaponFunctionality(WeaponFunctionaity WeaponFunctionalityCopy, float Charge)
+    {
+        
+    }
+
+    public override void UnsubscribeFromEvents()
+    {
+        
+    }
 }

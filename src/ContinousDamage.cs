@@ -1,5 +1,7 @@
 using UnityEngine;
 
+public delegate void IntervalEndEventHandler();
+
 public class ContinousDamage : MonoBehaviour 
 {
     public int Damage;

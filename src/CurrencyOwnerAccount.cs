@@ -1,6 +1,8 @@
 using UnityEngine;
 using System.Collections.Generic;
 
+public delegate void OnWealthChangedEventHandler();
+
 [AddComponentMenu("Scripts/Account/Currency Owner Account")]
 [RequireComponent(typeof(PlayerAccount))]
 public class CurrencyOwnerAccount : MonoBehaviour {

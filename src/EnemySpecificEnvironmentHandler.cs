@@ -1,5 +1,7 @@
 using UnityEngine;
 
+public delegate void OnEnvironmentElementFocused();
+
 [AddComponentMenu("Scripts/Enemy Controller/Enemy Specific Environment Handler")]
 public class EnemySpecificEnvironmentHandler : MonoBehaviour
 {

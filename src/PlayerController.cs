@@ -1,5 +1,7 @@
 using UnityEngine;
 
+public delegate void WeaponSlotActivatedEventHandler(WeaponSlots Slot);
+
 /// <summary>
 /// Absztrakt osztály, ami megadja egy Pozicionáláshoz használt metódus szignatúráját
 /// </summary>

@@ -1,6 +1,9 @@
 using UnityEngine;
 using UnityEngine.UI;
 
+public delegate void OnPopupOkClickedEventHandler();
+public delegate void OnPopupCancelClickedEventHandler();
+
 [AddComponentMenu("Scripts/GUI/Popup/Popup GUI")]
 public class PopupGUI : MonoBehaviour 
 {

@@ -2,6 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
 
+public delegate void OnSupportWindowClosedEventHandler();
+
 [AddComponentMenu("Scripts/GUI/Code Redeem/Support Message Window GUI")]
 public class SupportMessageWindowGUI : MonoBehaviour {
 	public PopupGUI NotificationPopupPrefab;

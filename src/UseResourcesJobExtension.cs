@@ -127,7 +127,7 @@ public class UseResourcesJobExtension : BaseJobExtension, IExactJobProgress, ISa
             if (weaponUser != null)
             {
                 //Subscribe to all weapons for listening to usage events
-                Weapon[] weapons = weaponUser.AvailableWeapons;
+                Weapon[] weapons = weaponUser.AvailableWeapons.ToArray();
                 foreach (Weapon weapon in weapons)
                 {
                     weapon.OnWeaponUsedEventHandler += OnWeaponFired;

@@ -1,6 +1,8 @@
 using UnityEngine;
 
 public delegate void WeaponUsedEventHandler(Weapon WeaponRef);
+public delegate void OnCoolDownEventHandler(Weapon WeaponRef);
+public delegate void WeaponApplicationEvent(Weapon WeaponRef);
 
 public class Weapon : MonoBehaviour
 {

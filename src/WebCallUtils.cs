@@ -5,6 +5,8 @@ using System.Security.Cryptography;
 using System.Text;
 using UnityEngine;
 
+public delegate void OnWebcallFinishedEventHandler(WWW Webcall);
+
 [AddComponentMenu("Scripts/Utilities/Web Call Utils")]
 public class WebCallUtils : MonoBehaviour
 {

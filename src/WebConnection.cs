@@ -1,6 +1,10 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+
+public delegate void InternetAvailableEventHandler();
+public delegate void InternetUnavailableEventHandler();
+
 /// <summary>
 /// This class handles connection to our own servers
 /// </summary>

@@ -1,0 +1,9 @@
+// A job extension that writes its state as attributes of the job's saved element and reads it back.
+using System.Xml;
+
+public interface ISaveableJob
+{
+	void GetSaveData(ref XmlWriter Writer);
+
+	void LoadData(XmlReader Reader);
+}

@@ -1,0 +1,6 @@
+// How the player steers the ship; DIRECT is 0, which PlayerControlModeSwitcher relies on.
+public enum PlayerControlModes
+{
+	DIRECT,
+	RELATIVE
+}

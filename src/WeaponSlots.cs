@@ -1,0 +1,6 @@
+// The two weapon slots of the player's ship.
+public enum WeaponSlots
+{
+	PRIMARY,
+	SECONDARY
+}
