@@ -174,13 +174,15 @@ namespace Host
 			throw new ArgumentException("no member " + name + " on " + type.Name);
 		}
 
+		/// <summary>Sets a public member only: what the game keeps private (such as the store's billing switch) stays out of reach.</summary>
 		static void Assign(object target, string name, object value)
 		{
 			Type type = target as Type ?? target.GetType();
 			object instance = target is Type ? null : target;
-			FieldInfo f = type.GetField(name, Any);
+			const BindingFlags Public = BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static | BindingFlags.FlattenHierarchy;
+			FieldInfo f = type.GetField(name, Public);
 			if (f != null) { f.SetValue(instance, value is string s ? Convert(s, f.FieldType) : value); return; }
-			PropertyInfo p = type.GetProperty(name, Any);
+			PropertyInfo p = type.GetProperty(name, Public);
 			if (p != null) { p.SetValue(instance, value is string s ? Convert(s, p.PropertyType) : value); return; }
 			throw new ArgumentException("no member " + name + " on " + type.Name);
 		}

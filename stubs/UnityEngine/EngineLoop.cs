@@ -366,13 +366,7 @@ namespace UnityEngine
 		{
 			Time.Advance(FrameLength);
 			BeforeUpdate?.Invoke();
-			foreach (Component c in Behaviours().ToList())
-			{
-				var mb = (MonoBehaviour)c;
-				if (mb.started || !mb || !mb.isActiveAndEnabled) continue;
-				mb.started = true;
-				Call(mb, "Start");
-			}
+			RunStarts();
 			ForEachActive("Update");
 			RunInvokes();
 			RunCoroutines(false);
@@ -380,6 +374,7 @@ namespace UnityEngine
 			AfterLateUpdate?.Invoke();
 			GUIPhase?.Invoke();
 			RunCoroutines(true);
+			RunStarts();
 			RunDestroys();
 			if (pendingLevel != null) LoadPending();
 			FrameEnd?.Invoke();
@@ -389,6 +384,18 @@ namespace UnityEngine
 		public static void Run(float seconds)
 		{
 			for (float t = 0f; t < seconds - FrameLength / 2f; t += FrameLength) Step();
+		}
+
+		/// <summary>Start for every script that has not had it: those created this frame get it before the frame ends.</summary>
+		static void RunStarts()
+		{
+			foreach (Component c in Behaviours().ToList())
+			{
+				var mb = (MonoBehaviour)c;
+				if (mb.started || !mb || !mb.isActiveAndEnabled) continue;
+				mb.started = true;
+				Call(mb, "Start");
+			}
 		}
 
 		static IEnumerable<Component> Behaviours()
