@@ -16,7 +16,7 @@ namespace UnityEngine
 		public Quaternion localRotation = Quaternion.identity;
 		public Vector3 localScale = Vector3.one;
 
-		internal void CopyLocalTo(Transform other)
+		internal virtual void CopyLocalTo(Transform other)
 		{
 			other.localPosition = localPosition;
 			other.localRotation = localRotation;
