@@ -93,6 +93,7 @@ namespace Host
 		static object Target(string path, out string[] members)
 		{
 			string[] parts = path.Split('.');
+			string missing = null;
 			for (int n = parts.Length - 1; n >= 1; n--)
 			{
 				string head = string.Join(".", parts.Take(n));
@@ -106,10 +107,10 @@ namespace Host
 					return type;
 				UnityEngine.Object found = UnityEngine.Object.FindObjectsOfType(type)
 					.FirstOrDefault(o => objectName == null || o.name == objectName);
-				if (found == null) throw new ArgumentException("no active " + head + (objectName != null ? " on " + objectName : ""));
-				return found;
+				if (found != null) return found;
+				missing = "no active " + head + (objectName != null ? " on " + objectName : "");
 			}
-			throw new ArgumentException("no type in '" + path + "'");
+			throw new ArgumentException(missing ?? "no type in '" + path + "'");
 		}
 
 		static bool IsStatic(Type type, string member)
