@@ -85,9 +85,14 @@ namespace Host
 				case "call": Call(words[1], words.Skip(2).ToArray()); break;
 				case "set": Set(words[1], rest.Substring(words[1].Length).Trim()); break;
 				case "print": Console.WriteLine(words[1] + " = " + Show(Get(words[1]))); break;
+				case "key": HostInput.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), rest, true)); break;
+				case "touch": HostInput.TouchAt(Number(words[1]), Number(words[2]), words.Length > 3 ? int.Parse(words[3]) : 1); break;
+				case "gui": HostInput.PressGUI(rest); break;
 				default: throw new ArgumentException("unknown command '" + words[0] + "'");
 			}
 		}
+
+		static float Number(string text) { return float.Parse(text, CultureInfo.InvariantCulture); }
 
 		/// <summary>Splits "A.B.member.member" into the longest type name and the members after it.</summary>
 		static object Target(string path, out string[] members)
