@@ -42,6 +42,7 @@ namespace UnityEngine
 		public Component GetComponentInChildren(Type type) { return owner.GetComponentInChildren(type); }
 		public T[] GetComponentsInChildren<T>() { return owner.GetComponentsInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return owner.GetComponentsInChildren<T>(includeInactive); }
+		public void GetComponentsInChildren<T>(bool includeInactive, List<T> result) { result.Clear(); result.AddRange(owner.GetComponentsInChildren<T>(includeInactive)); }
 		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { return owner.GetComponentsInChildren(type, includeInactive); }
 		public T GetComponentInParent<T>() { return owner.GetComponentInParent<T>(); }
 		public T[] GetComponentsInParent<T>(bool includeInactive = false) { return owner.GetComponentsInParent<T>(includeInactive); }
@@ -71,6 +72,8 @@ namespace UnityEngine
 					EngineLoop.EnabledChanged(this, value);
 			}
 		}
+
+		internal void SetEnabledSilently(bool value) { isEnabled = value; }
 
 		public bool isActiveAndEnabled { get { return isEnabled && gameObject != null && gameObject.activeInHierarchy; } }
 	}

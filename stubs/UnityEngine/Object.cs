@@ -126,6 +126,7 @@ namespace UnityEngine
 		static void CopyFields(Object from, Object to, Dictionary<Object, Object> map)
 		{
 			if (from is GameObject || from is Transform) return;
+			if (from is Behaviour b) ((Behaviour)to).SetEnabledSilently(b.enabled);
 			foreach (FieldInfo f in SerializedFields(from.GetType()))
 			{
 				if (!IsCopyable(f.FieldType)) continue;
@@ -215,7 +216,6 @@ namespace UnityEngine
 
 	// ---- Attributes the scripts carry ----
 
-	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class SerializeField : Attribute { }
 
 	[AttributeUsage(AttributeTargets.Field)]

@@ -234,6 +234,8 @@ namespace UnityEngine
 
 		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z), Space.Self); }
 
+		public void Rotate(float x, float y, float z, Space relativeTo) { Rotate(new Vector3(x, y, z), relativeTo); }
+
 		public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
 
 		public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
