@@ -83,7 +83,7 @@ namespace UnityEngine
 			foreach (Finger f in fingers.ToList())
 			{
 				TouchPhase phase;
-				if (!f.started) { phase = TouchPhase.Began; f.started = true; }
+				if (!f.started) { phase = TouchPhase.Began; f.started = true; UnityEngine.EventSystems.EventSystem.TouchBeganOutsideUI(); }
 				else if (f.framesLeft > 0) phase = TouchPhase.Stationary;
 				else { phase = TouchPhase.Ended; fingers.Remove(f); }
 				f.framesLeft--;
