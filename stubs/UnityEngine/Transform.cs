@@ -16,7 +16,7 @@ namespace UnityEngine
 		public Quaternion localRotation = Quaternion.identity;
 		public Vector3 localScale = Vector3.one;
 
-		internal void CopyLocalTo(Transform other)
+		internal virtual void CopyLocalTo(Transform other)
 		{
 			other.localPosition = localPosition;
 			other.localRotation = localRotation;
@@ -233,6 +233,8 @@ namespace UnityEngine
 		}
 
 		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z), Space.Self); }
+
+		public void Rotate(float x, float y, float z, Space relativeTo) { Rotate(new Vector3(x, y, z), relativeTo); }
 
 		public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
 
