@@ -44,7 +44,9 @@ namespace Host
 				Environment.SetEnvironmentVariable("GAME_SERVER_URL", GameServer.GameServerHost.Start());
 			EngineLoop.Reset();
 			Kept("PlayerAccount", "PlayerAccount", "JobOwnerAccount", "CurrencyOwnerAccount", "ShipOwnerAccount", "ResourceStorageOwnerAccount");
-			Kept("Services", "DontDestroyOnLoad", "WebConnection", "GooglePlayHandler", "SoomlaProfileInit", "APKVersionCheck", "AdService", "GoogleAnalyticsV3");
+			GameObject services = Kept("Services", "DontDestroyOnLoad", "WebConnection", "GooglePlayHandler", "SoomlaProfileInit", "APKVersionCheck", "AdService", "GoogleAnalyticsV3");
+			Type versionCheck = EngineLoop.FindType("APKVersionCheck");
+			if (versionCheck != null) versionCheck.GetField("NotificationPopupPrefab").SetValue(services.GetComponent(versionCheck), Resources.Load("notificationPopup", EngineLoop.FindType("PopupGUI")));
 			StaticCall("ShopScreenGUI", "InitializeStore");
 			string dir = Environment.GetEnvironmentVariable("GAME_SCENES");
 			if (!string.IsNullOrEmpty(dir) && File.Exists(Path.Combine(dir, Scenes[0] + ".json")))
@@ -53,7 +55,7 @@ namespace Host
 			EngineLoop.Step();
 		}
 
-		static void Kept(string name, params string[] classes)
+		static GameObject Kept(string name, params string[] classes)
 		{
 			var go = new GameObject(name ?? classes[0]);
 			foreach (string c in classes)
@@ -62,6 +64,7 @@ namespace Host
 				if (t != null) go.AddComponent(t);
 			}
 			if (name != null) UnityEngine.Object.DontDestroyOnLoad(go);
+			return go;
 		}
 
 		static void StaticCall(string type, string method)

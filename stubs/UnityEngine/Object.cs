@@ -163,7 +163,7 @@ namespace UnityEngine
 				foreach (object item in list) copy.Add(CloneValue(item, map));
 				return copy;
 			}
-			object inst = Activator.CreateInstance(t, true);
+			object inst = SerializedObjects.New(t);
 			foreach (FieldInfo f in SerializedFields(t))
 				if (IsCopyable(f.FieldType)) f.SetValue(inst, CloneValue(f.GetValue(value), map));
 			return inst;

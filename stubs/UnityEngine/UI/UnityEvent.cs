@@ -1,5 +1,7 @@
 // Stand-in for the game engine's UnityEvent (UnityEngine.Events): listeners added from code and called
 // in order by Invoke. Listeners live only at run time: a copy made by Instantiate starts with none.
+// Calls wired in a prefab file (m_PersistentCalls: a target object and the name of its method without
+// arguments) are kept with the event, copied by Instantiate, and called first.
 using System;
 using System.Collections.Generic;
 
@@ -11,6 +13,7 @@ namespace UnityEngine.Events
 	public class UnityEvent
 	{
 		[NonSerialized] List<UnityAction> listeners = new List<UnityAction>();
+		[SerializeField] List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
 
 		public void AddListener(UnityAction call) { listeners.Add(call); }
 
@@ -19,7 +22,17 @@ namespace UnityEngine.Events
 		/// <summary>Calls the listeners that are there when it starts, in the order they were added.</summary>
 		public void Invoke()
 		{
+			foreach (PersistentCall call in m_PersistentCalls)
+				if (call.target != null) call.target.GetType().GetMethod(call.methodName, Type.EmptyTypes).Invoke(call.target, null);
 			foreach (UnityAction call in listeners.ToArray()) call();
 		}
+	}
+
+	/// <summary>A call wired to an event in a prefab file: a method without arguments on an object.</summary>
+	[Serializable]
+	public class PersistentCall
+	{
+		public Object target;
+		public string methodName;
 	}
 }
