@@ -1,8 +1,26 @@
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class BootTests : World
 {
+	[Fact]
+	public void LandingLoadsTheHangarBehindTheLoadingScreen()
+	{
+		Wait(2.9f);
+		Assert.Equal("Landing", Application.loadedLevelName);
+		Wait(0.3f);
+		Assert.Equal("Hangar", Application.loadedLevelName);
+		var screen = Object.FindObjectOfType<LoadingScreenGUI>();
+		Assert.Equal(0f, Time.timeScale);
+		Assert.True(screen.CloseButton.interactable);
+
+		screen.CloseButton.Press();
+		Frames(1);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.True(screen == null);
+	}
+
 	[Fact]
 	public void SceneSwitchKeepsThePlayerAccount()
 	{

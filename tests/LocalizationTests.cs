@@ -8,11 +8,6 @@ public class LocalizationTests : World
 {
 	static readonly string SettingsScene = Path.Combine(AppContext.BaseDirectory, "Scenes", "LanguageSettings.json");
 
-	/// <summary>The game's static language state as a newly started program has it.</summary>
-	static void FreshProgramStatics() { typeof(Localization).TypeInitializer.Invoke(null, null); }
-
-	public LocalizationTests() { FreshProgramStatics(); }
-
 	[Fact]
 	public void PickingALanguageRelabelsTheScreenAndIsKeptAfterARestart()
 	{
@@ -32,7 +27,6 @@ public class LocalizationTests : World
 		Assert.False(GameObject.Find("LanguageSelection") != null);
 
 		Restart();
-		FreshProgramStatics();
 		PrefabFile.LoadIntoScene(SettingsScene);
 		Frames(2);
 		Assert.Equal("orosz 182", GameObject.Find("Title").GetComponent<Text>().text);

@@ -4,8 +4,6 @@ using Xunit;
 
 public class PopupTests : World
 {
-	public PopupTests() { typeof(Localization).TypeInitializer.Invoke(null, null); }
-
 	[Fact]
 	public void AConfirmationCallsBackTheChosenButtonAndCloses()
 	{
@@ -31,7 +29,7 @@ public class PopupTests : World
 		Assert.Null(Object.FindObjectOfType<PopupGUI>());
 		Object.FindObjectOfType<GoogleAnalyticsV3>().bundleVersion = "1.0";
 		new GameObject("check").AddComponent<APKVersionCheck>().NotificationPopupPrefab = Resources.Load<PopupGUI>("notificationPopup");
-		Wait(2);
+		Wait(0.5f);
 
 		PopupGUI popup = Object.FindObjectOfType<PopupGUI>();
 		Assert.Equal("7 1.0 1.1.3", popup.MessageText.text);

@@ -1,5 +1,9 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.IO;
+using System.Runtime.CompilerServices;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -17,7 +21,36 @@ public abstract class World : IDisposable
 	{
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
 		Environment.SetEnvironmentVariable("GAME_SCENES", Path.Combine(AppContext.BaseDirectory, "Scenes"));
+		FreshProcess();
 		Host.Program.Boot();
+	}
+
+	static List<KeyValuePair<FieldInfo, Func<object>>> statics;
+
+	/// <summary>
+	/// The game's static state starts as in a new process: each static field gets back the value its
+	/// initialiser gave it (a new empty collection where it began with one).
+	/// </summary>
+	static void FreshProcess()
+	{
+		if (statics == null)
+		{
+			statics = new List<KeyValuePair<FieldInfo, Func<object>>>();
+			foreach (Type type in typeof(PlayerAccount).Assembly.GetTypes())
+			{
+				if (type.ContainsGenericParameters) continue;
+				RuntimeHelpers.RunClassConstructor(type.TypeHandle);
+				foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if (f.IsLiteral || f.IsInitOnly) continue;
+					object first = f.GetValue(null);
+					Type t = first?.GetType();
+					Func<object> again = first is ICollection c && c.Count == 0 ? () => Activator.CreateInstance(t) : () => first;
+					statics.Add(new KeyValuePair<FieldInfo, Func<object>>(f, again));
+				}
+			}
+		}
+		foreach (var s in statics) s.Key.SetValue(null, s.Value());
 	}
 
 	/// <summary>Runs frames for the given seconds of game time.</summary>
@@ -30,6 +63,7 @@ public abstract class World : IDisposable
 	{
 		PlayerPrefs.Save();
 		EngineLoop.Reset();
+		FreshProcess();
 		Host.Program.Boot();
 	}
 
