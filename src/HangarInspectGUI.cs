@@ -295,14 +295,13 @@ public class HangarInspectGUI : MonoBehaviour
 
 	public void NextShipButtonClicked()
 	{
-		// Increments the field before the call; CheckShipIndexValidity then wraps it if it goes
-		// past either end.
-		SetInspectedShip(++_CurrentShip);
+		// CheckShipIndexValidity wraps the index if it goes past either end.
+		SetInspectedShip(_CurrentShip + 1);
 	}
 	
 	public void PrevShipButtonClicked()
 	{	
-		SetInspectedShip(--_CurrentShip);
+		SetInspectedShip(_CurrentShip - 1);
 	}
 
 	public void CurrentShipButtonClicked()

@@ -224,9 +224,7 @@ public class ShipOwnerAccount : MonoBehaviour
         if (_ShipUpgrades.ContainsKey(ShipIndex))
             return _ShipUpgrades[ShipIndex];
 
-        // The dictionary is keyed by index, but this check and GetShipIDByIndex compare the index
-        // against owned ship values.
-        if (_OwnedShips.Contains(ShipIndex))
+        if (ShipIndex >= 0 && ShipIndex < _OwnedShips.Count)
         {
             int shipID = GetShipIDByIndex(ShipIndex);
             Ship shipPrefab = ShipPrefabList.GetShipPrefab(shipID);

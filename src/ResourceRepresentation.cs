@@ -1,0 +1,10 @@
+// An object that stands for one resource type: a generator's container or bar in the hangar, or the
+// flying resource packet.
+using UnityEngine;
+
+[System.Serializable]
+public class ResourceRepresentation
+{
+	public ResourceTypes ResourceType;
+	public GameObject Representation;
+}

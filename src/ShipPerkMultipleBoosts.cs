@@ -1,0 +1,8 @@
+// A ship perk of several boosts, named by a description written out in full rather than by a text id.
+using UnityEngine;
+
+[AddComponentMenu("Scripts/Ships/Ship Perk Multiple Boosts")]
+public class ShipPerkMultipleBoosts : ShipPerk
+{
+	public string PerkDescription;
+}

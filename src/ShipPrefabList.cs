@@ -1,0 +1,25 @@
+// The list of every ship prefab, loaded from Resources like the other prefab lists; a scene that shows
+// ships also holds one, found by its PrefabList.
+using UnityEngine;
+
+/// <summary>
+/// This class is used to get and store the ship prefab list
+/// </summary>
+[AddComponentMenu("Scripts/Ships/Ship Prefab List")]
+public class ShipPrefabList : BasePrefabList<Ship>
+{
+    /// <summary>
+    /// Get ship prefab with a given unique ID
+    /// </summary>
+    /// <param name="ShipID">Unique ID, the index in the list</param>
+    /// <returns>The ship prefab, or null for -1 or an unknown ID</returns>
+    public static Ship GetShipPrefab(int ShipID)
+    {
+        return GetPrefab(ShipID, GetResourcePath());
+    }
+
+    static string GetResourcePath()
+    {
+        return "Ships/shipPrefabList";
+    }
+}
