@@ -43,7 +43,14 @@ namespace Host
 			if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GAME_SERVER_URL")))
 				Environment.SetEnvironmentVariable("GAME_SERVER_URL", GameServer.GameServerHost.Start());
 			EngineLoop.Reset();
-			Kept("PlayerAccount", "PlayerAccount", "JobOwnerAccount", "CurrencyOwnerAccount", "ShipOwnerAccount", "ResourceStorageOwnerAccount");
+			GameObject account = Kept("PlayerAccount", "PlayerAccount", "JobOwnerAccount", "CurrencyOwnerAccount", "ShipOwnerAccount", "ResourceStorageOwnerAccount");
+			Type storage = EngineLoop.FindType("ResourceStorageOwnerAccount");
+			if (storage != null)
+			{
+				// The storage's capacities as the account's prefab would set them: 100, and 50 more a capacity upgrade.
+				storage.GetField("BaseResourceCapacity").SetValue(account.GetComponent(storage), 100);
+				storage.GetField("ResourceCapacityPerUpgrade").SetValue(account.GetComponent(storage), 50);
+			}
 			GameObject services = Kept("Services", "DontDestroyOnLoad", "WebConnection", "GooglePlayHandler", "SoomlaProfileInit", "APKVersionCheck", "AdService", "GoogleAnalyticsV3");
 			Type versionCheck = EngineLoop.FindType("APKVersionCheck");
 			if (versionCheck != null) versionCheck.GetField("NotificationPopupPrefab").SetValue(services.GetComponent(versionCheck), Resources.Load("notificationPopup", EngineLoop.FindType("PopupGUI")));
