@@ -11,7 +11,6 @@ public class ResourceHaul
 	public void SetCapacity(ResourceTypes ResourceType, int Capacity)
 	{
 		_Capacities[ResourceType] = Capacity;
-		_Resources[ResourceType] = Mathf.Min(GetResource(ResourceType), Capacity);
 	}
 
 	public int GetResourceCapacity(ResourceTypes ResourceType)
