@@ -48,6 +48,8 @@ namespace Host
 			Type versionCheck = EngineLoop.FindType("APKVersionCheck");
 			if (versionCheck != null) versionCheck.GetField("NotificationPopupPrefab").SetValue(services.GetComponent(versionCheck), Resources.Load("notificationPopup", EngineLoop.FindType("PopupGUI")));
 			StaticCall("ShopScreenGUI", "InitializeStore");
+			// The splash screen's part before the first level: the saved music and sound settings.
+			StaticCall("AudioOptions", "InitializeAudioOptions");
 			string dir = Environment.GetEnvironmentVariable("GAME_SCENES");
 			if (!string.IsNullOrEmpty(dir) && File.Exists(Path.Combine(dir, Scenes[0] + ".json")))
 				PrefabFile.LoadIntoScene(Path.Combine(dir, Scenes[0] + ".json"));

@@ -41,6 +41,8 @@ namespace UnityEngine
 
 		static readonly object NextFrame = new object();
 		static readonly object EndOfFrame = new object();
+		/// <summary>The end of a later frame: what WaitForEndOfFrame yielded at the end of a frame waits for.</summary>
+		sealed class EndOfFrameOf { public int frame; }
 		static bool inEndOfFrame;
 
 		// ---- the scene ----
@@ -213,7 +215,7 @@ namespace UnityEngine
 					continue;
 				}
 				if (y is WaitForSeconds w) c.waitingFor = Time.time + w.seconds;
-				else if (y is WaitForEndOfFrame) c.waitingFor = inEndOfFrame ? (object)(Time.frameCount + 1) : EndOfFrame;
+				else if (y is WaitForEndOfFrame) c.waitingFor = inEndOfFrame ? (object)new EndOfFrameOf { frame = Time.frameCount + 1 } : EndOfFrame;
 				else if (y is Coroutine other) c.waitingFor = other;
 				else c.waitingFor = Time.frameCount + 1;
 				return;
@@ -224,6 +226,7 @@ namespace UnityEngine
 		{
 			object w = c.waitingFor;
 			if (w == EndOfFrame) return endOfFrame;
+			if (w is EndOfFrameOf later) return endOfFrame && Time.frameCount >= later.frame;
 			if (endOfFrame) return false;
 			if (w is float t) return Time.time >= t;
 			if (w is int frame) return Time.frameCount >= frame;

@@ -108,7 +108,7 @@ namespace UnityEngine
 					ReplaceTransform((Transform)Activator.CreateInstance(type));
 				return ownTransform;
 			}
-			Component c = (Component)Activator.CreateInstance(type);
+			Component c = (Component)Activator.CreateInstance(type, true);
 			c.Attach(this);
 			components.Add(c);
 			return c;

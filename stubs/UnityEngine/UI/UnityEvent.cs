@@ -1,7 +1,7 @@
 // Stand-in for the game engine's UnityEvent (UnityEngine.Events): listeners added from code and called
 // in order by Invoke. Listeners live only at run time: a copy made by Instantiate starts with none.
-// Calls wired in a prefab file (m_PersistentCalls: a target object and the name of its method without
-// arguments) are kept with the event, copied by Instantiate, and called first.
+// Calls wired in a prefab file (m_PersistentCalls: a target object and the name of its method, without
+// arguments or with one string argument) are kept with the event, copied by Instantiate, and called first.
 using System;
 using System.Collections.Generic;
 
@@ -23,16 +23,17 @@ namespace UnityEngine.Events
 		public void Invoke()
 		{
 			foreach (PersistentCall call in m_PersistentCalls)
-				if (call.target != null) call.target.GetType().GetMethod(call.methodName, Type.EmptyTypes).Invoke(call.target, null);
+				if (call.target != null) call.target.GetType().GetMethod(call.methodName, call.argument == null ? Type.EmptyTypes : new[] { typeof(string) }).Invoke(call.target, call.argument == null ? null : new object[] { call.argument });
 			foreach (UnityAction call in listeners.ToArray()) call();
 		}
 	}
 
-	/// <summary>A call wired to an event in a prefab file: a method without arguments on an object.</summary>
+	/// <summary>A call wired to an event in a prefab file: a method on an object, given the string argument when there is one.</summary>
 	[Serializable]
 	public class PersistentCall
 	{
 		public Object target;
 		public string methodName;
+		public string argument;
 	}
 }
