@@ -82,6 +82,8 @@ public class HoloBoardHandler : MonoBehaviour {
 
     IEnumerator AutoSwitchTimer()
     {
+        // As in Start, a switch time of 0 or less means no automatic switching.
+        if (AutomaticSwitchTime <= 0) yield break;
         while(enabled)
         {
             float time = 0;

@@ -19,8 +19,8 @@ public class LanguageSelectionGUI : MonoBehaviour
 
         RectTransform clientRect = Clientarea.GetComponent<RectTransform>();
         // Sizes the area as rows of square cells, four per row: width 400 and 8 languages give 100
-        // × 2 = 200 high; a partial row gets a fractional height.
-        clientRect.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, (clientRect.rect.width / 4.0f) * ((FindObjectOfType<LocLanguageOracle>().LanguageRepresentationList.Count / 4.0f)));
+        // × 2 = 200 high; a partial row counts as a whole one.
+        clientRect.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, (clientRect.rect.width / 4.0f) * Mathf.Ceil(FindObjectOfType<LocLanguageOracle>().LanguageRepresentationList.Count / 4.0f));
         GridLayoutGroup gridLayout = Clientarea.GetComponent<GridLayoutGroup>();
         // Cells are square, a quarter of the area's width each.
         gridLayout.cellSize = new Vector2(clientRect.rect.width / 4.0f, clientRect.rect.width / 4.0f);

@@ -30,6 +30,12 @@ public class SettingsInspectorGUI : MonoBehaviour
 		OnLocalizationChanged();
     }
 
+	void OnDestroy()
+	{
+		// A closed panel stops hearing language changes, as LocalizedLabelGUI does.
+		Localization.Unsubscribe(OnLocalizationChanged);
+	}
+
 
 	public void InitializeButtons()
 	{
@@ -93,7 +99,7 @@ public class SettingsInspectorGUI : MonoBehaviour
 				var nameIconPairs = FindObjectOfType<LocLanguageOracle>().LanguageRepresentationList;
 				foreach ( NameIconPair pair in nameIconPairs )
 				{
-					if ( pair.Name == Localization.CurrentLanguage )
+					if ( pair.Name.ToLower() == Localization.CurrentLanguage )
 					{
 						btnImage.sprite = pair.Icon;
 					}

@@ -29,9 +29,8 @@ public class TutorialMessageMover : MonoBehaviour
 			{
 				if(MyRect.anchoredPosition.x < 0)
 				{ 
-					// Dividing by timeScale keeps the slide speed steady when the game is slowed;
-					// a timeScale of 0 would divide by zero.
-					MyRect.Translate ((Screen.width*0.365f/AnimateTime * Time.deltaTime * (1/Time.timeScale)), 0, 0);
+					// Unscaled time keeps the slide speed steady when the game is slowed or paused.
+					MyRect.Translate ((Screen.width*0.365f/AnimateTime * Time.unscaledDeltaTime), 0, 0);
 				}
 				else 
 				{
@@ -43,7 +42,7 @@ public class TutorialMessageMover : MonoBehaviour
 			else
 			{
 				// In reverse, the message keeps sliding left with no stop.
-				MyRect.Translate (-(Screen.width*0.365f/AnimateTime * Time.deltaTime * (1/Time.timeScale)), 0, 0);
+				MyRect.Translate (-(Screen.width*0.365f/AnimateTime * Time.unscaledDeltaTime), 0, 0);
 			}
 		}
 	}

@@ -20,9 +20,8 @@ public class TutorialPopupGUI : MonoBehaviour
 
 		while(time < CloseTime)
 		{
-			// Dividing by timeScale counts unscaled seconds, so the popup still closes when the
-			// game is slowed; a timeScale of 0 would make this infinite.
-			time += Time.deltaTime * (1/Time.timeScale);
+			// Unscaled seconds, so the popup still closes when the game is slowed or paused.
+			time += Time.unscaledDeltaTime;
 			yield return new WaitForEndOfFrame();
 		}
 
