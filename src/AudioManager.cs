@@ -181,6 +181,7 @@ public class AudioManager : MonoBehaviour
         CustomPlayerPrefs.SetEntry("musicenabled", MusicOn);
 
         PlayerPrefs.Save();
+        CustomPlayerPrefs.Save();
     }
 
     void LoadAudioSettings()

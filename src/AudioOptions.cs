@@ -109,6 +109,7 @@ public class AudioOptions : MonoBehaviour
         CustomPlayerPrefs.SetEntry("MusicVolume", _MusicVolume.Volume + "|" + _MusicVolume.IsEnabled);
 
         PlayerPrefs.Save();
+        CustomPlayerPrefs.Save();
     }
 
     /// <summary>

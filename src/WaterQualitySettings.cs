@@ -25,6 +25,7 @@ public class WaterQualitySettings : MonoBehaviour
             CustomPlayerPrefs.SetEntry("waterQuality", _UseHighQuality);
 
             PlayerPrefs.Save();
+            CustomPlayerPrefs.Save();
 
         }
     }

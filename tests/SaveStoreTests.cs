@@ -8,7 +8,7 @@ public class SaveStoreTests : World
 	{
 		WaterQualitySettings.UseHighQuality = true;
 		CustomPlayerPrefs.Save();
-		WaterQualitySettings.UseHighQuality = false;   // changed again, not saved
+		CustomPlayerPrefs.SetEntry("waterQuality", false);   // changed again, not saved
 
 		CustomPlayerPrefs.Load();
 
