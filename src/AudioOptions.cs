@@ -109,7 +109,6 @@ public class AudioOptions : MonoBehaviour
         CustomPlayerPrefs.SetEntry("MusicVolume", _MusicVolume.Volume + "|" + _MusicVolume.IsEnabled);
 
         PlayerPrefs.Save();
-        CustomPlayerPrefs.Save();
     }
 
     /// <summary>
