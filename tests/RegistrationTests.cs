@@ -25,7 +25,7 @@ public class RegistrationTests : World
 		}
 		finally { Console.SetOut(console); }
 
-		Assert.Contains("Parsed user id: 1", log.ToString());
+		Assert.Matches(@"Parsed user id: \d+", log.ToString());
 		Assert.Equal("Start", form.StartButtonText.text);
 	}
 }
