@@ -45,6 +45,8 @@ public class Chargable : WeaponUsage
                 this.IsCharging = false;
                 // This clamps any overshoot from the last frame's step.
                 CurrentValue = MaxValue;
+                // A full charge is released as the charged shot.
+                OnChargeReleasedEventHandler();
             }
         }
 	}

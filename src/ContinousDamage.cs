@@ -16,7 +16,11 @@ public class ContinousDamage : MonoBehaviour
 
     public void ApplyDamage()
     {
-        print("KABOOM");
+        Destructable Target = GetComponent<Destructable>();
+        if (Target != null)
+        {
+            Target.Damage(Damage);
+        }
     }
 
     // Use this for initialization

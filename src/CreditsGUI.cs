@@ -14,7 +14,7 @@ public class CreditsGUI : MonoBehaviour {
 	
     void Update()
     {
-        if (Input.GetKey(KeyCode.Escape))
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
             OnBackButtonClicked();
         }

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-public class DecorationGenerator : MonoBehaviour {
+public class DecorationGenerator : Generator {
 
     public List<GameObject> Decorations;
 
@@ -10,7 +10,7 @@ public class DecorationGenerator : MonoBehaviour {
     {
 	}
 
-    void GenerateDecorations()
+    public override void Generate(int Level)
     {
         // Swaps the box collider for a mesh collider so the raycasts hit the real surface, then
         // restores the original colliders.

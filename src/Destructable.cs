@@ -164,7 +164,7 @@ public class Destructable : MonoBehaviour
             //No HP were changed, do nothing
         }
 
-        if (HP == 0)
+        if (HP == 0 && oldHP > 0)
         {
             //In case something needs to be done before the object is destroyed
             if (OnDestruction != null)

@@ -31,9 +31,8 @@ public class DropFunctionality : MonoBehaviour {
             // weights 3,1 and sum 4, values 1 to 3 pick index 0.
             int dropResult = DropWeightSum - Random.Range(0, DropWeightSum);
 
-            // The last index is never tested; whatever the loop does not select produces no drop,
-            // and a null prefab in a chosen slot also drops nothing.
-            for (int i = 0; i < DropPrefabs.Length - 1; i++)
+            // A null prefab in the chosen slot drops nothing.
+            for (int i = 0; i < DropPrefabs.Length; i++)
             {
                 dropResult -= DropWeights[i];
                 if (dropResult <= 0)

@@ -112,9 +112,9 @@ public class GamePauseController : MonoBehaviour
 			// Do 20 updates inbetween the transition to reduce the amount of processing being done.
 			currentTransitionState += 0.05f;
 			// The wait scales with the time scale because WaitForSeconds counts scaled time. At
-			// the minimum scale of 0.1, 0.5 / 20 / 0.1 gives 0.25 scaled seconds, which is still
-			// about 0.025 real seconds per step.
-			yield return new WaitForSeconds(this.PauseTransitionLength / 20.0f / Time.timeScale);
+			// the minimum scale of 0.1, 0.5 / 20 * 0.1 gives 0.0025 scaled seconds, which is
+			// 0.025 real seconds per step.
+			yield return new WaitForSeconds(this.PauseTransitionLength / 20.0f * Time.timeScale);
 		}
 		// Ensure we reach the boundaries of the transition scale.
 		Time.timeScale = (pauseMode == PauseState.UNPAUSED) ? this.TimeScaleNormal : this.TimeScaleMin;

@@ -25,7 +25,7 @@ public class IngameMenu : MonoBehaviour {
 
 	// Update is called once per frame
 	private void Update () {
-		 if (Input.GetKey(KeyCode.Escape))
+		 if (Input.GetKeyDown(KeyCode.Escape))
          {
              ToggleIngameMenu();
          }

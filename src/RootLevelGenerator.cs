@@ -1,0 +1,22 @@
+// The game's level piece: the root of a chained piece of scenery, whose end point is where the next piece
+// attaches; generating it builds the content of the generators it holds.
+using UnityEngine;
+
+public class RootLevelGenerator : Generator
+{
+	/// <summary>
+	/// Where the next piece of the chain attaches.
+	/// </summary>
+	public Transform RootLevelEndPoint;
+
+	public override void Generate(int Level)
+	{
+		foreach (Generator generator in GetComponentsInChildren<Generator>())
+		{
+			if (generator != this)
+			{
+				generator.Generate(Level);
+			}
+		}
+	}
+}
