@@ -30,6 +30,11 @@ public class ContinousDamageFunctionality : DamageFunctionality
 
     void OnTriggerEnter(Collider other)
     {
+        // Like a plain hit, only a spawned copy reacts, and only to something of another tag that
+        // it can damage.
+        if (!IsControlledObject || other.tag == this.tag || !Destructable.IsGameObjectDestructable(other.gameObject))
+            return;
+
         this.ApplyDamage(other.gameObject);
         InitContinousDamage(other.gameObject);
         // The initial hit is applied immediately, then the periodic damage starts, then the
