@@ -21,6 +21,9 @@ public abstract class World : IDisposable
 	{
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
 		Environment.SetEnvironmentVariable("GAME_SCENES", Path.Combine(AppContext.BaseDirectory, "Scenes"));
+		// Each test talks to a game server of its own, fresh, on a free port.
+		GameServer.GameServerHost.Stop();
+		Environment.SetEnvironmentVariable("GAME_SERVER_URL", GameServer.GameServerHost.Start());
 		FreshProcess();
 		Host.Program.Boot();
 	}

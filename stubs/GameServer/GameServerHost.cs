@@ -1,6 +1,7 @@
 // Stand-in for the game's server: a plain HTTP server on 127.0.0.1 that answers the paths the game
 // scripts call (the engine stand-in's WWW sends every http(s) request here, keeping path and query).
-// Form fields come from the query string and from an application/x-www-form-urlencoded body.
+// Form fields come from the query string and from an application/x-www-form-urlencoded body. A path that
+// no service answers is served from the files under www/ (the news images), if there is one.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -139,13 +140,24 @@ namespace GameServer
             string reply = state.Handle(path, fields);
 
             HttpListenerResponse response = context.Response;
-            if (reply == null)
+            byte[] bytes;
+            string file = Path.Combine(AppContext.BaseDirectory, "GameServer", "www", path.TrimStart('/'));
+            if (reply == null && File.Exists(file))
             {
-                response.StatusCode = 404;
-                reply = "Not found";
+                // Files it ships with, such as the news images.
+                bytes = File.ReadAllBytes(file);
+                response.ContentType = "application/octet-stream";
             }
-            byte[] bytes = Encoding.UTF8.GetBytes(reply);
-            response.ContentType = reply.StartsWith("{") ? "application/json; charset=utf-8" : "text/plain; charset=utf-8";
+            else
+            {
+                if (reply == null)
+                {
+                    response.StatusCode = 404;
+                    reply = "Not found";
+                }
+                bytes = Encoding.UTF8.GetBytes(reply);
+                response.ContentType = reply.StartsWith("{") ? "application/json; charset=utf-8" : "text/plain; charset=utf-8";
+            }
             response.ContentLength64 = bytes.Length;
             response.OutputStream.Write(bytes, 0, bytes.Length);
             response.Close();
