@@ -187,6 +187,7 @@ public class CodeRedeemWindowGUI : MonoBehaviour
 
 		if(!String.IsNullOrEmpty(serviceCall.error))
 		{
+			TogglePanels();
 			throw new Exception("Failed to redeem code");
 		}
 		else
@@ -202,6 +203,10 @@ public class CodeRedeemWindowGUI : MonoBehaviour
 			{
 				case "success":
 					OnCodeAccepted(retVals);
+					if(SecondaryHolder.gameObject.activeSelf)
+					{
+						TogglePanels();
+					}
 					break;
 
 				case "already_used":
