@@ -9,7 +9,7 @@ using UnityEngine;
 /// 
 /// Every shop item extension must be placed on the same corresponding gameobject as a shop item it is supposed to extend.
 /// </summary>
-[RequireComponent(typeof(BaseJob))]
+[RequireComponent(typeof(ShopItem))]
 public abstract class ShopItemExtension : MonoBehaviour
 {
 	/// <summary>

@@ -20,8 +20,7 @@ public class ShopManager : MonoBehaviour
     {
         // The page opens on the "Hard Currency" category.
         InitializeShopPage("Hard Currency");
-		// Store event handlers are added in Start and not removed in this class, so they outlive a
-		// destroyed manager unless removed elsewhere.
+		// Store event handlers are added in Start and removed in OnDestroy.
 		Soomla.Store.StoreEvents.OnCurrencyBalanceChanged += onCurrencyBalanceChanged;
 		Soomla.Store.StoreEvents.OnGoodUpgrade += OnGoodUpgrade;
 		Soomla.Store.StoreEvents.OnItemPurchased += OnItemPurchased;
@@ -29,9 +28,19 @@ public class ShopManager : MonoBehaviour
 
 	}
 
+	void OnDestroy()
+	{
+		Soomla.Store.StoreEvents.OnCurrencyBalanceChanged -= onCurrencyBalanceChanged;
+		Soomla.Store.StoreEvents.OnGoodUpgrade -= OnGoodUpgrade;
+		Soomla.Store.StoreEvents.OnItemPurchased -= OnItemPurchased;
+	}
+
 	public void OnGoodUpgrade(Soomla.Store.VirtualGood good, Soomla.Store.UpgradeVG currentUpgrade)
 	{
-		InitializeShopPage(CurrentCategory);
+		if ((UnityEngine.Object)this != (UnityEngine.Object)null)
+		{
+			InitializeShopPage(CurrentCategory);
+		}
 	}
 
 	public void OnItemPurchased(Soomla.Store.PurchasableVirtualItem item, string info)
@@ -41,8 +50,11 @@ public class ShopManager : MonoBehaviour
 		                         .SetEventAction("ItemPurchase")
 		                         .SetEventLabel(item.ItemId));
 
-		InitializeShopPage(CurrentCategory);
-		HandleArsenalAchievement();
+		if ((UnityEngine.Object)this != (UnityEngine.Object)null)
+		{
+			InitializeShopPage(CurrentCategory);
+			HandleArsenalAchievement();
+		}
 	}
 
 	private void HandleArsenalAchievement()

@@ -11,6 +11,7 @@ public class ShopScreenGUI : MonoBehaviour {
     [HideInInspector]
     public static string DefaultScreen = string.Empty;
     static string _LastScreen = string.Empty;
+    static bool _StoreInitialized = false;
 
     CurrencyOwnerAccount _OwnerAccount;
 
@@ -45,6 +46,11 @@ public class ShopScreenGUI : MonoBehaviour {
     // PUBLIC METHODS
     // ------------
     public static void InitializeStore() {
+        // The boot and every shop visit call this; the catalogue is handed to the store only once.
+        if(!_StoreInitialized) {
+            SoomlaStore.Initialize(new EVShopAssets());
+            _StoreInitialized = true;
+        }
     }
 
     public void InitializeShopScreen() {
