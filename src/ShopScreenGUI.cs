@@ -93,6 +93,12 @@ public class ShopScreenGUI : MonoBehaviour {
             }
         }
 
+        // The shop manager builds the rows of the chosen category into its tab.
+        ShopManager manager = FindObjectOfType<ShopManager>();
+        if(manager != null) {
+            manager.InitializeShopPage(TabToActivate);
+        }
+
         // Static, so the choice survives leaving and reloading the shop scene.
         _LastScreen = TabToActivate;
     }
