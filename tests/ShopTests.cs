@@ -1,0 +1,207 @@
+using System;
+using System.IO;
+using System.Linq;
+using Soomla.Store;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using Object = UnityEngine.Object;
+
+public class ShopTests : World
+{
+	static void OpenShop()
+	{
+		Application.LoadLevel("Shop");
+		Frames(2);
+	}
+
+	static void Tap(string name)
+	{
+		GameObject.Find(name).GetComponent<Button>().Press();
+		Frames(2);
+	}
+
+	static AdvancedShopItemRowGUI Row(int index)
+	{
+		return Object.FindObjectsOfType<AdvancedShopItemRowGUI>().First(r => r.name == "shopItem" + index);
+	}
+
+	static GameObject InShop(string path)
+	{
+		return GameObject.Find("Shop").transform.Find(path).gameObject;
+	}
+
+	static string Shown(string name)
+	{
+		return GameObject.Find(name).GetComponent<Text>().text;
+	}
+
+	static string Logged(Action run)
+	{
+		TextWriter console = Console.Out;
+		StringWriter log = new StringWriter();
+		Console.SetOut(log);
+		try { run(); } finally { Console.SetOut(console); }
+		return log.ToString();
+	}
+
+	[Fact]
+	public void TheStoreStartsWithTheGamesCatalogue()
+	{
+		Assert.Equal(new[] { "currency_crystal", "currency_credit" }, StoreInfo.Currencies.Select(c => c.ItemId));
+		Assert.IsType<FameVG>(StoreInfo.GetItemByItemId("large_fame_pack"));
+		Assert.Equal(5, StoreInfo.GetUpgradesForVirtualGood("wpn_laser").Count);
+		Assert.Throws<VirtualItemNotFoundException>(() => StoreInfo.GetItemByItemId("wpn_unknown"));
+
+		StoreInventory.GiveItem("currency_credit", 70);
+		ShopScreenGUI.InitializeStore();
+		Restart();
+		Assert.Equal(70, StoreInventory.GetItemBalance("currency_credit"));
+	}
+
+	[Fact]
+	public void TheShopOpensOnTheRequestedTabShowsBalancesAndSwitchesTabs()
+	{
+		StoreInventory.GiveItem("currency_crystal", 120);
+		ShopScreenGUI.DefaultScreen = "Upgrades";
+		OpenShop();
+		Assert.True(InShop("Tabs/Upgrades").activeSelf);
+		Assert.False(InShop("Tabs/HardCurrency").activeSelf);
+		Assert.Equal("800", Row(1).PriceText.text);
+		Assert.Equal("120", Shown("Crystals"));
+		Assert.Equal("0", Shown("Credits"));
+
+		Tap("SoftCurrencyButton");
+		Assert.True(InShop("Tabs/SoftCurrency").activeSelf);
+		Assert.False(InShop("Tabs/Upgrades").activeSelf);
+		Assert.Equal(5, InShop("Tabs/SoftCurrency/Rows").transform.childCount);
+		Assert.Equal("100", Row(0).PriceText.text);
+	}
+
+	[Fact]
+	public void ACreditPackBoughtWithCrystalsChangesBothBalancesAndIsAnnounced()
+	{
+		StoreInventory.GiveItem("currency_crystal", 500);
+		OpenShop();
+		Tap("SoftCurrencyButton");
+		Row(1).PurchaseButton.Press();
+		Frames(2);
+
+		var notice = Object.FindObjectOfType<PurchaseNotificationDisplayGUI>();
+		Assert.Equal("-150", notice.CurrencyDisplayPanel.GetChild(2).GetComponent<Text>().text);
+		Assert.Equal(350, StoreInventory.GetItemBalance("currency_crystal"));
+		Assert.Equal(1200, StoreInventory.GetItemBalance("currency_credit"));
+		Wait(3);
+		Assert.Equal("1200", notice.CurrentText.text);
+		Assert.Equal("350", Shown("Crystals"));
+		Assert.Equal("1200", Shown("Credits"));
+		Wait(1);
+		Assert.True(notice == null);
+	}
+
+	[Fact]
+	public void MarketPurchasesAnswerUnpaidAndOwnedNoAdsIsNoLongerOffered()
+	{
+		OpenShop();
+		string log = Logged(() => { Row(1).PurchaseButton.Press(); Frames(1); });
+		Assert.Contains("currency_crystal_min_pack (product currency_crystal_min_pack) was not paid", log);
+		Assert.Equal(0, StoreInventory.GetItemBalance("currency_crystal"));
+
+		SoomlaStore.MarketPurchasesPay = true;
+		try { Row(0).PurchaseButton.Press(); Frames(2); } finally { SoomlaStore.MarketPurchasesPay = false; }
+		Assert.Equal(1, StoreInventory.GetItemBalance("no_ads"));
+		Assert.Equal(5, InShop("Tabs/HardCurrency/Rows").transform.childCount);
+		Assert.Equal("$4.99", Row(0).PriceText.text);
+	}
+
+	[Fact]
+	public void AWeaponUpgradeChargesItsLevelAndOffersTheNext()
+	{
+		StoreInventory.GiveItem("currency_credit", 1000);
+		OpenShop();
+		Tap("UpgradesButton");
+		Assert.Equal("800", Row(1).PriceText.text);
+		Row(1).PurchaseButton.Press();
+		Frames(2);
+
+		Assert.Equal(1, StoreInventory.GetGoodUpgradeLevel("wpn_base"));
+		Assert.Equal(1, StoreInventory.GetItemBalance("wpn_base"));
+		Assert.Equal(200, StoreInventory.GetItemBalance("currency_credit"));
+		Assert.Equal("2600", Row(1).PriceText.text);
+	}
+
+	[Fact]
+	public void WithoutEnoughCurrencyAPopupNamesItAndNothingIsBought()
+	{
+		StoreInventory.GiveItem("currency_crystal", 99);
+		OpenShop();
+		Tap("SoftCurrencyButton");
+		Row(0).PurchaseButton.Press();
+		Frames(1);
+
+		Assert.Equal("31 61", Object.FindObjectOfType<PopupGUI>().MessageText.text);
+		Assert.Equal(99, StoreInventory.GetItemBalance("currency_crystal"));
+		Assert.Equal(0, StoreInventory.GetItemBalance("currency_credit"));
+		Assert.Null(Object.FindObjectOfType<PurchaseNotificationDisplayGUI>());
+	}
+
+	[Fact]
+	public void AfterLeavingAndReenteringTheShopAPurchaseIsHandledOnce()
+	{
+		StoreInventory.GiveItem("currency_credit", 10000);
+		foreach (string good in new[] { "drop_magnet", "wpn_laser", "wpn_mine", "wpn_multi", "wpn_bomb", "wpn_shield", "wpn_rocket" })
+			StoreInventory.GiveItem(good + "_1", 1);
+		OpenShop();
+		Tap("HangarButton");
+		Wait(1);
+		OpenShop();
+		Tap("UpgradesButton");
+
+		string log = Logged(() => { Row(1).PurchaseButton.Press(); Frames(2); });
+		Assert.Single(log.Split((char)10), l => l.Contains("Shop / ItemPurchase / wpn_base_1"));
+		Assert.Single(log.Split((char)10), l => l.Contains("Arsenal achievement unlocked"));
+	}
+
+	[Fact]
+	public void AFamePackRaisesFame()
+	{
+		StoreInventory.GiveItem("currency_credit", 600);
+		StoreInventory.BuyItem("small_fame_pack");
+
+		Assert.Equal(13, Object.FindObjectOfType<JobOwnerAccount>().Fame);
+		Assert.Equal(100, StoreInventory.GetItemBalance("currency_credit"));
+	}
+
+	[Fact]
+	public void TheShopIsLeftForTheHangarByButtonOrEscape()
+	{
+		OpenShop();
+		Tap("HangarButton");
+		Wait(1);
+		Assert.Equal("Hangar", Application.loadedLevelName);
+
+		OpenShop();
+		HostInput.PressKey(KeyCode.Escape);
+		Wait(1);
+		Assert.Equal("Hangar", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void ALegacyShopItemGivesItsCurrencyForItsPrice()
+	{
+		OpenShop();
+		var account = Object.FindObjectOfType<CurrencyOwnerAccount>();
+		var row = Object.FindObjectOfType<ShopItemRowGUI>();
+		row.InitializeShopItemRow(0);
+		Frames(2);
+		Assert.Equal("100", row.PurchaseButton.GetComponentInChildren<Text>().text);
+		Assert.False(row.PurchaseButton.interactable);
+
+		account.ModCurrency("currency_crystal", 150);
+		row.RecheckButtons();
+		row.PurchaseButton.Press();
+
+		Assert.Equal(50, account.GetCurrencyAmount("currency_crystal"));
+		Assert.Equal(500, account.GetCurrencyAmount("currency_credit"));
+	}
+}
