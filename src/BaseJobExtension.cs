@@ -62,24 +62,18 @@ public abstract class BaseJobExtension : MonoBehaviour
                 else
                 {
                     int lastFilled                          = _StarRewardRequirements.Length - 1;
-                    int starsLeft                           = _MaximumStarReward - lastFilled;
+                    int starsLeft                           = _MaximumStarReward - _StarRewardRequirements.Length;
                     
                     int lastReward                          = 0;
                     if (_StarRewardRequirements.Length > 0)
                     {
                         lastReward                          = _StarRewardRequirements[lastFilled];
                     }
-                    else
-                    {
-                        // With no thresholds, lastFilled is -1 and starsLeft is max+1; for max 3,
-                        // lastReward is 100/3 = 33.
-                        lastReward                          = 100 / (starsLeft - 1);
-                    }
 
                     star                                    = (1 - lastReward / 100f) / starsLeft;
-                    // Missing thresholds are spread evenly between the last given one and 100%;
-                    // for [50] with max 3, star 3 (i=2) needs 0.5 + 0.5/2·2 = 1.0.
-                    star                                    = lastReward / 100f + star * i;
+                    // Missing thresholds are spread evenly between the last given one (or 0) and
+                    // 100%; for [50] with max 3, star 3 (i=2) needs 0.5 + 0.5/2·2 = 1.0.
+                    star                                    = lastReward / 100f + star * (i - lastFilled);
                 }
 
                 if (value >= star)

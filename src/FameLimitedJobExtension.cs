@@ -14,9 +14,9 @@ public class FameLimitedJobExtension : MonoBehaviour
             // Fame must be strictly above the minimum; a minimum of 0 or less removes the lower
             // limit.
             bool IsHighEnough                   = Account.Fame > MinimumRequiredFame || !(MinimumRequiredFame > 0);
-            // A maximum below the minimum removes the upper limit; otherwise fame must be strictly
-            // below it.
-            bool IsLowEnough                    = Account.Fame < MaximumAllowedFame || MaximumAllowedFame < MinimumRequiredFame;
+            // A maximum not above the minimum (0/0: no limits) removes the upper limit; otherwise
+            // fame must be strictly below it.
+            bool IsLowEnough                    = Account.Fame < MaximumAllowedFame || MaximumAllowedFame <= MinimumRequiredFame;
 
             return IsHighEnough && IsLowEnough ;
         }

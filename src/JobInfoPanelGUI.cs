@@ -102,7 +102,7 @@ public class JobInfoPanelGUI : MonoBehaviour
 			}
 		}
 
-		if(_JobRef.CurrentCompletion.BestStars == maximumObtainable)
+		if(_JobRef.CurrentCompletion.BestStars >= maximumObtainable)
         {
             LastStar.GetChild(0).gameObject.SetActive(true);
         }

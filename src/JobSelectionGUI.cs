@@ -362,7 +362,7 @@ public class JobSelectionGUI : MonoBehaviour
     private void OnPopupOkClicked()
     {
         // Check if we can take a job
-        if (StoreInventory.GetItemBalance("currency_crystal") > _LastInfoPanel.JobRef.CancellationFee)
+        if (StoreInventory.GetItemBalance("currency_crystal") >= _LastInfoPanel.JobRef.CancellationFee)
         {
             // Reduce the currency from the player's inventory
             StoreInventory.TakeItem("currency_crystal", _LastInfoPanel.JobRef.CancellationFee);
@@ -389,7 +389,7 @@ public class JobSelectionGUI : MonoBehaviour
             if (popup != null)
             {
                 // Pass cancellation cost and info popup text to the display
-                popup.InitializePopup(22, OnPopupCancelClicked, null);
+                popup.InitializePopup(22, OnPopupCancelClicked, OnPopupCancelClicked);
             }
         }
     }

@@ -44,8 +44,8 @@ public class KillJobExtension : BaseJobExtension, IExactJobProgress, ISaveableJo
     }
 
     /// <summary>
-    /// Unlike the other goals, no event subscription is made here, so OnShipDestructed has to be
-    /// hooked up elsewhere.
+    /// Unlike the other goals, no event subscription is made here: a destroyed enemy's NpcShipData
+    /// calls OnShipDestructed.
     /// </summary>
     protected override void                     OnLevelLoaded                   (int Level)
     {

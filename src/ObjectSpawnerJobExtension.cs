@@ -87,14 +87,14 @@ public class ObjectSpawnerJobExtension : BaseJobExtension, ISaveableJob
 	#region ISaveableJob Members
 	public void GetSaveData (ref System.Xml.XmlWriter Writer)
 	{
-		Writer.WriteAttributeString("IsFirstSpawn", _IsFirstSession.ToString().ToLower());
+		Writer.WriteAttributeString("IsFirstSession", _IsFirstSession.ToString().ToLower());
 	}
 
 	public void LoadData (System.Xml.XmlReader Reader)
 	{
 		while (Reader.ReadToFollowing("JobData"))
 		{
-			string isFirstSpawn = Reader.GetAttribute("IsFirstSpawn");
+			string isFirstSpawn = Reader.GetAttribute("IsFirstSession");
 			if (!string.IsNullOrEmpty(isFirstSpawn))
 			{
 				_IsFirstSession = isFirstSpawn.ToLower() == "true";
