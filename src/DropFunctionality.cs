@@ -15,6 +15,13 @@ public class DropFunctionality : MonoBehaviour {
         // The weight sum is cached once; changing DropWeights later has no effect until this runs
         // again.
         RecalculateDropWeights();
+
+        // The drop comes when the object it belongs to is destroyed.
+        Destructable destructable = GetComponent<Destructable>();
+        if (destructable != null)
+        {
+            destructable.OnDestruction += delegate(Destructable source) { RequestDrop(); };
+        }
 	}
 	
     void RecalculateDropWeights()

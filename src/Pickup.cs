@@ -24,7 +24,10 @@ public abstract class Pickup : MonoBehaviour
 
 	void OnTriggerEnter(Collider other)
 	{
-		OnPicked(other);
+		// Taken once: the pickup stays until the end of the frame, and other colliders of the
+		// picker may touch it meanwhile.
+		if (!Picked)
+			OnPicked(other);
 	}
 
 	public void SetTarget(Transform Target, float Acceleration)
