@@ -12,9 +12,8 @@ public class WeaponUser : MonoBehaviour
 
 	void Start()
 	{
-		PlayerController PlayerControllerRef = GetComponent<PlayerController>();
-
-		if(PlayerControllerRef != null)
+		// Both steering modes' controllers hand their fire on, whichever of them is enabled.
+		foreach(PlayerController PlayerControllerRef in GetComponents<PlayerController>())
 		{
 			PlayerControllerRef.OnWeaponSlotActivated += OnWeaponSlotActivated;
 		}

@@ -22,13 +22,13 @@ namespace UnityEngine.UI
 		public float horizontalNormalizedPosition
 		{
 			get { return normalizedPosition.x; }
-			set { normalizedPosition.x = value; }
+			set { SetPosition(new Vector2(value, normalizedPosition.y)); }
 		}
 
 		public float verticalNormalizedPosition
 		{
 			get { return normalizedPosition.y; }
-			set { normalizedPosition.y = value; }
+			set { SetPosition(new Vector2(normalizedPosition.x, value)); }
 		}
 
 		public void StopMovement() { velocity = Vector2.zero; }

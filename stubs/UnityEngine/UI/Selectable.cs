@@ -92,7 +92,9 @@ namespace UnityEngine.UI
 			get { return m_IsOn; }
 			set
 			{
+				bool changed = m_IsOn != value;
 				m_IsOn = value;
+				if (changed) m_OnValueChanged.Invoke(value);
 				if (value && group != null)
 					foreach (Toggle other in FindObjectsOfType<Toggle>())
 						if (other != this && other.group == group) other.m_IsOn = false;
