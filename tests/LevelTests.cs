@@ -1,0 +1,146 @@
+using System.IO;
+using Soomla.Store;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using AppContext = System.AppContext;
+using Environment = System.Environment;
+
+/// <summary>
+/// Playing a level, in the scene under Scenes/Level: the player's frog (base gun and what else it owns),
+/// a drone ahead, a gunner up right firing at the start point, a lurker waiting for its crater piece,
+/// the scenery, the pause controller and the HUD (score, multiplier, drone icons, weapon list and icons,
+/// pause menu, in-game menu with credits, drone purchase).
+/// </summary>
+public class LevelTests : World
+{
+	public LevelTests()
+	{
+		Environment.SetEnvironmentVariable("GAME_SCENES", Path.Combine(AppContext.BaseDirectory, "Scenes", "Level"));
+	}
+
+	static T Find<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
+
+	static GameObject Player { get { return GameObject.Find("player"); } }
+
+	static int Held(ResourceTypes type) { return Player.GetComponent<ResourceOwner>().ResourceHaul.GetResource(type); }
+
+	/// <summary>Owns the frog and the given weapons, then starts the level.</summary>
+	static void Play(params string[] weapons)
+	{
+		StoreInventory.GiveItem("ship_frog", 1);
+		StoreInventory.GiveItem("wpn_base", 1);
+		foreach (string weapon in weapons) StoreInventory.GiveItem(weapon, 1);
+		Application.LoadLevel("Asteroids");
+		// The HUD's weapon list is set up a tenth of a second in.
+		Frames(2);
+		Wait(0.15f);
+	}
+
+	/// <summary>A finger on the screen where the world point is seen, held for the frames.</summary>
+	static void TouchAt(Vector3 world, int frames)
+	{
+		Vector3 p = Camera.main.WorldToScreenPoint(world);
+		HostInput.TouchAt(p.x, p.y, frames);
+	}
+
+	/// <summary>Steers the ship to a world point (the game runs slowed while the finger is down).</summary>
+	static void SteerTo(Vector3 world)
+	{
+		TouchAt(world, 90);
+		Frames(92);
+	}
+
+	/// <summary>Picks the primary weapon by the weapon list's scroll position, as a drag would.</summary>
+	static void Equip(string weapon)
+	{
+		WeaponUser user = Player.GetComponent<WeaponUser>();
+		int index = user.AvailableWeapons.FindIndex(w => w.Name == weapon);
+		Find<ScrollRect>("view").verticalNormalizedPosition = 1f - (float)index / (user.AvailableWeapons.Count - 1);
+		Assert.Equal(weapon, user.PrimarySlot.Name);
+	}
+
+	[Fact]
+	public void TheShipFollowsTheFingerWithinTheScreenAndSwitchesSteeringMode()
+	{
+		Play();
+		SteerTo(new Vector3(-25f, 0f, -14f));
+		Assert.True(Vector3.Distance(new Vector3(-25f, 0f, -14f), Player.transform.position) < 0.1f);
+
+		// A finger at the screen's left edge: the ship stops 5 units inside it.
+		HostInput.TouchAt(0f, 360f, 60);
+		Frames(62);
+		Assert.Equal(-46.3f, Player.transform.position.x, 1);
+
+		HostInput.PressGUI("Switch Control(DIRECT)");
+		Frames(1);
+		Assert.False(Player.GetComponent<DirectPlayerController>().enabled);
+		Assert.True(Player.GetComponent<RelativePlayerController>().enabled);
+
+		// The relative controller's autofire reaches the weapons too: the gun keeps cooling down.
+		Wait(0.5f);
+		Assert.True(Player.GetComponent<WeaponUser>().PrimarySlot.IsOnCooldown());
+	}
+
+	[Fact]
+	public void HitsFillTheEnemysHaulWhichTheShipPicksUpAndPaysItsSecondaryShotsWith()
+	{
+		Play("wpn_multi");
+		WeaponUser user = Player.GetComponent<WeaponUser>();
+		Assert.Equal("Base", user.PrimarySlot.Name);
+		Assert.Equal("Multi", user.SecondarySlot.Name);
+
+		// The base gun fires by itself; three hits take the drone and leave its haul behind.
+		Wait(1f);
+		Assert.Null(GameObject.Find("enemy"));
+		ResourcePickup drop = Object.FindObjectOfType<ResourcePickup>();
+		Assert.Equal(3, drop.Packet.Amount);
+
+		SteerTo(drop.transform.position);
+		Assert.Equal(3, Held(ResourceTypes.BLUE));
+
+		// A second finger on the secondary control fires the multi gun, one blue a shot.
+		TouchAt(Player.transform.position, 20);
+		TouchAt(GameObject.Find("secondaryControl").transform.position, 15);
+		Frames(20);
+		Assert.Equal(2, Held(ResourceTypes.BLUE));
+		Assert.NotNull(GameObject.Find("multiBullet(Clone)"));
+	}
+
+	[Fact]
+	public void RocketsHomeLasersBurnWhileFiredAndABombChargesBeforeItFlies()
+	{
+		ResourceStorageOwnerAccount storage = Object.FindObjectOfType<ResourceStorageOwnerAccount>();
+		storage.ModResource(ResourceTypes.RED, 100);
+		storage.ModResource(ResourceTypes.GREEN, 100);
+		storage.ModResource(ResourceTypes.ORANGE, 100);
+		Play("wpn_rocket", "wpn_laser", "wpn_bomb");
+		Find<AnimatedEnemyController>("gunner").AutoFire = false;
+		Destructable gunner = Find<Destructable>("gunner");
+
+		Equip("Laser");
+		SteerTo(new Vector3(20f, 0f, -5f));
+		Assert.Equal(Player.GetComponentInChildren<LaserUsage>().gameObject, Object.FindObjectOfType<ObjectBinder>().ObjectToBind);
+		Wait(1f);
+		int hp = gunner.HP;
+		Wait(1f);
+		Assert.InRange(gunner.HP, hp - 5, hp - 4);
+
+		// Fired at once, the bomb leaves when fully charged (a second) and hits for its damage and the charge.
+		hp = gunner.HP;
+		int orange = Held(ResourceTypes.ORANGE);
+		Equip("Bomb");
+		Wait(0.9f);
+		Assert.Null(GameObject.Find("bomb(Clone)"));
+		Wait(1.3f);
+		Assert.Equal(hp - 20, gunner.HP);
+		Assert.Equal(orange - 4, Held(ResourceTypes.ORANGE));
+
+		Equip("Rocket");
+		Frames(2);
+		Assert.Equal("gunner", Object.FindObjectOfType<ProjectileAimController>().Target.name);
+		hp = gunner.HP;
+		Wait(1f);
+		Assert.True(gunner.HP < hp);
+	}
+}
