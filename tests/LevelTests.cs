@@ -34,7 +34,7 @@ public class LevelTests : World
 		Application.LoadLevel("Asteroids");
 		// The HUD's weapon list is set up a tenth of a second in.
 		Frames(2);
-		Wait(0.15f);
+		Wait(0.2f);
 	}
 
 	/// <summary>A finger on the screen where the world point is seen, held for the frames.</summary>
@@ -142,5 +142,80 @@ public class LevelTests : World
 		hp = gunner.HP;
 		Wait(1f);
 		Assert.True(gunner.HP < hp);
+	}
+
+	[Fact]
+	public void TheWeaponListShowsWhatEachShotCostsAndATappedRowMovesOnToTheNextWeapon()
+	{
+		Play("wpn_multi");
+		WeaponInfoRowGUI[] rows = Object.FindObjectsOfType<WeaponInfoRowGUI>();
+		Assert.Equal(new[] { "∞", "0" }, System.Array.ConvertAll(rows, r => r.ShotCountText.text));
+		Assert.Equal(new[] { "0", "1" }, System.Array.ConvertAll(rows, r => r.UsedText.text));
+		Assert.False(rows[0].UsedIcon.gameObject.activeSelf);
+		Assert.Equal(1f, Find<Image>("BaseIcon").color.a);
+		Assert.Equal(0.33f, Find<Image>("MultiIcon").color.a);
+
+		// At full speed the rows can't be pressed; slowed down by a finger, a tap scrolls to the next weapon.
+		Button row = rows[0].GetComponent<Button>();
+		row.Press();
+		Frames(30);
+		WeaponUser user = Player.GetComponent<WeaponUser>();
+		Assert.Equal("Base", user.PrimarySlot.Name);
+		TouchAt(Player.transform.position, 60);
+		Frames(30);
+		row.Press();
+		Frames(30);
+		Assert.Equal("Multi", user.PrimarySlot.Name);
+		Assert.Equal(1, CustomPlayerPrefs.GetInt("PrimarySlot", 0));
+
+		Find<Toggle>("autofire").Press();
+		Assert.False(Player.GetComponent<PlayerController>().PrimaryAutoFire);
+		Assert.False(CustomPlayerPrefs.GetBool("PrimaryAutoFire", true));
+	}
+
+	[Fact]
+	public void AHitTargetShowsItsHealthDiesOnceAndAMineKeepsBurningIt()
+	{
+		Object.FindObjectOfType<ResourceStorageOwnerAccount>().ModResource(ResourceTypes.PURPLE, 100);
+		Play("wpn_mine");
+		Find<AnimatedEnemyController>("gunner").AutoFire = false;
+		Destructable enemy = Find<Destructable>("enemy");
+		HealthBarGUI bar = Object.FindObjectOfType<HealthBarGUI>();
+		PlayerController controller = Player.GetComponent<PlayerController>();
+		controller.PrimaryAutoFire = false;
+		Wait(0.6f);
+		int hp = enemy.HP;
+		Player.GetComponent<WeaponUser>().UseWeaponSlot(WeaponSlots.PRIMARY);
+		Wait(0.6f);
+		Assert.Equal(hp - 1, enemy.HP);
+		Assert.Equal((hp - 1) / 3f, bar.ProgressBar.fillAmount, 3);
+
+		// Hits after the last one find it dead: it is scored, dropped and released once.
+		enemy.Damage(enemy.HP);
+		enemy.Damage(1);
+		Frames(1);
+		Assert.Null(GameObject.Find("enemy"));
+		Assert.True(bar == null);
+		Assert.Equal(200UL, Player.GetComponent<SessionTrecker>().ScorePoints);
+		Assert.Single(Object.FindObjectsOfType<CurrencyPickup>());
+		Assert.Single(Object.FindObjectsOfType<ResourcePickup>());
+
+		// A mine left behind: whatever comes over it takes the hit, then the burn every half second until three have passed.
+		Equip("Mine");
+		Player.GetComponent<WeaponUser>().UseWeaponSlot(WeaponSlots.PRIMARY);
+		Frames(1);
+		Transform mine = System.Array.Find(Object.FindObjectsOfType<ContinousDamageFunctionality>(), f => f.IsControlledObject).transform;
+		SteerTo(new Vector3(-20f, 0f, -15f));
+		Wait(1f);
+		Destructable gunner = Find<Destructable>("gunner");
+		gunner.transform.position = mine.position;
+		Frames(2);
+		Assert.Equal(47, gunner.HP);
+		Assert.True(mine == null);
+		Wait(1.1f);
+		Assert.Equal(41, gunner.HP);
+		Wait(3f);
+		Assert.Equal(32, gunner.HP);
+		Assert.Null(gunner.GetComponent<ContinousDamage>());
 	}
 }
