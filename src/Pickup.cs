@@ -24,10 +24,7 @@ public abstract class Pickup : MonoBehaviour
 
 	void OnTriggerEnter(Collider other)
 	{
-		// Taken once: the pickup stays until the end of the frame, and other colliders of the
-		// picker may touch it meanwhile.
-		if (!Picked)
-			OnPicked(other);
+		OnPicked(other);
 	}
 
 	public void SetTarget(Transform Target, float Acceleration)

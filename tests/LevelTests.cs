@@ -77,9 +77,11 @@ public class LevelTests : World
 		Assert.False(Player.GetComponent<DirectPlayerController>().enabled);
 		Assert.True(Player.GetComponent<RelativePlayerController>().enabled);
 
-		// The relative controller's autofire reaches the weapons too: the gun keeps cooling down.
+		// The relative controller's autofire reaches the weapons too.
+		bool fired = false;
+		Player.GetComponent<WeaponUser>().PrimarySlot.OnWeaponUsedEventHandler += weapon => fired = true;
 		Wait(0.5f);
-		Assert.True(Player.GetComponent<WeaponUser>().PrimarySlot.IsOnCooldown());
+		Assert.True(fired);
 	}
 
 	[Fact]
@@ -120,7 +122,7 @@ public class LevelTests : World
 
 		Equip("Laser");
 		SteerTo(new Vector3(20f, 0f, -5f));
-		Assert.Equal(Player.GetComponentInChildren<LaserUsage>().gameObject, Object.FindObjectOfType<ObjectBinder>().ObjectToBind);
+		Assert.Equal(Player.GetComponentInChildren<LaserUsage>().gameObject, Find<ObjectBinder>("laserBeam(Clone)").ObjectToBind);
 		Wait(1f);
 		int hp = gunner.HP;
 		Wait(1f);
@@ -217,5 +219,55 @@ public class LevelTests : World
 		Wait(3f);
 		Assert.Equal(32, gunner.HP);
 		Assert.Null(gunner.GetComponent<ContinousDamage>());
+	}
+
+	[Fact]
+	public void DestroyedEnemiesScoreTimesTheFameMultiplierOnTheBoard()
+	{
+		CustomPlayerPrefs.SetEntry("HighScore", "300");
+		Play();
+		Text board = Find<Text>("score");
+		GameObject marker = GameObject.Find("hud").transform.Find("highScore").gameObject;
+		Assert.Equal("0", board.text);
+		Assert.False(marker.activeSelf);
+		// Fame 10 gives a lifetime multiplier of 2 (the whole part of its logarithm).
+		Assert.Equal("2x", Find<Text>("text").text);
+
+		Wait(1f);
+		Assert.Null(GameObject.Find("enemy"));
+		Assert.Equal("200", board.text);
+		Assert.False(marker.activeSelf);
+
+		// At fame 21 the multiplier is 3.
+		Object.FindObjectOfType<JobOwnerAccount>().ModFame(11);
+		Destructable gunner = Find<Destructable>("gunner");
+		gunner.Damage(gunner.HP);
+		Frames(1);
+		Assert.Equal("500", board.text);
+		Assert.True(marker.activeSelf);
+	}
+
+	[Fact]
+	public void TheDroneDropsCrystalsWhichTheMagnetPullsToTheShip()
+	{
+		StoreInventory.GiveItem("drop_magnet", 1);
+		StoreInventory.GiveItem("drop_magnet_2", 1);
+		Play();
+		DropMagnet magnet = Object.FindObjectOfType<DropMagnet>();
+		Assert.Equal(2, magnet.MagnetLevel);
+		Assert.Equal(5f, magnet.GetComponent<SphereCollider>().radius);
+
+		// The drone's only drop (weight 1) lies five units to a side of where it was.
+		Wait(1f);
+		CurrencyPickup crystals = Object.FindObjectOfType<CurrencyPickup>();
+		Vector3 side = crystals.transform.position - new Vector3(0f, 0f, 10f);
+		Assert.Equal(5f, side.magnitude, 3);
+
+		// Just beyond the magnet's reach of the ship it is pulled in and taken.
+		SteerTo(crystals.transform.position + side.normalized * 5.5f);
+		Wait(1f);
+		Assert.True(crystals == null);
+		Assert.Equal(5, StoreInventory.GetItemBalance("currency_crystal"));
+		Assert.Equal("5", GameObject.Find("resourcePickupHolder").GetComponentInChildren<Text>().text);
 	}
 }
