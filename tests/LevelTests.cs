@@ -37,6 +37,11 @@ public class LevelTests : World
 		Wait(0.2f);
 	}
 
+	static void Near(Vector3 expected, Vector3 actual)
+	{
+		Assert.True(Vector3.Distance(expected, actual) < 0.05f, expected + " != " + actual);
+	}
+
 	/// <summary>A finger on the screen where the world point is seen, held for the frames.</summary>
 	static void TouchAt(Vector3 world, int frames)
 	{
@@ -65,7 +70,7 @@ public class LevelTests : World
 	{
 		Play();
 		SteerTo(new Vector3(-25f, 0f, -14f));
-		Assert.True(Vector3.Distance(new Vector3(-25f, 0f, -14f), Player.transform.position) < 0.1f);
+		Near(new Vector3(-25f, 0f, -14f), Player.transform.position);
 
 		// A finger at the screen's left edge: the ship stops 5 units inside it.
 		HostInput.TouchAt(0f, 360f, 60);
@@ -269,5 +274,154 @@ public class LevelTests : World
 		Assert.True(crystals == null);
 		Assert.Equal(5, StoreInventory.GetItemBalance("currency_crystal"));
 		Assert.Equal("5", GameObject.Find("resourcePickupHolder").GetComponentInChildren<Text>().text);
+	}
+
+	[Fact]
+	public void TheSceneryChainsItsPiecesAndTheLurkerComesWithItsOwnCrater()
+	{
+		Play();
+		SceneryManager scenery = Object.FindObjectOfType<SceneryManager>();
+		RootLevelGenerator[] pieces = scenery.GetComponentsInChildren<RootLevelGenerator>();
+		Assert.Equal(3, pieces.Length);
+		Near(pieces[0].RootLevelEndPoint.position, pieces[1].transform.position);
+		Near(pieces[1].RootLevelEndPoint.position, pieces[2].transform.position);
+		Transform asteroid = pieces[1].transform.Find("asteroid");
+		Assert.Equal(1, asteroid.childCount);
+		Assert.True(asteroid.GetComponent<BoxCollider>().bounds.Contains(asteroid.GetChild(0).position));
+
+		// The lurker hides until the crater, put at the end of the first piece, has slid up to the ship's line.
+		DecorationGenerator crater = System.Array.Find(Object.FindObjectsOfType<DecorationGenerator>(), d => d.name == "crater(Clone)");
+		Assert.Equal(2, crater.transform.childCount);
+		Assert.Null(GameObject.Find("lurker"));
+		Wait(3f);
+		GameObject lurker = GameObject.Find("lurker");
+		Assert.NotNull(lurker);
+		Assert.Equal(Vector3.zero, scenery.SlideSpeed);
+		Assert.Equal(-10f, crater.transform.position.z, 0);
+		// Its health grows with the fame multiplier: 5 and a fifth.
+		Assert.Equal(6, lurker.GetComponent<Destructable>().MaxHP);
+
+		Destructable doomed = lurker.GetComponent<Destructable>();
+		doomed.Damage(doomed.HP);
+		Frames(2);
+		Assert.Equal(new Vector3(0f, 0f, -20f), scenery.SlideSpeed);
+		Wait(2.5f);
+		Assert.True(pieces[0] == null);
+		pieces = scenery.GetComponentsInChildren<RootLevelGenerator>();
+		Assert.True(pieces[pieces.Length - 1].RootLevelEndPoint.position.z >= scenery.ChainAhead - 1f);
+	}
+
+	[Fact]
+	public void ADestroyedShipSpendsItsDroneThenARevivePaidInCrystalsThenTheRunEnds()
+	{
+		StoreInventory.GiveItem("currency_crystal", 150);
+		Play();
+		Find<AnimatedEnemyController>("gunner").AutoFire = false;
+		Destructable ship = Player.GetComponent<Destructable>();
+		PlayerDeathHandler death = Player.GetComponent<PlayerDeathHandler>();
+		Transform droidIcons = GameObject.Find("droids").transform;
+		Assert.Equal(1, droidIcons.childCount);
+
+		ship.Damage(ship.MaxHP);
+		Frames(1);
+		Assert.NotNull(GameObject.Find("PlayerDeathFlame"));
+		Assert.False(Player.GetComponent<DirectPlayerController>().enabled);
+		Assert.Equal(0, death.Droids);
+		Assert.Equal(0, droidIcons.childCount);
+		Wait(3.1f);
+		Assert.Null(GameObject.Find("PlayerDeathFlame"));
+		Assert.Equal(ship.MaxHP, ship.HP);
+		Assert.True(Player.GetComponent<DirectPlayerController>().enabled);
+		ship.Damage(5);
+		Assert.Equal(ship.MaxHP, ship.HP);
+		Wait(3f);
+
+		// No drone left: the purchase dialog offers a revive for 100 crystals.
+		ship.Damage(ship.MaxHP);
+		Frames(1);
+		Canvas dialog = Find<Canvas>("droidPurchase");
+		Assert.True(dialog.enabled);
+		Assert.Equal("100", Find<Text>("price").text);
+		Assert.Equal("150", Find<Text>("balance").text);
+		Find<Button>("buy").Press();
+		Frames(2);
+		Assert.False(dialog.enabled);
+		Assert.Equal(50, StoreInventory.GetItemBalance("currency_crystal"));
+		Assert.Equal(ship.MaxHP, ship.HP);
+		Wait(3f);
+
+		// The next costs 200, which can't be paid; when the time is up the run ends.
+		ship.Damage(ship.MaxHP);
+		Frames(1);
+		Assert.Equal("200", Find<Text>("price").text);
+		Find<Button>("buy").Press();
+		Assert.True(dialog.enabled);
+		Wait(5.2f);
+		Assert.False(dialog.enabled);
+		Assert.Equal(50, StoreInventory.GetItemBalance("currency_crystal"));
+		Wait(3f);
+		Assert.Null(GameObject.Find("player"));
+	}
+
+	[Fact]
+	public void DestroyingTheGunnerEndsTheRunWithCreditsAndTheHighScoreThenTheHangar()
+	{
+		Play();
+		Wait(1f);
+		Destructable gunner = Find<Destructable>("gunner");
+		gunner.Damage(gunner.HP);
+		Frames(1);
+		Assert.False(Player.GetComponent<DirectPlayerController>().enabled);
+		Assert.Null(Object.FindObjectOfType<GamePauseController>());
+		Assert.Null(Object.FindObjectOfType<DropMagnet>());
+
+		Wait(1.1f);
+		Assert.Equal("400", Find<Text>("score").text);
+		Assert.Equal("400", CustomPlayerPrefs.GetString("HighScore", ""));
+		Wait(2f);
+		Assert.Null(GameObject.Find("player"));
+		int credits = StoreInventory.GetItemBalance("currency_credit");
+		// About 2.3 s played, 3.33 credits a second, and 0.4 for the 400 points.
+		Assert.InRange(credits, 7, 9);
+		Assert.Equal("0", Find<CreditCalculatorGUI>("credits").ScoreText.text);
+
+		Find<Button>("hangar").Press();
+		Wait(4f);
+		Assert.Equal("Hangar", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void AFingerSlowsTheGameLiftingItSpeedsUpAgainAndEscapeEndsARunThatCanRestart()
+	{
+		Play();
+		CanvasGroup pauseMenu = Find<CanvasGroup>("pauseMenu");
+		TouchAt(Player.transform.position, 30);
+		Frames(25);
+		Assert.Equal(0.1f, Time.timeScale, 3);
+		Assert.Equal(0.9f, pauseMenu.alpha, 3);
+		Assert.True(pauseMenu.interactable);
+
+		// Twenty steps of a fortieth of a second each, whatever the time scale.
+		Frames(7);
+		Assert.True(Time.timeScale < 0.5f);
+		Frames(21);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Equal(0f, pauseMenu.alpha);
+		Assert.False(GameObject.Find("ingameMenu").transform.Find("canvas").gameObject.activeSelf);
+
+		HostInput.PressKey(KeyCode.Escape);
+		Wait(1.2f);
+		Assert.False(Player.GetComponent<DirectPlayerController>().enabled);
+		int credits = StoreInventory.GetItemBalance("currency_credit");
+		Assert.True(credits > 0);
+		Wait(2.5f);
+		Assert.Equal(credits, StoreInventory.GetItemBalance("currency_credit"));
+		Assert.Null(GameObject.Find("player"));
+
+		Find<Button>("restart").Press();
+		Frames(2);
+		Assert.Equal("Asteroids", Application.loadedLevelName);
+		Assert.Equal(10, Player.GetComponent<Destructable>().HP);
+		Assert.Equal("0", Find<Text>("score").text);
 	}
 }
