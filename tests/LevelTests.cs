@@ -287,7 +287,10 @@ public class LevelTests : World
 		Near(pieces[1].RootLevelEndPoint.position, pieces[2].transform.position);
 		Transform asteroid = pieces[1].transform.Find("asteroid");
 		Assert.Equal(1, asteroid.childCount);
-		Assert.True(asteroid.GetComponent<BoxCollider>().bounds.Contains(asteroid.GetChild(0).position));
+		// The rock sits on the asteroid's surface.
+		Bounds surface = asteroid.GetComponent<BoxCollider>().bounds;
+		Assert.True(new Bounds(surface.center, surface.size * 1.01f).Contains(asteroid.GetChild(0).position));
+		Assert.False(new Bounds(surface.center, surface.size * 0.99f).Contains(asteroid.GetChild(0).position));
 
 		// The lurker hides until the crater, put at the end of the first piece, has slid up to the ship's line.
 		DecorationGenerator crater = System.Array.Find(Object.FindObjectsOfType<DecorationGenerator>(), d => d.name == "crater(Clone)");
