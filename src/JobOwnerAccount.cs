@@ -89,6 +89,7 @@ public class JobOwnerAccount : MonoBehaviour {
             }
         }
         PlayerPrefs.Save();
+        CustomPlayerPrefs.Save();
        
     }
 

@@ -93,6 +93,14 @@ public class JobSelectionGUI : MonoBehaviour
             var fillCost = ResourceLoaderUtils.GetCurrentCost();
             FillCostText.text = fillCost > 0 ? fillCost.ToString() : "-";
 
+            // A slot the account emptied without the board (a job that removed itself) drops the
+            // cached job, so a new one is rolled for it.
+            if (_OwnerAccount.GetActiveJob(index) == null)
+            {
+                _CurrentJobs.Remove(index);
+                _CurrentJobIDs.Remove(index);
+            }
+
             int newJobID = 0;
             // Try create a new job 
             if (_OwnerAccount.GetActiveJob(index) != null)

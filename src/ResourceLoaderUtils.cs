@@ -59,11 +59,12 @@ public static class ResourceLoaderUtils
 
 	private static void BuyResourceLoad(int Cost)
 	{
-		StoreInventory.TakeItem(EVShopAssets.CREDIT_CURRENCY_ID, Cost);
-
 		PlayerPrefs.SetFloat(FILL_AMOUNT_KEY, 1f);
 		CustomPlayerPrefs.SetEntry(FILL_AMOUNT_KEY, 1f);
 		PlayerPrefs.Save();
 		CustomPlayerPrefs.Save();
+
+		// Paid last: the board's balance handler then shows the load as bought.
+		StoreInventory.TakeItem(EVShopAssets.CREDIT_CURRENCY_ID, Cost);
 	}
 }

@@ -32,6 +32,7 @@ namespace GameServer
         private readonly Dictionary<string, string> _Devices = new Dictionary<string, string>();
         private readonly List<string> _Checkpoints = new List<string>();
         private readonly List<string> _SupportMessages = new List<string>();
+        private readonly List<string> _DalbeMexScores = new List<string>();
         private readonly HashSet<string> _Subscriptions = new HashSet<string>();
         private readonly Dictionary<string, int> _Players = new Dictionary<string, int>();
         private readonly List<Challenge> _Challenges = new List<Challenge>();
@@ -105,6 +106,10 @@ namespace GameServer
                 case "SUPPORT_MESSAGE":
                     // SupportMessageWindowGUI: lower-cased text == "ok" is success.
                     _SupportMessages.Add(Get(f, "DeviceUID") + " " + Get(f, "EMail") + " " + Get(f, "Version") + " " + Get(f, "Message"));
+                    return "OK";
+                case "DALBEMEX_SCORE":
+                    // DalbeMexJobWindowGUI only logs the reply.
+                    _DalbeMexScores.Add(Get(f, "DeviceUID") + " " + Get(f, "EMail") + " " + Get(f, "Score"));
                     return "OK";
             }
             return null;
