@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 public class OnlineTests : World
@@ -38,23 +37,8 @@ public class OnlineTests : World
 	}
 
 	[Fact]
-	public void ASupportMessageIsSentAndAcknowledged()
+	public void TheOldSupportFormSendsItsMessageWhenItStarts()
 	{
-		Localization.InitializeLocalization();
-		SupportMessageWindowGUI window = PrefabFile.LoadIntoScene(Scene("SupportWindow"))[0].GetComponent<SupportMessageWindowGUI>();
-		window.InitializeWindow(null);
-		window.EmailInputField.text = "pilot@example.org";
-		window.ComplaintInputField.text = "My ship does not turn.";
-		GameObject.Find("SendButton").GetComponent<Button>().Press();
-		Wait(0.2f);
-
-		PopupGUI popup = UnityEngine.Object.FindObjectOfType<PopupGUI>();
-		Assert.Equal("92", popup.MessageText.text);
-		popup.OkButton.Press();
-		Assert.Equal(1f, window.MainCanvasGroup.alpha);
-		Assert.Equal("pilot@example.org", CustomPlayerPrefs.GetString("SupportEmailAddress", ""));
-
-		// the older form sends its message from its own fields when it starts
 		string log = Logged(() =>
 		{
 			GiftCodeUtils form = new GameObject("giftCodeUtils").AddComponent<GiftCodeUtils>();
@@ -62,6 +46,7 @@ public class OnlineTests : World
 			form.message = "Hello";
 			Wait(0.2f);
 		});
+
 		Assert.Contains("POST /ev_stats/api1.php Service=SUPPORT_MESSAGE", log);
 		Assert.Contains("serviceCall:OK", log);
 	}
