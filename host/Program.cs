@@ -15,7 +15,7 @@ namespace Host
 	public static class Program
 	{
 		/// <summary>Scene names by build index.</summary>
-		public static readonly string[] Scenes = { "Landing", "Hangar", "Shop", "Tutorial", "Credits", "Asteroids", "Waterworld", "Metropolis" };
+		public static readonly string[] Scenes = { "Landing", "Hangar", "Shop", "Tutorial", "Credits", "Asteroids", "Waterworld", "Metropolis", "Splash" };
 
 		public static int Main(string[] args)
 		{
@@ -52,6 +52,7 @@ namespace Host
 				storage.GetField("ResourceCapacityPerUpgrade").SetValue(account.GetComponent(storage), 50);
 			}
 			GameObject services = Kept("Services", "DontDestroyOnLoad", "WebConnection", "GooglePlayHandler", "SoomlaProfileInit", "APKVersionCheck", "AdService", "GoogleAnalyticsV3");
+			services.tag = "Adservice";
 			Type versionCheck = EngineLoop.FindType("APKVersionCheck");
 			if (versionCheck != null) versionCheck.GetField("NotificationPopupPrefab").SetValue(services.GetComponent(versionCheck), Resources.Load("notificationPopup", EngineLoop.FindType("PopupGUI")));
 			StaticCall("ShopScreenGUI", "InitializeStore");

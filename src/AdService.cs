@@ -65,7 +65,9 @@ public class AdService : MonoBehaviour
         }
         else
         {
-            Service = ParseAdServices(serviceMediatorCall.text);
+            // A reply of MEDIATED decides nothing: it falls back to AdMob, as unrecognised text does.
+            AvailableAdServices mediated = ParseAdServices(serviceMediatorCall.text);
+            Service = mediated == AvailableAdServices.MEDIATED ? AvailableAdServices.GOOGLE_ADMOB : mediated;
         }
     }
 
@@ -93,7 +95,7 @@ public class AdService : MonoBehaviour
 
     private void InitializeAdMob()
     {
-        // This subscribes to events on _interstitial, which is only created later in ShowAd.
+        // Subscribes to the events of the interstitial that ShowAd has just created.
         _interstitial.AdFailedToLoad += HandleAdFailedToLoad;
         _interstitial.AdClosed += HandleAdClosed;      
     }
@@ -157,6 +159,7 @@ public class AdService : MonoBehaviour
             // A new interstitial is created and loaded on every call, so earlier ones are
             // replaced.
             _interstitial = new InterstitialAd("YOUR_ADMOB_INTERSTITIAL_ID");
+            InitializeAdMob();
             AdRequest fullscreenRequest = new AdRequest.Builder().Build();
             _interstitial.LoadAd(fullscreenRequest);
 

@@ -98,6 +98,7 @@ public class DroidPurchaseGUI : MonoBehaviour {
 	}
 	
 	public void OnAdResult(ShowResult adresult){
+		AdSource.OnAdResult -= OnAdResult;
 		PlayerDeathHandler deathHandler = FindObjectOfType<PlayerDeathHandler>();
 		if(adresult == ShowResult.Finished) {
 			deathHandler.OnPurchaseDroidDialogDone(true);
