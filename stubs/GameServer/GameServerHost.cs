@@ -23,6 +23,9 @@ namespace GameServer
         /// <summary>The base URL while running ("http://127.0.0.1:PORT/"), else null.</summary>
         public static string BaseUrl { get { lock (_Lock) return _BaseUrl; } }
 
+        /// <summary>The running server's data, for a test to change an answer (such as the ad service); else null.</summary>
+        internal static ServerData Data { get { lock (_Lock) return _State == null ? null : _State.Data; } }
+
         /// <summary>
         /// Starts the server on 127.0.0.1 (port 0 = a free port) with fresh state and returns its base
         /// URL. When it is already running, returns the running server's URL.

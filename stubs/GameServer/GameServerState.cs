@@ -27,6 +27,7 @@ namespace GameServer
         }
 
         private readonly ServerData _Data;
+        internal ServerData Data { get { return _Data; } }
         private readonly DateTime _Day0;
 
         private readonly Dictionary<string, string> _Devices = new Dictionary<string, string>();
