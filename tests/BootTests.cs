@@ -25,10 +25,12 @@ public class BootTests : World
 	public void SceneSwitchKeepsThePlayerAccount()
 	{
 		var sceneObject = new GameObject("scenery");
+		CustomPlayerPrefs.SetEntry("CurrentShipIndex", 2);
 		Application.LoadLevel("Hangar");
 		Frames(1);
 		Assert.Equal("Hangar", Application.loadedLevelName);
 		Assert.NotNull(Object.FindObjectOfType<PlayerAccount>());
 		Assert.True(sceneObject == null);
+		Assert.Equal(2, Object.FindObjectOfType<ShipOwnerAccount>().CurrentShip);
 	}
 }
