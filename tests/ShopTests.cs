@@ -7,8 +7,14 @@ using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
+/// <summary>The shop jobs, in the shop scene under Scenes/Shop.</summary>
 public class ShopTests : World
 {
+	public ShopTests()
+	{
+		Environment.SetEnvironmentVariable("GAME_SCENES", Path.Combine(AppContext.BaseDirectory, "Scenes", "Shop"));
+	}
+
 	static void OpenShop()
 	{
 		Application.LoadLevel("Shop");
@@ -76,6 +82,8 @@ public class ShopTests : World
 		Assert.False(InShop("Tabs/Upgrades").activeSelf);
 		Assert.Equal(5, InShop("Tabs/SoftCurrency/Rows").transform.childCount);
 		Assert.Equal("100", Row(0).PriceText.text);
+		Wait(1);
+		Assert.Equal(0.25f, InShop("TabMarker").GetComponent<RectTransform>().anchorMin.x, 3);
 	}
 
 	[Fact]

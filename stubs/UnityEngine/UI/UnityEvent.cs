@@ -1,7 +1,8 @@
 // Stand-in for the game engine's UnityEvent (UnityEngine.Events): listeners added from code and called
 // in order by Invoke. Listeners live only at run time: a copy made by Instantiate starts with none.
 // Calls wired in a prefab file (m_PersistentCalls: a target object and the name of its method, without
-// arguments or with one string argument) are kept with the event, copied by Instantiate, and called first.
+// arguments or with one string or object argument) are kept with the event, copied by Instantiate, and
+// called first.
 using System;
 using System.Collections.Generic;
 
@@ -23,17 +24,28 @@ namespace UnityEngine.Events
 		public void Invoke()
 		{
 			foreach (PersistentCall call in m_PersistentCalls)
-				if (call.target != null) call.target.GetType().GetMethod(call.methodName, call.argument == null ? Type.EmptyTypes : new[] { typeof(string) }).Invoke(call.target, call.argument == null ? null : new object[] { call.argument });
+				if (call.target != null) call.Invoke();
 			foreach (UnityAction call in listeners.ToArray()) call();
 		}
 	}
 
-	/// <summary>A call wired to an event in a prefab file: a method on an object, given the string argument when there is one.</summary>
+	/// <summary>
+	/// A call wired to an event in a prefab file: a method on an object, given the string argument or
+	/// the object argument when there is one.
+	/// </summary>
 	[Serializable]
 	public class PersistentCall
 	{
 		public Object target;
 		public string methodName;
 		public string argument;
+		public Object objectArgument;
+
+		internal void Invoke()
+		{
+			object given = objectArgument != null ? objectArgument : (object)argument;
+			Type[] parameters = given == null ? Type.EmptyTypes : new[] { given.GetType() };
+			target.GetType().GetMethod(methodName, parameters).Invoke(target, given == null ? null : new[] { given });
+		}
 	}
 }
