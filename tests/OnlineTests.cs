@@ -1,0 +1,53 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class OnlineTests : World
+{
+	static string Scene(string name) { return Path.Combine(AppContext.BaseDirectory, "Scenes", name + ".json"); }
+
+	/// <summary>What the game and the server log while the action runs.</summary>
+	static string Logged(Action action)
+	{
+		TextWriter old = Console.Out;
+		StringWriter log = new StringWriter();
+		Console.SetOut(log);
+		try { action(); }
+		finally { Console.SetOut(old); }
+		return log.ToString();
+	}
+
+	[Fact]
+	public void TheDeviceReportAndACheckpointReachTheServer()
+	{
+		bool online = false;
+		string log = Logged(() =>
+		{
+			PrefabFile.LoadIntoScene(Scene("WebConnectionDebug"))[0].GetComponent<WebConnection>().OnInternetAvailable += () => online = true;
+			Wait(0.3f);
+			HostInput.PressGUI("CHECKPOINT");
+			Wait(0.3f);
+		});
+
+		Assert.True(online);
+		Assert.Contains("POST /ev_stats/api_1.php Service=DEVICE_INFO", log);
+		Assert.Contains("POST /ev_stats/api_1.php Service=CHECKPOINT", log);
+		Assert.Contains("WWW returned: OK \n WWW error: ", log);
+	}
+
+	[Fact]
+	public void TheOldSupportFormSendsItsMessageWhenItStarts()
+	{
+		string log = Logged(() =>
+		{
+			GiftCodeUtils form = new GameObject("giftCodeUtils").AddComponent<GiftCodeUtils>();
+			form.email = "pilot@example.org";
+			form.message = "Hello";
+			Wait(0.2f);
+		});
+
+		Assert.Contains("POST /ev_stats/api1.php Service=SUPPORT_MESSAGE", log);
+		Assert.Contains("serviceCall:OK", log);
+	}
+}
