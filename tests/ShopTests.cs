@@ -211,4 +211,20 @@ public class ShopTests : World
 		Assert.Equal(50, account.GetCurrencyAmount("currency_crystal"));
 		Assert.Equal(500, account.GetCurrencyAmount("currency_credit"));
 	}
+
+	[Fact]
+	public void ARunEarnsCreditsForItsTimeAndScore()
+	{
+		Application.LoadLevel("Asteroids");
+		Frames(1);
+		Object.FindObjectOfType<SessionTrecker>().ScorePoints = 12000;
+		Wait(3);
+		Tap("CalculateCredits");
+		Wait(2.5f);
+
+		// 3 seconds at 3.33 credits each, and 12 for 12000 points
+		Assert.Equal(22, StoreInventory.GetItemBalance("currency_credit"));
+		Assert.Equal("22", Shown("Credits"));
+		Assert.Equal("0", Shown("Score"));
+	}
 }
