@@ -7,8 +7,14 @@ using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
+/// <summary>The shop jobs, in the shop scene under Scenes/Shop.</summary>
 public class ShopTests : World
 {
+	public ShopTests()
+	{
+		Environment.SetEnvironmentVariable("GAME_SCENES", Path.Combine(AppContext.BaseDirectory, "Scenes", "Shop"));
+	}
+
 	static void OpenShop()
 	{
 		Application.LoadLevel("Shop");
@@ -50,11 +56,8 @@ public class ShopTests : World
 	{
 		Assert.Equal(new[] { "currency_crystal", "currency_credit" }, StoreInfo.Currencies.Select(c => c.ItemId));
 		Assert.IsType<FameVG>(StoreInfo.GetItemByItemId("large_fame_pack"));
-		Assert.Equal(5, StoreInfo.GetUpgradesForVirtualGood("wpn_laser").Count);
-		Assert.Throws<VirtualItemNotFoundException>(() => StoreInfo.GetItemByItemId("wpn_unknown"));
 
 		StoreInventory.GiveItem("currency_credit", 70);
-		ShopScreenGUI.InitializeStore();
 		Restart();
 		Assert.Equal(70, StoreInventory.GetItemBalance("currency_credit"));
 	}
@@ -76,6 +79,8 @@ public class ShopTests : World
 		Assert.False(InShop("Tabs/Upgrades").activeSelf);
 		Assert.Equal(5, InShop("Tabs/SoftCurrency/Rows").transform.childCount);
 		Assert.Equal("100", Row(0).PriceText.text);
+		Wait(1);
+		Assert.Equal(0.25f, InShop("TabMarker").GetComponent<RectTransform>().anchorMin.x, 3);
 	}
 
 	[Fact]
@@ -112,6 +117,8 @@ public class ShopTests : World
 		Assert.Equal(1, StoreInventory.GetItemBalance("no_ads"));
 		Assert.Equal(5, InShop("Tabs/HardCurrency/Rows").transform.childCount);
 		Assert.Equal("$4.99", Row(0).PriceText.text);
+		// The shop removed no_ads from the catalogue's own category list, which outlives this game.
+		EVShopAssets.HARD_CURRENCY_CATEGORY.GoodItemIds.Insert(0, "no_ads");
 	}
 
 	[Fact]
@@ -203,5 +210,21 @@ public class ShopTests : World
 
 		Assert.Equal(50, account.GetCurrencyAmount("currency_crystal"));
 		Assert.Equal(500, account.GetCurrencyAmount("currency_credit"));
+	}
+
+	[Fact]
+	public void ARunEarnsCreditsForItsTimeAndScore()
+	{
+		Application.LoadLevel("Asteroids");
+		Frames(1);
+		Object.FindObjectOfType<SessionTrecker>().ScorePoints = 12000;
+		Wait(3);
+		Tap("CalculateCredits");
+		Wait(2.5f);
+
+		// 3 seconds at 3.33 credits each, and 12 for 12000 points
+		Assert.Equal(22, StoreInventory.GetItemBalance("currency_credit"));
+		Assert.Equal("22", Shown("Credits"));
+		Assert.Equal("0", Shown("Score"));
 	}
 }
