@@ -38,7 +38,7 @@ public class ChallengeInfoRowGUI : MonoBehaviour
                 }
             });
             FriendNameText.text = OtherPlayer.FirstName + " " + OtherPlayer.LastName;
-            FameIcon.gameObject.SetActive(ChallengeData.ChallengeTime > DateTime.Now - PvpUtils.CalculateCooldownForUser(OtherPlayer.ProfileId));
+            FameIcon.gameObject.SetActive(PvpUtils.CalculateCooldownRatioForUser(OtherPlayer.ProfileId) == 1.0f);
         }
 
         foreach (NameIconPair Pair in JobIcons)
@@ -97,6 +97,7 @@ public class ChallengeInfoRowGUI : MonoBehaviour
                 {
                     PlayerPrefs.SetString(_OtherPlayer.ProfileId, DateTime.Now.ToString());
                     CustomPlayerPrefs.SetEntry(_OtherPlayer.ProfileId, DateTime.Now.ToString());
+                    CustomPlayerPrefs.Save();
                     Debug.LogWarning("Set the last challenge date for " + _OtherPlayer.ProfileId + " to " + DateTime.Now);
                 }
 
@@ -124,6 +125,7 @@ public class ChallengeInfoRowGUI : MonoBehaviour
         WebCallUtils.CreateWebcall("PLAYER_NOTIFIED", Form, "http://game-stats.example/ev_stats/ev_challenge.php", null);
 
         StoreInventory.GiveItem("currency_credit", _ChallengeData.Bet);
+        Destroy(gameObject);
     }
 
     private void HandleDoneAction()
@@ -156,7 +158,7 @@ public class ChallengeInfoRowGUI : MonoBehaviour
 
             JobOwnerAccount OwnerAccount = FindObjectOfType<JobOwnerAccount>();
 
-            if (OwnerAccount != null && _ChallengeData.ChallengeTime > DateTime.Now - PvpUtils.CalculateCooldownForUser(_OtherPlayer.ProfileId))
+            if (OwnerAccount != null && PvpUtils.CalculateCooldownRatioForUser(_OtherPlayer.ProfileId) == 1.0f)
             {
                 OwnerAccount.ModFame(1);
             }

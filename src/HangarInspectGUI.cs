@@ -41,6 +41,7 @@ public class HangarInspectGUI : MonoBehaviour
 	public GameObject JobSelectionPrefab;
 	public GameObject HangarMenuPrefab;
 	public PvpChallengeWindow PvpChallengeWindowPrefab;
+	public PvpEventWindowGUI PvpEventWindowPrefab;
 
 	public GameObject HoloBoards;
 
@@ -410,6 +411,7 @@ public class HangarInspectGUI : MonoBehaviour
 	{
 		if (  Soomla.Profile.SoomlaProfile.IsLoggedIn(Soomla.Profile.Provider.FACEBOOK) )
 		{
+			HangarInspectUtils.TogglePvpEventWindow(PvpEventWindowPrefab.gameObject);
 		}
 		else
 		{

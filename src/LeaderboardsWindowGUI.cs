@@ -68,7 +68,8 @@ public class LeaderboardsWindowGUI : MonoBehaviour
 
     private SortedList<int, string> GetPlayerList(string[] playerDatas)
     {
-        SortedList<int, string> List = new SortedList<int, string>();
+        // Equal scores are kept: the comparer never calls two keys equal.
+        SortedList<int, string> List = new SortedList<int, string>(Comparer<int>.Create((a, b) => a < b ? -1 : 1));
         if (playerDatas.Length > 1)
         {
             foreach (string PlayerData in playerDatas)

@@ -31,8 +31,8 @@ public class PvpEventRewardWindow : MonoBehaviour
             for(int i = 0; i < EventRewardItemRows.Length; i++)
             {
                 // get the sub value and delete all other characters that are not the actual item id
-                string [] subValue = prizes[i].Split('=');
-                string rewardID = subValue[1].Replace("NULL", string.Empty);
+                string [] subValue = i < prizes.Length ? prizes[i].Split('=') : new string[0];
+                string rewardID = subValue.Length > 1 ? subValue[1].Replace("NULL", string.Empty) : string.Empty;
                 if (EventRewardItemRows[i].InitializeInfoRow(rewardID)) actualRewards++;
             }
 

@@ -107,6 +107,7 @@ public class SendChallengeFormGUI : MonoBehaviour
                     {
                         PlayerPrefs.SetString(_ChallengedUser.ProfileId, System.DateTime.Now.ToString());
                         CustomPlayerPrefs.SetEntry(_ChallengedUser.ProfileId, System.DateTime.Now.ToString());
+                        CustomPlayerPrefs.Save();
                         Debug.LogWarning("Set the last challenge date for " + _ChallengedUser.ProfileId + " to " + System.DateTime.Now);
                     }
 

@@ -81,6 +81,20 @@ namespace GameServer
             if (thread != null && thread != Thread.CurrentThread) thread.Join(2000);
         }
 
+        /// <summary>
+        /// Ends a running event now, as the server's operator would close it (so that its prizes can be
+        /// collected without waiting for the date in the data file).
+        /// </summary>
+        public static void EndEvent(string eventId)
+        {
+            lock (_Lock)
+            {
+                if (_State == null) throw new InvalidOperationException("the game server is not running");
+                _State.EndEvent(eventId);
+            }
+            Console.WriteLine("[GameServer] event " + eventId + " ended");
+        }
+
         private static int FreePort()
         {
             TcpListener probe = new TcpListener(IPAddress.Loopback, 0);

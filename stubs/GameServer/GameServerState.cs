@@ -232,13 +232,15 @@ namespace GameServer
                 }
                 case "HANDLE_CHALLENGE":
                 {
-                    // Reply ignored. Only the opponent answers a pending challenge.
+                    // Reply ignored. Only the opponent answers a pending challenge; the one who
+                    // rejects it needs no notice of it (the refund is the challenger's).
                     c = FindChallenge(f);
                     if (c == null) return "ERROR: unknown challenge";
                     string response = Get(f, "ResponseStatus").ToLowerInvariant();
                     if (c.Status != "pending" || player != c.Opponent || (response != "accepted" && response != "rejected"))
                         return "ERROR: cannot handle";
                     c.Status = response;
+                    if (response == "rejected") c.OpponentNotified = 1;
                     UpdateDone(c);
                     return "OK!";
                 }
@@ -263,6 +265,14 @@ namespace GameServer
 
         private DateTime Start(EventItem e) { return _Day0.AddDays(e.StartDays); }
         private DateTime End(EventItem e) { return _Day0.AddDays(e.EndDays); }
+
+        /// <summary>Moves the event's end to now (see GameServerHost.EndEvent).</summary>
+        public void EndEvent(string eventId)
+        {
+            EventItem e = _Data.Events.FirstOrDefault(x => x.Id == eventId);
+            if (e == null) throw new ArgumentException("no event " + eventId);
+            e.EndDays = (DateTime.Now - _Day0).TotalDays;
+        }
 
         private bool IsRunning(EventItem e)
         {
