@@ -44,7 +44,7 @@ public class InfoPanelGUI : MonoBehaviour
 	{
 		_ShipIndex = ShipIndex;
 
-		if ( !gameObject.activeSelf )
+		if ( !gameObject.activeInHierarchy )
 		{
 			_RedrawOnEnable = true;
 		}

@@ -158,6 +158,7 @@ public class TutorialManager : MonoBehaviour
         }
 
         PlayerPrefs.Save();
+        CustomPlayerPrefs.Save();
         }
     }
 
@@ -190,7 +191,7 @@ public class TutorialManager : MonoBehaviour
                 TutorialStageData=CustomPlayerPrefs.GetString(TutorialStageString, string.Empty).ToLower().Split(new char[]
                 {
                     ','
-                }
+                }, System.StringSplitOptions.RemoveEmptyEntries
                 );
                 if (TutorialStageData != null && TutorialStageData.Length > 0)
                 {

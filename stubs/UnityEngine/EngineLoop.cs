@@ -338,15 +338,16 @@ namespace UnityEngine
 		static void LoadPending()
 		{
 			object level = pendingLevel;
-			pendingLevel = null;
 			int index = level is int i ? i : Array.IndexOf(BuildScenes, (string)level);
 			if (index < 0 || index >= BuildScenes.Length)
 			{
+				pendingLevel = null;
 				Debug.LogError("Level '" + level + "' couldn't be loaded because it has not been added to the build settings.");
 				return;
 			}
 			foreach (GameObject go in scene.Where(g => g.transform.parent == null && !g.keptOnLoad).ToList())
 				DestroyNow(go);
+			pendingLevel = null;   // the old scene's objects are destroyed while the level is loading
 			Application.loadedLevel = index;
 			Application.loadedLevelName = BuildScenes[index];
 			Time.timeSinceLevelLoad = 0f;
