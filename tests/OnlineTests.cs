@@ -50,4 +50,21 @@ public class OnlineTests : World
 		Assert.Contains("POST /ev_stats/api1.php Service=SUPPORT_MESSAGE", log);
 		Assert.Contains("serviceCall:OK", log);
 	}
+
+	[Fact]
+	public void TheHangarsEventMarkerFollowsTheServersEvents()
+	{
+		Environment.SetEnvironmentVariable("GAME_SCENES", Path.Combine(AppContext.BaseDirectory, "Scenes", "Ships"));
+		Application.LoadLevel("Hangar");
+		Wait(0.2f);
+		Assert.True(GameObject.Find("hangarGUI").transform.GetChild("flash").gameObject.activeSelf);   // WinterCup runs
+
+		GameServer.GameServerHost.EndEvent("102");
+		Application.LoadLevel("Hangar");
+		Frames(1);
+		GameObject flash = GameObject.Find("hangarGUI").transform.GetChild("flash").gameObject;
+		flash.SetActive(true);   // as a scene may hold it, before the hangar asks
+		Wait(0.2f);
+		Assert.False(flash.activeSelf);
+	}
 }
