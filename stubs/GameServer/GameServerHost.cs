@@ -23,6 +23,9 @@ namespace GameServer
         /// <summary>The base URL while running ("http://127.0.0.1:PORT/"), else null.</summary>
         public static string BaseUrl { get { lock (_Lock) return _BaseUrl; } }
 
+        /// <summary>The running server's data, for a test to change an answer (such as the ad service); else null.</summary>
+        internal static ServerData Data { get { lock (_Lock) return _State == null ? null : _State.Data; } }
+
         /// <summary>
         /// Starts the server on 127.0.0.1 (port 0 = a free port) with fresh state and returns its base
         /// URL. When it is already running, returns the running server's URL.
@@ -79,6 +82,20 @@ namespace GameServer
                 _Thread = null;
             }
             if (thread != null && thread != Thread.CurrentThread) thread.Join(2000);
+        }
+
+        /// <summary>
+        /// Ends a running event now, as the server's operator would close it (so that its prizes can be
+        /// collected without waiting for the date in the data file).
+        /// </summary>
+        public static void EndEvent(string eventId)
+        {
+            lock (_Lock)
+            {
+                if (_State == null) throw new InvalidOperationException("the game server is not running");
+                _State.EndEvent(eventId);
+            }
+            Console.WriteLine("[GameServer] event " + eventId + " ended");
         }
 
         private static int FreePort()

@@ -27,11 +27,13 @@ namespace GameServer
         }
 
         private readonly ServerData _Data;
+        internal ServerData Data { get { return _Data; } }
         private readonly DateTime _Day0;
 
         private readonly Dictionary<string, string> _Devices = new Dictionary<string, string>();
         private readonly List<string> _Checkpoints = new List<string>();
         private readonly List<string> _SupportMessages = new List<string>();
+        private readonly List<string> _DalbeMexScores = new List<string>();
         private readonly HashSet<string> _Subscriptions = new HashSet<string>();
         private readonly Dictionary<string, int> _Players = new Dictionary<string, int>();
         private readonly List<Challenge> _Challenges = new List<Challenge>();
@@ -105,6 +107,10 @@ namespace GameServer
                 case "SUPPORT_MESSAGE":
                     // SupportMessageWindowGUI: lower-cased text == "ok" is success.
                     _SupportMessages.Add(Get(f, "DeviceUID") + " " + Get(f, "EMail") + " " + Get(f, "Version") + " " + Get(f, "Message"));
+                    return "OK";
+                case "DALBEMEX_SCORE":
+                    // DalbeMexJobWindowGUI only logs the reply.
+                    _DalbeMexScores.Add(Get(f, "DeviceUID") + " " + Get(f, "EMail") + " " + Get(f, "Score"));
                     return "OK";
             }
             return null;
@@ -232,13 +238,15 @@ namespace GameServer
                 }
                 case "HANDLE_CHALLENGE":
                 {
-                    // Reply ignored. Only the opponent answers a pending challenge.
+                    // Reply ignored. Only the opponent answers a pending challenge; the one who
+                    // rejects it needs no notice of it (the refund is the challenger's).
                     c = FindChallenge(f);
                     if (c == null) return "ERROR: unknown challenge";
                     string response = Get(f, "ResponseStatus").ToLowerInvariant();
                     if (c.Status != "pending" || player != c.Opponent || (response != "accepted" && response != "rejected"))
                         return "ERROR: cannot handle";
                     c.Status = response;
+                    if (response == "rejected") c.OpponentNotified = 1;
                     UpdateDone(c);
                     return "OK!";
                 }
@@ -263,6 +271,14 @@ namespace GameServer
 
         private DateTime Start(EventItem e) { return _Day0.AddDays(e.StartDays); }
         private DateTime End(EventItem e) { return _Day0.AddDays(e.EndDays); }
+
+        /// <summary>Moves the event's end to now (see GameServerHost.EndEvent).</summary>
+        public void EndEvent(string eventId)
+        {
+            EventItem e = _Data.Events.FirstOrDefault(x => x.Id == eventId);
+            if (e == null) throw new ArgumentException("no event " + eventId);
+            e.EndDays = (DateTime.Now - _Day0).TotalDays;
+        }
 
         private bool IsRunning(EventItem e)
         {
