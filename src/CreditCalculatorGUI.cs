@@ -44,7 +44,7 @@ public class CreditCalculatorGUI : MonoBehaviour {
 			animTime += Time.deltaTime;
 
 			ScoreText.text = Mathf.Clamp(ScorePoints * (1 - (animTime / _AnimationLength)), 0, float.PositiveInfinity).ToString("0");
-			CreditText.text = (creditReward * (animTime / _AnimationLength)).ToString("0");
+			CreditText.text = (creditReward * Mathf.Min(1, animTime / _AnimationLength)).ToString("0");
 
 			yield return new WaitForEndOfFrame ();
 		}

@@ -387,6 +387,7 @@ public class LevelTests : World
 		// About 2.3 s played, 3.33 credits a second, and 0.4 for the 400 points.
 		Assert.InRange(credits, 7, 9);
 		Assert.Equal("0", Find<CreditCalculatorGUI>("credits").ScoreText.text);
+		Assert.Equal(credits.ToString(), Find<CreditCalculatorGUI>("credits").CreditText.text);
 
 		Find<Button>("hangar").Press();
 		Wait(4f);
