@@ -14,16 +14,6 @@ public class AdTests : World
 		Environment.SetEnvironmentVariable("GAME_SCENES", Path.Combine(AppContext.BaseDirectory, "Scenes", "Ads"));
 	}
 
-	/// <summary>What the game and the server log while the action runs.</summary>
-	static string Logged(Action action)
-	{
-		TextWriter old = Console.Out;
-		StringWriter log = new StringWriter();
-		Console.SetOut(log);
-		try { action(); }
-		finally { Console.SetOut(old); }
-		return log.ToString();
-	}
 
 	static T Find<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
 

@@ -45,16 +45,6 @@ public class JobTests : World
 		return Object.FindObjectsOfType<JobInfoPanelGUI>().Last(p => p.JobIndex == slot);
 	}
 
-	static string Logged(Action run)
-	{
-		TextWriter old = Console.Out;
-		StringWriter log = new StringWriter();
-		Console.SetOut(log);
-		try { run(); }
-		finally { Console.SetOut(old); }
-		return log.ToString();
-	}
-
 	[Fact]
 	public void TheBoardOffersTheTutorialFirstThenJobsWithinTheFameLimits()
 	{

@@ -7,16 +7,6 @@ public class OnlineTests : World
 {
 	static string Scene(string name) { return Path.Combine(AppContext.BaseDirectory, "Scenes", name + ".json"); }
 
-	/// <summary>What the game and the server log while the action runs.</summary>
-	static string Logged(Action action)
-	{
-		TextWriter old = Console.Out;
-		StringWriter log = new StringWriter();
-		Console.SetOut(log);
-		try { action(); }
-		finally { Console.SetOut(old); }
-		return log.ToString();
-	}
 
 	[Fact]
 	public void TheDeviceReportAndACheckpointReachTheServer()

@@ -88,15 +88,6 @@ public class PvpTests : World
 		Survive(seconds);
 	}
 
-	static string Logged(Action action)
-	{
-		TextWriter old = Console.Out;
-		StringWriter log = new StringWriter();
-		Console.SetOut(log);
-		try { action(); }
-		finally { Console.SetOut(old); }
-		return log.ToString();
-	}
 
 	[Fact]
 	public void AChallengeWithABetIsAcceptedPlayedOnBothSidesAndCollected()

@@ -42,15 +42,6 @@ public class ShopTests : World
 		return GameObject.Find(name).GetComponent<Text>().text;
 	}
 
-	static string Logged(Action run)
-	{
-		TextWriter console = Console.Out;
-		StringWriter log = new StringWriter();
-		Console.SetOut(log);
-		try { run(); } finally { Console.SetOut(console); }
-		return log.ToString();
-	}
-
 	[Fact]
 	public void TheStoreStartsWithTheGamesCatalogue()
 	{

@@ -56,6 +56,17 @@ public abstract class World : IDisposable
 		foreach (var s in statics) s.Key.SetValue(null, s.Value());
 	}
 
+	/// <summary>What the game and the server log while the action runs.</summary>
+	protected static string Logged(Action action)
+	{
+		TextWriter old = Console.Out;
+		StringWriter log = new StringWriter();
+		Console.SetOut(log);
+		try { action(); }
+		finally { Console.SetOut(old); }
+		return log.ToString();
+	}
+
 	/// <summary>Runs frames for the given seconds of game time.</summary>
 	protected static void Wait(float seconds) { EngineLoop.Run(seconds); }
 
