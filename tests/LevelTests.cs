@@ -269,8 +269,8 @@ public class LevelTests : World
 		Assert.Equal(5f, side.magnitude, 3);
 
 		// Just beyond the magnet's reach of the ship it is pulled in and taken.
-		SteerTo(crystals.transform.position + side.normalized * 5.5f);
-		Wait(1f);
+		TouchAt(crystals.transform.position + side.normalized * 5.5f, 90);
+		for (int frame = 0; frame < 92 && crystals != null; frame++) Frames(1);
 		Assert.True(crystals == null);
 		Assert.Equal(5, StoreInventory.GetItemBalance("currency_crystal"));
 		Assert.Equal("5", GameObject.Find("resourcePickupHolder").GetComponentInChildren<Text>().text);
