@@ -11,11 +11,9 @@ public class AdTests : World
 {
 	public AdTests()
 	{
-		Environment.SetEnvironmentVariable("GAME_SCENES", Path.Combine(AppContext.BaseDirectory, "Scenes", "Ads"));
+		UseScenes("Ads");
 	}
 
-
-	static T Find<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
 
 	static void Load(string scene) { Application.LoadLevel(scene); Frames(2); }
 

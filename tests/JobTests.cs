@@ -14,7 +14,7 @@ public class JobTests : World
 
 	public JobTests()
 	{
-		Environment.SetEnvironmentVariable("GAME_SCENES", Scenes);
+		UseScenes("Jobs");
 	}
 
 	static JobOwnerAccount Owner { get { return Object.FindObjectOfType<JobOwnerAccount>(); } }

@@ -16,10 +16,8 @@ public class LevelTests : World
 {
 	public LevelTests()
 	{
-		Environment.SetEnvironmentVariable("GAME_SCENES", Path.Combine(AppContext.BaseDirectory, "Scenes", "Level"));
+		UseScenes("Level");
 	}
-
-	static T Find<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
 
 	static GameObject Player { get { return GameObject.Find("player"); } }
 

@@ -11,7 +11,7 @@ public class MenuTests : World
 {
 	public MenuTests()
 	{
-		Environment.SetEnvironmentVariable("GAME_SCENES", Path.Combine(AppContext.BaseDirectory, "Scenes", "Menus"));
+		UseScenes("Menus");
 	}
 
 	static void Press(string button) { GameObject.Find(button).GetComponent<Button>().Press(); Frames(1); }

@@ -44,7 +44,7 @@ public class OnlineTests : World
 	[Fact]
 	public void TheHangarsEventMarkerFollowsTheServersEvents()
 	{
-		Environment.SetEnvironmentVariable("GAME_SCENES", Path.Combine(AppContext.BaseDirectory, "Scenes", "Ships"));
+		UseScenes("Ships");
 		Application.LoadLevel("Hangar");
 		Wait(0.2f);
 		Assert.True(GameObject.Find("hangarGUI").transform.GetChild("flash").gameObject.activeSelf);   // WinterCup runs

@@ -18,7 +18,7 @@ public class PvpTests : World
 
 	public PvpTests()
 	{
-		Environment.SetEnvironmentVariable("GAME_SCENES", Path.Combine(AppContext.BaseDirectory, "Scenes", "Pvp"));
+		UseScenes("Pvp");
 		Ann = DataDir;
 		Ben = Path.Combine(DataDir, "ben");
 		Player(Ann, "1001", "Ann", "1002", "Ben");

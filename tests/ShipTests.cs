@@ -12,10 +12,8 @@ public class ShipTests : World
 {
 	public ShipTests()
 	{
-		Environment.SetEnvironmentVariable("GAME_SCENES", Path.Combine(AppContext.BaseDirectory, "Scenes", "Ships"));
+		UseScenes("Ships");
 	}
-
-	static T Find<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
 
 	static void Press(string button) { Find<Button>(button).Press(); Frames(1); }
 

@@ -12,7 +12,7 @@ public class ShopTests : World
 {
 	public ShopTests()
 	{
-		Environment.SetEnvironmentVariable("GAME_SCENES", Path.Combine(AppContext.BaseDirectory, "Scenes", "Shop"));
+		UseScenes("Shop");
 	}
 
 	static void OpenShop()

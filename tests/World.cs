@@ -56,6 +56,14 @@ public abstract class World : IDisposable
 		foreach (var s in statics) s.Key.SetValue(null, s.Value());
 	}
 
+	/// <summary>Scene files come from the folder of that name under tests/Scenes.</summary>
+	protected static void UseScenes(string folder)
+	{
+		Environment.SetEnvironmentVariable("GAME_SCENES", Path.Combine(AppContext.BaseDirectory, "Scenes", folder));
+	}
+
+	protected static T Find<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
+
 	/// <summary>What the game and the server log while the action runs.</summary>
 	protected static string Logged(Action action)
 	{
