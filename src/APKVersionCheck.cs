@@ -13,6 +13,8 @@ public class APKVersionCheck : MonoBehaviour {
 
 
     void Start() {
+        Localization.InitializeLocalization();
+
         GoogleAnalyticsV3 googleAnalytics = FindObjectOfType<GoogleAnalyticsV3>();
         if(googleAnalytics != null) {
             _CurrentGameVersion = googleAnalytics.bundleVersion;

@@ -170,6 +170,7 @@ public class PlayerDeathHandler : MonoBehaviour
                     PlayerPrefs.SetString("HighScore", tracker.ScorePoints.ToString());
                     CustomPlayerPrefs.SetEntry("HighScore", tracker.ScorePoints.ToString());
                     PlayerPrefs.Save();
+                    CustomPlayerPrefs.Save();
                 }
                 // The score is submitted every time, not only when it beats the high score.
                 Leaderboard.SubmitScore((long)tracker.ScorePoints);

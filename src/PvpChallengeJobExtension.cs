@@ -92,7 +92,7 @@ public class PvpChallengeJobExtension : BaseJobExtension
 	
 	protected override void OnLevelLoaded (int Level)
 	{
-		_JobRef.JobOwner.TakeJob(_JobRef, 0);
+		_JobRef.JobOwner.TakeJob(_JobRef, -1);
 		//Subscribe to destroy events
 		PlayerDeathHandler deathHandler = FindObjectOfType<PlayerDeathHandler>();
 		if (deathHandler != null)
@@ -143,7 +143,7 @@ public class PvpChallengeJobExtension : BaseJobExtension
 				}
 			}
 			
-			_JobRef.JobOwner.TakeJob(_JobRef, 0);
+			_JobRef.JobOwner.TakeJob(_JobRef, -1);
 			LoadingUtils.LoadLevel(_JobRef.LevelToLoad);
 		});
 	}

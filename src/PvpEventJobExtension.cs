@@ -61,7 +61,7 @@ public class PvpEventJobExtension : BaseJobExtension
 	#region Override
 	protected override void OnLevelLoaded (int Level)
 	{
-		_JobRef.JobOwner.TakeJob(_JobRef, 0);
+		_JobRef.JobOwner.TakeJob(_JobRef, -1);
 		//Subscribe to destroy events
 		PlayerDeathHandler deathHandler = FindObjectOfType<PlayerDeathHandler>();
 		if (deathHandler != null)
@@ -86,7 +86,7 @@ public class PvpEventJobExtension : BaseJobExtension
 			}
 		}
 		
-		_JobRef.JobOwner.TakeJob(_JobRef, 0);
+		_JobRef.JobOwner.TakeJob(_JobRef, -1);
 	}
 
 	protected override string OnGetJobDescription ()

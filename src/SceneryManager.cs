@@ -40,6 +40,13 @@ public class SceneryManager : MonoBehaviour
 			if (root.RootLevelEndPoint.position.z < RemoveBehind)
 			{
 				Destroy(root.gameObject);
+
+				// A passed piece is a cleared wave of the run.
+				SessionTrecker tracker = FindObjectOfType<SessionTrecker>();
+				if (tracker != null)
+				{
+					tracker.ClearedWaveCount++;
+				}
 			}
 		}
 

@@ -25,7 +25,7 @@ public class ShopItemRowGUI : MonoBehaviour
 	public Button			DropdownButton;
 
 	/// <summary>
-	/// Set only by the index overload; the ShopItem overload leaves it unchanged.
+	/// The item the row shows and sells.
 	/// </summary>
 	protected	ShopItem 		_RepresentedItem;
 	private float			_BaseSize;
@@ -54,6 +54,8 @@ public class ShopItemRowGUI : MonoBehaviour
 
 	public void InitializeShopItemRow(ShopItem shopItem)
 	{
+		_RepresentedItem = shopItem;
+
 		if (gameObject.activeInHierarchy)
 		{
 			StartCoroutine(UpdateElements(shopItem));

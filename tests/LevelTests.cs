@@ -241,8 +241,13 @@ public class LevelTests : World
 		Assert.Equal("200", board.text);
 		Assert.False(marker.activeSelf);
 
-		// At fame 21 the multiplier is 3.
-		Object.FindObjectOfType<JobOwnerAccount>().ModFame(11);
+		// Out of the gunner's line, the lurker killed, three pieces of scenery pass: a session multiplier of 1 more.
+		SteerTo(new Vector3(-25f, 0f, -15f));
+		Wait(2.5f);
+		Destructable lurker = Find<Destructable>("lurker");
+		lurker.Damage(lurker.HP);
+		Wait(15f);
+		Assert.Equal("3x", Find<Text>("text").text);
 		Destructable gunner = Find<Destructable>("gunner");
 		gunner.Damage(gunner.HP);
 		Frames(1);
@@ -378,6 +383,7 @@ public class LevelTests : World
 
 		Wait(1.1f);
 		Assert.Equal("400", Find<Text>("score").text);
+		CustomPlayerPrefs.Load();
 		Assert.Equal("400", CustomPlayerPrefs.GetString("HighScore", ""));
 		Wait(2f);
 		Assert.Null(GameObject.Find("player"));

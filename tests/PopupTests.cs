@@ -24,7 +24,6 @@ public class PopupTests : World
 	[Fact]
 	public void AnOutdatedGameIsToldSoInANotification()
 	{
-		Localization.InitializeLocalization();
 		Wait(1);   // the check at the start has found the game up to date
 		Assert.Null(Object.FindObjectOfType<PopupGUI>());
 		Object.FindObjectOfType<GoogleAnalyticsV3>().bundleVersion = "1.0";

@@ -123,6 +123,8 @@ public class PvpTests : World
 		Object.FindObjectOfType<ChallengeInfoRowGUI>().GetComponent<Button>().Press();
 		Assert.Equal("Sorry, Ben is the winner. Better luck next time.", Popup().MessageText.text);
 		Assert.Equal(450, Credits);
+		// The challenge was played with the board's slots free, and is not restored as a job of the list.
+		Assert.Null(Object.FindObjectOfType<JobOwnerAccount>().GetActiveJob(0));
 	}
 
 	[Fact]

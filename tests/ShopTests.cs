@@ -190,7 +190,7 @@ public class ShopTests : World
 		OpenShop();
 		var account = Object.FindObjectOfType<CurrencyOwnerAccount>();
 		var row = Object.FindObjectOfType<ShopItemRowGUI>();
-		row.InitializeShopItemRow(0);
+		row.InitializeShopItemRow(ShopItemPrefabList.GetShopItemPrefab(0));
 		Frames(2);
 		Assert.Equal("100", row.PurchaseButton.GetComponentInChildren<Text>().text);
 		Assert.False(row.PurchaseButton.interactable);
