@@ -83,7 +83,10 @@ public class HoloBoardHandler : MonoBehaviour {
     IEnumerator AutoSwitchTimer()
     {
         // As in Start, a switch time of 0 or less means no automatic switching.
-        if (AutomaticSwitchTime <= 0) yield break;
+        if (AutomaticSwitchTime <= 0)
+        {
+            yield break;
+        }
         while(enabled)
         {
             float time = 0;
