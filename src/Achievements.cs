@@ -1,4 +1,6 @@
-// The ids of the game's achievements, as the achievement calls take them.
+/// <summary>
+/// The ids of the game's achievements, as the achievement calls take them.
+/// </summary>
 public static class Achievements
 {
 	public const string ACHIEVEMENT_ARSENAL_ID = "achievement_arsenal";

@@ -1,12 +1,14 @@
-// The game's own save: a static key/value store of ints, floats, strings and flags, kept in the file
-// CustomPlayerPrefs.json under the data folder. SetEntry changes the store in memory, Save writes the
-// file and Load reads it back (as after a cloud sign-in).
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text.Json;
 using UnityEngine;
 
+/// <summary>
+/// The game's own save: a static key/value store of ints, floats, strings and flags, kept in a JSON
+/// file under the data folder. SetEntry changes only the store in memory until Save writes the file;
+/// Load reads it back (as after a cloud sign-in).
+/// </summary>
 public static class CustomPlayerPrefs
 {
 	const string FileName = "CustomPlayerPrefs.json";

@@ -1,10 +1,12 @@
-// The job window's e-mail part for the job that reports its score by e-mail (DalbeMexJobExtension): while
-// such a job is held the window asks for the player's e-mail and hands it to the job; when the player's
-// run ends the job sends the e-mail and the score to the game's server.
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
 
+/// <summary>
+/// The job window's e-mail part for the job that reports its score by e-mail (DalbeMexJobExtension):
+/// while such a job is held the window asks for the player's e-mail and hands it to the job; when the
+/// player's run ends the job sends the e-mail and the score to the game's server.
+/// </summary>
 [AddComponentMenu("Scripts/GUI/Job/DalbeMex Job Window GUI")]
 public class DalbeMexJobWindowGUI : MonoBehaviour
 {

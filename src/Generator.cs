@@ -1,7 +1,9 @@
-// The game's level content generator: a component on a level piece (or a decoration) that builds the
-// piece's content when asked.
 using UnityEngine;
 
+/// <summary>
+/// The game's level content generator: a component on a level piece (or a decoration) that builds the
+/// piece's content when asked.
+/// </summary>
 public abstract class Generator : MonoBehaviour
 {
 	/// <summary>

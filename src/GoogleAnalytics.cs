@@ -1,9 +1,11 @@
-// The game's analytics wrapper: static calls that hand each hit to the analytics plugin's
-// GoogleAnalyticsV3 object in the scene (nothing is sent while there is none).
 using UnityEngine;
 
 namespace GoogleAnalyticsHandler
 {
+	/// <summary>
+	/// The game's analytics wrapper: hands each hit to the analytics plugin's GoogleAnalyticsV3 object
+	/// in the scene (nothing is sent while there is none).
+	/// </summary>
 	public static class GoogleAnalytics
 	{
 		public static void LogEvent(EventHitBuilder Builder)

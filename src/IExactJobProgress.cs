@@ -1,8 +1,9 @@
-// A job extension that reports its exact progress: the value, the target and the star steps, with an
-// event raised when the progress changes, and an override of steps and target (as for PvP).
-
 public delegate void OnJobStatusChangedEventHander(IExactJobProgress JobProgress);
 
+/// <summary>
+/// A job extension that reports its exact progress (the value, the target and the star steps) and
+/// raises OnJobStatusChanged when it changes; SetSteps overrides the steps and target (as for PvP).
+/// </summary>
 public interface IExactJobProgress
 {
 	event OnJobStatusChangedEventHander OnJobStatusChanged;

@@ -1,4 +1,6 @@
-// How a job combines the star rewards of its extensions.
+/// <summary>
+/// How a job combines the star rewards of its extensions.
+/// </summary>
 public enum JobExtensionRewardRelation
 {
 	LOWEST,

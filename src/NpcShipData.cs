@@ -1,7 +1,9 @@
-// What an enemy ship is (its name and the id of its localized name). When the ship's Destructable is
-// destroyed it tells every job, whose kill goals count it in OnShipDestructed.
 using UnityEngine;
 
+/// <summary>
+/// What an enemy ship is (its name and the id of its localized name). When the ship's Destructable is
+/// destroyed it tells every job, whose kill goals count it in OnShipDestructed.
+/// </summary>
 [RequireComponent(typeof(Destructable))]
 [AddComponentMenu("Scripts/Enemy Controller/Npc Ship Data")]
 public class NpcShipData : MonoBehaviour

@@ -1,4 +1,6 @@
-// How the player steers the ship; DIRECT is 0, which PlayerControlModeSwitcher relies on.
+/// <summary>
+/// How the player steers the ship; DIRECT is 0, which PlayerControlModeSwitcher relies on.
+/// </summary>
 public enum PlayerControlModes
 {
 	DIRECT,

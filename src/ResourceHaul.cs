@@ -1,8 +1,10 @@
-// The resources one owner carries, per type, each within its capacity; a type whose capacity was never
-// set holds any amount.
 using System.Collections.Generic;
 using UnityEngine;
 
+/// <summary>
+/// The resources one owner carries, per type, each within its capacity; a type whose capacity was never
+/// set holds any amount.
+/// </summary>
 public class ResourceHaul
 {
 	private Dictionary<ResourceTypes, int> _Resources = new Dictionary<ResourceTypes, int>();

@@ -1,11 +1,12 @@
-// The price and purchase of a full resource load before a mission: filling every resource of the
-// storage up to its capacity costs one credit a missing unit. A bought load is the "ResourceFillAmount"
-// entry, which the resource storage turns into full stock and hands to the ship's haul when the next
-// level loads (and then clears).
 using UnityEngine;
 using System;
 using Soomla.Store;
 
+/// <summary>
+/// The price and purchase of a full resource load before a mission. A bought load is the
+/// "ResourceFillAmount" entry, which the resource storage turns into full stock and hands to the ship's
+/// haul when the next level loads (and then clears).
+/// </summary>
 public static class ResourceLoaderUtils
 {
 	public const int CREDITS_PER_RESOURCE = 1;

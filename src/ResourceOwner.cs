@@ -1,11 +1,13 @@
-// The resources a ship carries during a run: weapons pay their shots from it, hits on it add what the
-// weapon produces, resource pickups add their packet, and on its destruction it drops what it holds as
-// pickups.
 using UnityEngine;
 
 public delegate void ResourcePickupEventHandler(ResourceOwner Picker, ResourcePickup Pickup);
 public delegate void ResourceLostEventHandler(ResourceOwner Loser);
 
+/// <summary>
+/// The resources a ship carries during a run: weapons pay their shots from it, hits on it add what the
+/// weapon produces, resource pickups add their packet, and on its destruction it can drop what it holds
+/// as pickups.
+/// </summary>
 [AddComponentMenu("Scripts/Resources/Resource Owner")]
 public class ResourceOwner : MonoBehaviour
 {

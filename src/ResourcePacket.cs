@@ -1,4 +1,6 @@
-// An amount of one resource: what a weapon shot costs, what a hit produces, what a pickup carries.
+/// <summary>
+/// An amount of one resource: what a weapon shot costs, what a hit produces, what a pickup carries.
+/// </summary>
 [System.Serializable]
 public class ResourcePacket
 {

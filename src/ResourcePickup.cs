@@ -1,6 +1,8 @@
-// A resource packet floating in a level; the player's ship takes it in on contact.
 using UnityEngine;
 
+/// <summary>
+/// A resource packet floating in a level; the player's ship takes it in on contact.
+/// </summary>
 public class ResourcePickup : Pickup
 {
 	public ResourcePacket Packet;

@@ -1,7 +1,9 @@
-// The game's level piece: the root of a chained piece of scenery, whose end point is where the next piece
-// attaches; generating it builds the content of the generators it holds.
 using UnityEngine;
 
+/// <summary>
+/// The game's level piece: the root of a chained piece of scenery; generating it builds the content of
+/// the generators it holds.
+/// </summary>
 public class RootLevelGenerator : Generator
 {
 	/// <summary>

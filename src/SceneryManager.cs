@@ -1,7 +1,9 @@
-// The game's level scroller: slides the level's chained pieces (its children) by SlideSpeed, drops the
-// pieces that have passed and attaches new ones at the last piece's end point to keep the chain going.
 using UnityEngine;
 
+/// <summary>
+/// The game's level scroller: slides the level's chained pieces (its children), drops the pieces that
+/// have passed and attaches new ones at the last piece's end point to keep the chain going.
+/// </summary>
 public class SceneryManager : MonoBehaviour
 {
 	/// <summary>

@@ -1,12 +1,14 @@
-// The score of one run, kept on the player's ship: the points, the best score so far (the "HighScore"
-// entry that the death handler writes), the session multiplier that grows with the cleared waves, and
-// the lifetime multiplier that grows with fame.
 using UnityEngine;
 using System;
 
 public delegate void ScoreChangedEventHandler();
 public delegate void MultiplierChangedEventHandler();
 
+/// <summary>
+/// The score of one run, kept on the player's ship: the points, the best score so far (the "HighScore"
+/// entry that the death handler writes), the session multiplier that grows with the cleared waves, and
+/// the lifetime multiplier that grows with fame.
+/// </summary>
 [AddComponentMenu("Scripts/Game Session/Session Tracker")]
 public class SessionTrecker : MonoBehaviour
 {

@@ -1,7 +1,9 @@
-// One ship of the game: its store item id and name, the models shown in the hangar and flown in a level,
-// its perk, and the levels and weapons it starts with. Held by the ship prefab list.
 using UnityEngine;
 
+/// <summary>
+/// One ship of the game: its store item id and name, the models shown in the hangar and flown in a
+/// level, its perk, and the levels and weapons it starts with. Held by the ship prefab list.
+/// </summary>
 [AddComponentMenu("Scripts/Ships/Ship")]
 public class Ship : MonoBehaviour
 {

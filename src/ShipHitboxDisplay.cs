@@ -1,7 +1,9 @@
-// Shows a ship model's hitbox while enabled: the hitbox object (a child sized like the ship's collider in
-// a level) is active exactly while this behaviour is enabled.
 using UnityEngine;
 
+/// <summary>
+/// Shows a ship model's hitbox (a child sized like the ship's collider in a level) while this behaviour
+/// is enabled.
+/// </summary>
 [AddComponentMenu("Scripts/Ships/Ship Hitbox Display")]
 public class ShipHitboxDisplay : MonoBehaviour
 {

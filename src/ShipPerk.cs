@@ -1,5 +1,3 @@
-// A ship's perk: passive boosts given to the player's ship when a level starts, with the text that
-// names it (a text id with one variable, the amount of the first boost).
 using UnityEngine;
 
 /// <summary>
@@ -42,6 +40,10 @@ public class ShipPerkBoost
 	}
 }
 
+/// <summary>
+/// A ship's perk: passive boosts given to the player's ship when a level starts, with the text that
+/// names it (a text id with one variable, the amount of the first boost).
+/// </summary>
 [AddComponentMenu("Scripts/Ships/Ship Perk")]
 public class ShipPerk : MonoBehaviour
 {

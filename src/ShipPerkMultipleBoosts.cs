@@ -1,6 +1,8 @@
-// A ship perk of several boosts, named by a description written out in full rather than by a text id.
 using UnityEngine;
 
+/// <summary>
+/// A ship perk of several boosts, named by a description written out in full rather than by a text id.
+/// </summary>
 [AddComponentMenu("Scripts/Ships/Ship Perk Multiple Boosts")]
 public class ShipPerkMultipleBoosts : ShipPerk
 {

@@ -1,9 +1,8 @@
-// The list of every ship prefab, loaded from Resources like the other prefab lists; a scene that shows
-// ships also holds one, found by its PrefabList.
 using UnityEngine;
 
 /// <summary>
-/// This class is used to get and store the ship prefab list
+/// The list of every ship prefab, loaded from Resources like the other prefab lists; a scene that shows
+/// ships also holds one, found by its PrefabList.
 /// </summary>
 [AddComponentMenu("Scripts/Ships/Ship Prefab List")]
 public class ShipPrefabList : BasePrefabList<Ship>

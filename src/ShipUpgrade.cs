@@ -1,6 +1,8 @@
-// The upgrades one owned ship has had: its manoeuvrability and magnet levels and a level per weapon.
 using System.Collections.Generic;
 
+/// <summary>
+/// The upgrades one owned ship has had: its manoeuvrability and magnet levels and a level per weapon.
+/// </summary>
 public class ShipUpgrade
 {
 	private int _ShipID;

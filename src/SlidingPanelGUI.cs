@@ -1,8 +1,10 @@
-// The game's sliding panel: moves its panel one panel width (or height) toward an edge. Sliding out
-// ends with the panel destroyed; sliding in ends where the caller's offset is made good.
 using UnityEngine;
 using System.Collections;
 
+/// <summary>
+/// The game's sliding panel: moves its panel one panel width (or height) toward an edge. Sliding out
+/// ends with the panel destroyed; sliding in ends where the caller's offset is made good.
+/// </summary>
 [AddComponentMenu("Scripts/GUI/Sliding Panel GUI")]
 public class SlidingPanelGUI : MonoBehaviour
 {

@@ -1,4 +1,6 @@
-// How the stage finisher ship leaves the level.
+/// <summary>
+/// How the stage finisher ship leaves the level.
+/// </summary>
 public enum StageFinisherLeaveType
 {
 	Normal,

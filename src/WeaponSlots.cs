@@ -1,4 +1,6 @@
-// The two weapon slots of the player's ship.
+/// <summary>
+/// The two weapon slots of the player's ship.
+/// </summary>
 public enum WeaponSlots
 {
 	PRIMARY,
