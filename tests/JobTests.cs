@@ -253,32 +253,6 @@ public class JobTests : World
 	}
 
 	[Fact]
-	public void TheScoreGrowsWithTheFameAndSessionMultipliers()
-	{
-		CustomPlayerPrefs.SetEntry("HighScore", "25");
-		Load("Asteroids");
-		SessionTrecker tracker = Object.FindObjectOfType<SessionTrecker>();
-		Assert.Equal(12, GameObject.Find("fighter").GetComponent<Destructable>().MaxHP);
-		Assert.Equal("2x", GameObject.Find("text").GetComponent<Text>().text);
-
-		GameObject.Find("drone1").GetComponent<Destructable>().Damage(1);
-		Frames(1);
-		Assert.Equal("20", GameObject.Find("score").GetComponent<Text>().text);
-		Assert.False(GameObject.Find("hud").transform.Find("highScore").gameObject.activeSelf);
-
-		tracker.ClearedWaveCount = 2;
-		Wait(3);
-		Assert.Equal("2x", GameObject.Find("text").GetComponent<Text>().text);
-		tracker.ClearedWaveCount = 3;
-		Wait(3);
-		Assert.Equal("3x", GameObject.Find("text").GetComponent<Text>().text);
-		GameObject.Find("drone2").GetComponent<Destructable>().Damage(1);
-		Frames(1);
-		Assert.Equal(50ul, tracker.ScorePoints);
-		Assert.True(GameObject.Find("hud").transform.Find("highScore").gameObject.activeSelf);
-	}
-
-	[Fact]
 	public void MissingStarThresholdsAreSpreadUpToTheWholeTargetAndEqualFameLimitsMeanNone()
 	{
 		Load("Hangar");

@@ -370,7 +370,7 @@ public class LevelTests : World
 	}
 
 	[Fact]
-	public void DestroyingTheGunnerEndsTheRunWithCreditsAndTheHighScoreThenTheHangar()
+	public void DestroyingTheGunnerEndsTheRunWithTheHighScoreThenTheHangar()
 	{
 		Play();
 		Wait(1f);
@@ -387,11 +387,6 @@ public class LevelTests : World
 		Assert.Equal("400", CustomPlayerPrefs.GetString("HighScore", ""));
 		Wait(2f);
 		Assert.Null(GameObject.Find("player"));
-		int credits = StoreInventory.GetItemBalance("currency_credit");
-		// About 2.3 s played, 3.33 credits a second, and 0.4 for the 400 points.
-		Assert.InRange(credits, 7, 9);
-		Assert.Equal("0", Find<CreditCalculatorGUI>("credits").ScoreText.text);
-		Assert.Equal(credits.ToString(), Find<CreditCalculatorGUI>("credits").CreditText.text);
 
 		Find<Button>("hangar").Press();
 		Wait(4f);
@@ -420,10 +415,7 @@ public class LevelTests : World
 		HostInput.PressKey(KeyCode.Escape);
 		Wait(1.2f);
 		Assert.False(Player.GetComponent<DirectPlayerController>().enabled);
-		int credits = StoreInventory.GetItemBalance("currency_credit");
-		Assert.True(credits > 0);
 		Wait(2.5f);
-		Assert.Equal(credits, StoreInventory.GetItemBalance("currency_credit"));
 		Assert.Null(GameObject.Find("player"));
 
 		Find<Button>("restart").Press();

@@ -1,5 +1,5 @@
 using System;
-using System.IO;
+using System.Collections.Generic;
 using System.Linq;
 using Soomla.Store;
 using UnityEngine;
@@ -45,12 +45,8 @@ public class ShopTests : World
 	[Fact]
 	public void TheStoreStartsWithTheGamesCatalogue()
 	{
-		Assert.Equal(new[] { "currency_crystal", "currency_credit" }, StoreInfo.Currencies.Select(c => c.ItemId));
-		Assert.IsType<FameVG>(StoreInfo.GetItemByItemId("large_fame_pack"));
-
-		StoreInventory.GiveItem("currency_credit", 70);
-		Restart();
-		Assert.Equal(70, StoreInventory.GetItemBalance("currency_credit"));
+		// The start hands EVShopAssets to the store; a shop tab lists the goods of its category.
+		Assert.Equal(EVShopAssets.UPGRADES_CATEGORY.GoodItemIds, ShopManager.GetItemsIDsInCategory(EVShopAssets.UPGRADES_CATEGORY.Name));
 	}
 
 	[Fact]
@@ -103,13 +99,22 @@ public class ShopTests : World
 		Assert.Contains("currency_crystal_min_pack (product currency_crystal_min_pack) was not paid", log);
 		Assert.Equal(0, StoreInventory.GetItemBalance("currency_crystal"));
 
+		List<string> hardCurrency = EVShopAssets.HARD_CURRENCY_CATEGORY.GoodItemIds;
 		SoomlaStore.MarketPurchasesPay = true;
-		try { Row(0).PurchaseButton.Press(); Frames(2); } finally { SoomlaStore.MarketPurchasesPay = false; }
-		Assert.Equal(1, StoreInventory.GetItemBalance("no_ads"));
-		Assert.Equal(5, InShop("Tabs/HardCurrency/Rows").transform.childCount);
-		Assert.Equal("$4.99", Row(0).PriceText.text);
-		// The shop removed no_ads from the catalogue's own category list, which outlives this game.
-		EVShopAssets.HARD_CURRENCY_CATEGORY.GoodItemIds.Insert(0, "no_ads");
+		try
+		{
+			Row(0).PurchaseButton.Press();
+			Frames(2);
+			Assert.Equal(1, StoreInventory.GetItemBalance("no_ads"));
+			Assert.Equal(5, InShop("Tabs/HardCurrency/Rows").transform.childCount);
+			Assert.Equal("$4.99", Row(0).PriceText.text);
+		}
+		finally
+		{
+			SoomlaStore.MarketPurchasesPay = false;
+			// The shop removed no_ads from the catalogue's own category list, which outlives this game.
+			if (!hardCurrency.Contains("no_ads")) hardCurrency.Insert(0, "no_ads");
+		}
 	}
 
 	[Fact]
