@@ -15,7 +15,7 @@ namespace Host
 	public static class Program
 	{
 		/// <summary>Scene names by build index.</summary>
-		public static readonly string[] Scenes = { "Landing", "Hangar", "Shop", "Tutorial", "Credits", "Asteroids", "Waterworld", "Metropolis", "Splash" };
+		public static readonly string[] Scenes = { "Landing", "Hangar", "Shop", "Tutorial", "Credits", "Asteroids", "Waterworld", "Metropolis", "Splash", "LevelTest" };
 
 		public static int Main(string[] args)
 		{

@@ -27,5 +27,6 @@ public class RegistrationTests : World
 
 		Assert.Matches(@"Parsed user id: \d+", log.ToString());
 		Assert.Equal("Start", form.StartButtonText.text);
+		Assert.Equal("LevelTest", Application.loadedLevelName);
 	}
 }
