@@ -83,6 +83,7 @@ public class PvpTests : World
 		Press("Invite");
 		Press("Survival");
 		GameObject.Find(bet).GetComponent<Toggle>().Press();
+		Assert.Equal((500 * int.Parse(bet.Substring(3)) / 100).ToString(), Object.FindObjectOfType<SendChallengeFormGUI>().BetRewardHolder.GetComponentInChildren<Text>().text);
 		Press("Challenge");
 		Assert.Equal("Metropolis", Application.loadedLevelName);
 		Survive(seconds);

@@ -83,7 +83,7 @@ namespace UnityEngine.UI
 
 	public partial class Toggle : Selectable
 	{
-		/// <summary>Turning a toggle on turns the other active toggles of the same group off.</summary>
+		/// <summary>Turning a toggle on first turns the other active toggles of the same group off (raising their events), then raises its own.</summary>
 		public ToggleGroup group;
 		[SerializeField] bool m_IsOn;
 
@@ -94,10 +94,10 @@ namespace UnityEngine.UI
 			{
 				bool changed = m_IsOn != value;
 				m_IsOn = value;
-				if (changed) m_OnValueChanged.Invoke(value);
 				if (value && group != null)
 					foreach (Toggle other in FindObjectsOfType<Toggle>())
-						if (other != this && other.group == group) other.m_IsOn = false;
+						if (other != this && other.group == group) other.isOn = false;
+				if (changed) m_OnValueChanged.Invoke(value);
 			}
 		}
 
