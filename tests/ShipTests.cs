@@ -146,7 +146,7 @@ public class ShipTests : World
 		StoreInventory.GiveItem("currency_credit", 400);
 		StoreInventory.GiveItem("drop_magnet", 1);
 		Load("Hangar");
-		Object.FindObjectOfType<HangarInspectGUI>().OnToggleInfoPanelButtonClicked(0);
+		Find<Button>("Info").Press();
 		Frames(3);
 		ShipUpgradeRowGUI[] rows = Object.FindObjectsOfType<ShipUpgradeRowGUI>();
 		Assert.Equal(8, rows.Length);

@@ -1,10 +1,11 @@
 // Stand-in for the game engine's UnityEvent (UnityEngine.Events): listeners added from code and called
 // in order by Invoke. Listeners live only at run time: a copy made by Instantiate starts with none.
 // Calls wired in a prefab file (m_PersistentCalls: a target object and the name of its method, without
-// arguments or with one string or object argument) are kept with the event, copied by Instantiate, and
-// called first.
+// arguments or with one string, int, float, bool or object argument) are kept with the event, copied by
+// Instantiate, and called first.
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 
 namespace UnityEngine.Events
 {
@@ -30,8 +31,8 @@ namespace UnityEngine.Events
 	}
 
 	/// <summary>
-	/// A call wired to an event in a prefab file: a method on an object, given the string argument or
-	/// the object argument when there is one.
+	/// A call wired to an event in a prefab file: a method on an object, given the object argument or
+	/// the argument converted to the method's int, float, bool or string parameter when there is one.
 	/// </summary>
 	[Serializable]
 	public class PersistentCall
@@ -45,7 +46,10 @@ namespace UnityEngine.Events
 		{
 			object given = objectArgument != null ? objectArgument : (object)argument;
 			Type[] parameters = given == null ? Type.EmptyTypes : new[] { given.GetType() };
-			target.GetType().GetMethod(methodName, parameters).Invoke(target, given == null ? null : new[] { given });
+			MethodInfo method = target.GetType().GetMethod(methodName, parameters)
+				?? Array.Find(target.GetType().GetMethods(), m => m.Name == methodName && m.GetParameters().Length == 1);
+			if (given is string) given = Convert.ChangeType(given, method.GetParameters()[0].ParameterType, System.Globalization.CultureInfo.InvariantCulture);
+			method.Invoke(target, given == null ? null : new[] { given });
 		}
 	}
 }
