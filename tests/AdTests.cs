@@ -99,12 +99,13 @@ public class AdTests : World
 	}
 
 	[Fact]
-	public void WithoutTheExpansionFileTheDownloadIsTriedAndItsFailureReported()
+	public void WithoutTheExpansionFileItIsDownloadedTheRestartNoteShownAndTheNextSceneLoaded()
 	{
-		string log = Logged(() => { Load("Splash"); Wait(2); });
+		string log = Logged(() => { Load("Splash"); Wait(1.3f); });
 		Assert.Contains("GET /obb/main.27.", log);
-		Assert.Contains("[OBB] Error in download: 404", log);
-		Assert.True(GameObject.Find("download").activeSelf);
-		Assert.Equal("Splash", Application.loadedLevelName);
+		Assert.Single(Directory.GetFiles(Path.Combine(DataDir, "obb"), "main.27.*.obb"));
+		Assert.True(GameObject.Find("updatePopup").activeSelf);
+		Wait(1);
+		Assert.Equal("Hangar", Application.loadedLevelName);
 	}
 }

@@ -55,6 +55,8 @@ namespace GameServer
 
             if (p.EndsWith("/game_api/api.php")) return Register(f);
             if (p.EndsWith("/localization/localization.php")) return service == "GET_LOCALIZATION" ? "NOT_AVAILABLE" : null;
+            // SplashScreenGUI's expansion-file download: a blank placeholder.
+            if (p.StartsWith("/obb/") && p.EndsWith(".obb")) return "";
 
             string last = p.Substring(p.LastIndexOf('/') + 1);
             switch (last)
