@@ -7,6 +7,7 @@ public class BootTests : World
 	[Fact]
 	public void LandingLoadsTheHangarBehindTheLoadingScreen()
 	{
+		Localization.InitializeLocalization();
 		Wait(2.9f);
 		Assert.Equal("Landing", Application.loadedLevelName);
 		Wait(0.3f);
@@ -14,6 +15,7 @@ public class BootTests : World
 		var screen = Object.FindObjectOfType<LoadingScreenGUI>();
 		Assert.Equal(0f, Time.timeScale);
 		Assert.True(screen.CloseButton.interactable);
+		Assert.Matches("^216 21[78]$", screen.ProtipText.TextComponent.text);
 
 		screen.CloseButton.Press();
 		Frames(1);
