@@ -7,7 +7,6 @@ public class BootTests : World
 	[Fact]
 	public void LandingLoadsTheHangarBehindTheLoadingScreen()
 	{
-		Localization.InitializeLocalization();
 		Wait(2.9f);
 		Assert.Equal("Landing", Application.loadedLevelName);
 		Wait(0.3f);
