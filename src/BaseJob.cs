@@ -50,7 +50,7 @@ public class BaseJob : MonoBehaviour
         if (ExtensionRewardRelation == JobExtensionRewardRelation.LOWEST)
         {
             // LOWEST starts one above the maximum so that any extension lowers it; with no rated
-            // extensions the result stays at Maximum+1.
+            // extensions it is set back to 0 below.
             _CurrentCompletion.CurrentStars                 = MaximumObtainableStars + 1;
         }
 
@@ -88,6 +88,11 @@ public class BaseJob : MonoBehaviour
             }
         }
         
+        if (_CurrentCompletion.CurrentStars > MaximumObtainableStars && ExtensionRewardRelation == JobExtensionRewardRelation.LOWEST)
+        {
+            _CurrentCompletion.CurrentStars                 = 0;
+        }
+
         if (averageDivider > 0)
         {
             // AVERAGE rounds, for example 3 and 2 stars give 2.5, which Mathf.RoundToInt turns

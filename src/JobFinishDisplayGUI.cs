@@ -134,7 +134,7 @@ public class JobFinishDisplayGUI : MonoBehaviour
 						yield return new WaitForEndOfFrame();
 					}
 				}
-
+				ProgressBar.fillAmount = progress;
 			}
 
 			yield return new WaitForSeconds(1/movementSpeed);

@@ -79,13 +79,21 @@ public class JobOwnerAccount : MonoBehaviour {
             if (_ActiveJobs[loopCount] != null)
             {
                 // Each job is written twice, once to PlayerPrefs and once to CustomPlayerPrefs.
-                // Loading reads only CustomPlayerPrefs. Empty slots are skipped, so their old keys
-                // are left as they were.
+                // Loading reads only CustomPlayerPrefs. The keys of empty slots are deleted, so a
+                // finished or removed job is not restored.
                 PlayerPrefs.SetInt("Job_" + loopCount + "_ID", _ActiveJobIDs[loopCount]);
                 CustomPlayerPrefs.SetEntry("Job_" + loopCount + "_ID", _ActiveJobIDs[loopCount]);
 
                 PlayerPrefs.SetString("Job_" + loopCount, _ActiveJobs[loopCount].SaveJobToString());
                 CustomPlayerPrefs.SetEntry("Job_" + loopCount, _ActiveJobs[loopCount].SaveJobToString());
+            }
+            else
+            {
+                PlayerPrefs.DeleteKey("Job_" + loopCount + "_ID");
+                CustomPlayerPrefs.DeleteKey("Job_" + loopCount + "_ID");
+
+                PlayerPrefs.DeleteKey("Job_" + loopCount);
+                CustomPlayerPrefs.DeleteKey("Job_" + loopCount);
             }
         }
         PlayerPrefs.Save();
@@ -235,8 +243,8 @@ public class JobOwnerAccount : MonoBehaviour {
                     Soomla.Store.StoreInventory.GiveItem(CurrencyReward.RewardType, CurrencyReward.CurrencyReward);
                 }
 
-                // The slot is cleared before SaveJobs runs. Because SaveJobs skips null slots, the
-                // finished job's stored keys are not overwritten here.
+                // The slot is cleared before SaveJobs runs, which deletes the finished job's stored
+                // keys.
                 _ActiveJobs[loopCount] = null;
                 Destroy(ActiveJob.gameObject);
 

@@ -50,6 +50,11 @@ public class JobSelectionGUI : MonoBehaviour
     private static Dictionary<int, int> _CurrentJobIDs = new Dictionary<int, int>();
     #endregion
 
+    void OnDestroy()
+    {
+        StoreEvents.OnCurrencyBalanceChanged -= onCurrencyBalanceChanged;
+    }
+
     // Initialize job selection screen
     public void InitializeJobSelection()
     {

@@ -66,6 +66,8 @@ public class ObjectSpawnerJobExtension : BaseJobExtension, ISaveableJob
 			_SpawnedObjects = 0;
 			if (_IsFirstSession)
 			{ StartCoroutine("CheckCurrentStars"); }
+			else
+			{ StartCoroutine("ObjectSpawnTimer"); }
 		}
 	}
     #endregion

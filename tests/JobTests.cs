@@ -227,6 +227,12 @@ public class JobTests : World
 		Wait(7.5f);
 		Assert.Equal(1, job.GetComponent<SurvivalJobExtension>().GetStarReward());
 		Assert.NotNull(GameObject.Find("bonusTarget(Clone)"));
+
+		Load("Hangar");
+		Owner.TakeJob(job, 7);
+		Load("Asteroids");
+		Wait(10.5f);
+		Assert.NotNull(GameObject.Find("bonusTarget(Clone)"));
 	}
 
 	[Fact]
@@ -245,6 +251,9 @@ public class JobTests : World
 		string log = Logged(() => { GameObject.Find("player").GetComponent<Destructable>().Damage(1); Wait(0.5f); });
 		Assert.Contains("Service=DALBEMEX_SCORE", log);
 		Assert.Contains("DalbeMex score 20 for pilot@example.org: OK", log);
+		Load("Hangar");
+		Assert.Null(Owner.GetActiveJob(0));
+		Restart();
 		Load("Hangar");
 		Assert.Null(Owner.GetActiveJob(0));
 		Press("JobsButton");
