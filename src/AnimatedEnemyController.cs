@@ -60,7 +60,7 @@ public class AnimatedEnemyController : MonoBehaviour
         print("Animated Weapon use");
         if (WeaponUserRef != null)
         {
-            WeaponUserRef.UseWeaponSlot(WeaponSlots.PRIMARY);
+            WeaponUserRef.UseWeaponSlot(slot);
         }
     }
 

@@ -18,7 +18,7 @@ public class DecorationGenerator : Generator {
 
         if (HadBoxCollider)
         {
-            Destroy(gameObject.GetComponent<BoxCollider>());
+            DestroyImmediate(gameObject.GetComponent<BoxCollider>());
         }
 
         bool HadMeshCollider = (bool)gameObject.GetComponent<MeshCollider>();

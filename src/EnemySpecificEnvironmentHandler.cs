@@ -39,9 +39,9 @@ public class EnemySpecificEnvironmentHandler : MonoBehaviour
 
     void OnDestroy()
     {
-        // Restoring is skipped during level loads, so it only happens when the piece is removed
-        // during play.
-        if (!Application.isLoadingLevel)
+        // Restoring is skipped during level loads, and before the piece was focused (Update saved
+        // the speed and disabled this then), so it only happens after a stop during play.
+        if (!Application.isLoadingLevel && !this.enabled)
         {
             SceneryManager S = FindObjectOfType<SceneryManager>();
 

@@ -144,7 +144,10 @@ public class PlayerDeathHandler : MonoBehaviour
             magnet.gameObject.SetActive(false);
         }
 
-        PlayerAnimator.CrossFade("Escape", 0);
+        if (PlayerAnimator != null)
+        {
+            PlayerAnimator.CrossFade("Escape", 0);
+        }
 
         Destroy(gameObject, 3);
 

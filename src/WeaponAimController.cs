@@ -163,9 +163,9 @@ public class WeaponAimController : MonoBehaviour
                 
                 else
                 {
-                    // Uses the direct parent even when _UseRootInsteadParent is set, and needs
-                    // that parent to exist.
-                    _WeaponTransform.rotation = Quaternion.RotateTowards(_WeaponTransform.rotation, _WeaponTransform.parent.rotation, _RotationSpeed * Time.deltaTime);
+                    // Turns back to the base chosen above: the root or parent, or this object when
+                    // there is no parent.
+                    _WeaponTransform.rotation = Quaternion.RotateTowards(_WeaponTransform.rotation, _ParentTransform.rotation, _RotationSpeed * Time.deltaTime);
                 }
 
                 OnUpdateRotation();

@@ -83,8 +83,8 @@ public class WeaponSwitchGUI : MonoBehaviour
         if(weaponListScroll != null)
         {
             // Row 0 sits at the top, which is normalized position 1. With one weapon the divisor
-            // is zero and the division gives NaN.
-            float targetPercentage = 1 - ((float)(_CurrentItem) / (float)(WeaponUserRef.AvailableWeapons.Count - 1));
+            // is kept at 1, so that row stays at the top.
+            float targetPercentage = 1 - ((float)(_CurrentItem) / (float)Mathf.Max(1, WeaponUserRef.AvailableWeapons.Count - 1));
             while(Mathf.Abs(weaponListScroll.verticalNormalizedPosition - targetPercentage) > 0.001f)
             {                
                     weaponListScroll.verticalNormalizedPosition = Mathf.Lerp(weaponListScroll.verticalNormalizedPosition, 
@@ -126,7 +126,7 @@ public class WeaponSwitchGUI : MonoBehaviour
         ScrollRect weaponListScroll = WeaponListClientArea.parent.GetComponent<ScrollRect>();
         if(weaponListScroll != null)
         {
-            float targetPercentage = 1 - ((float)(_CurrentItem) / (float)(WeaponUserRef.AvailableWeapons.Count - 1));
+            float targetPercentage = 1 - ((float)(_CurrentItem) / (float)Mathf.Max(1, WeaponUserRef.AvailableWeapons.Count - 1));
             weaponListScroll.verticalNormalizedPosition = targetPercentage;
         }
     }

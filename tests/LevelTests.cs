@@ -8,7 +8,8 @@ using Environment = System.Environment;
 
 /// <summary>
 /// Playing a level, in the scene under Scenes/Level: the player's frog (base gun and what else it owns),
-/// a drone ahead, a gunner up right firing at the start point, a lurker waiting for its crater piece,
+/// a drone ahead, a gunner up right firing at the start point, a turret to the right of the start point
+/// (aiming at the ship within 45° of its heading), a lurker waiting for its crater piece,
 /// the scenery, the pause controller and the HUD (score, multiplier, drone icons, weapon list and icons,
 /// pause menu, in-game menu with credits, drone purchase).
 /// </summary>
@@ -298,6 +299,8 @@ public class LevelTests : World
 		// The lurker hides until the crater, put at the end of the first piece, has slid up to the ship's line.
 		DecorationGenerator crater = System.Array.Find(Object.FindObjectsOfType<DecorationGenerator>(), d => d.name == "crater(Clone)");
 		Assert.Equal(2, crater.transform.childCount);
+		// They sit on its mesh (its unit box), not on the larger box collider it has.
+		foreach (Transform rock in crater.transform) Assert.True(new Bounds(crater.transform.position, Vector3.one * 1.01f).Contains(rock.position));
 		Assert.Null(GameObject.Find("lurker"));
 		Wait(3f);
 		GameObject lurker = GameObject.Find("lurker");
@@ -315,6 +318,50 @@ public class LevelTests : World
 		Assert.True(pieces[0] == null);
 		pieces = scenery.GetComponentsInChildren<RootLevelGenerator>();
 		Assert.True(pieces[pieces.Length - 1].RootLevelEndPoint.position.z >= scenery.ChainAhead - 1f);
+	}
+
+	[Fact]
+	public void TheGunnerFiresTheSlotItIsToldToATurretAimsOnceTheShipIsInItsArcAndAGoneLurkerLeavesTheSceneryMoving()
+	{
+		Play();
+		AnimatedEnemyController gunner = Find<AnimatedEnemyController>("gunner");
+		gunner.AutoFire = false;
+		WeaponUser user = gunner.GetComponent<WeaponUser>();
+		user.SecondarySlot = Object.Instantiate(user.PrimarySlot);
+		int secondaryShots = 0;
+		user.SecondarySlot.OnWeaponUsedEventHandler += weapon => secondaryShots++;
+		gunner.UseWeapon(WeaponSlots.SECONDARY);
+		Assert.Equal(1, secondaryShots);
+
+		// The ship a quarter turn to the turret's side is beyond its arc; moved to 30° ahead of it, the turret turns to it.
+		Transform turret = GameObject.Find("turret").transform;
+		Frames(2);
+		turret.position = Player.transform.position + new Vector3(-8.66f, 0f, -15f);
+		Wait(1f);
+		Assert.Equal(30f, turret.eulerAngles.y, 0);
+
+		// The lurker gone before its crater arrives (its handler with it): the scenery keeps sliding past the crater.
+		Object.Destroy(System.Array.Find(Object.FindObjectsOfType<DecorationGenerator>(), d => d.name == "crater(Clone)").GetComponent<EnemySpecificEnvironmentHandler>());
+		Frames(1);
+		Assert.Equal(new Vector3(0f, 0f, -20f), Object.FindObjectOfType<SceneryManager>().SlideSpeed);
+		Wait(2f);
+		Assert.Equal(new Vector3(0f, 0f, -20f), Object.FindObjectOfType<SceneryManager>().SlideSpeed);
+	}
+
+	[Fact]
+	public void AShipWithOneGunAndNoAnimatedModelListsItAtTheTopAndStillEndsItsRun()
+	{
+		Play();
+		Assert.Equal(1f, Find<ScrollRect>("view").verticalNormalizedPosition);
+
+		Object.DestroyImmediate(Player.GetComponentInChildren<Animator>());
+		Wait(1f);
+		HostInput.PressKey(KeyCode.Escape);
+		Wait(1.2f);
+		CustomPlayerPrefs.Load();
+		Assert.Equal("200", CustomPlayerPrefs.GetString("HighScore", ""));
+		Wait(2.5f);
+		Assert.Null(GameObject.Find("player"));
 	}
 
 	[Fact]
