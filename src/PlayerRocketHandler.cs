@@ -44,6 +44,17 @@ public class PlayerRocketHandler : MonoBehaviour
 		StartCoroutine (CheckForTarget ());
 	}
 
+	void OnDestroy()
+	{
+		// A target that outlives the rocket no longer calls its handler.
+		if (_Target != null) {
+			Destructable DestructableComponent = _Target.GetComponentInChildren<Destructable>();
+			if (DestructableComponent != null) {
+				DestructableComponent.OnDestroyed -= OnTargetDestroyed;
+			}
+		}
+	}
+
 	/// <summary>
 	/// Gets the target object
 	/// </summary>
@@ -152,9 +163,8 @@ public class PlayerRocketHandler : MonoBehaviour
 	void OnTargetDestroyed(Destructable Source)
 	{
 		if (_AimController != null) {
-			// Hands the stored target back to the aim controller; its Target setter ignores null,
-			// so a null here changes nothing.
-			_AimController.Target = _Target;
+			// Lets the destroyed target go, so CheckForTarget picks the next one at its next check.
+			_Target = null;
 		}
 	}
 
