@@ -37,6 +37,7 @@ public class HealthBarGUI : MonoBehaviour {
 	{
 		if(this != null)
 		{
+			_Target.OnDamage -= OnTargetDamaged;
 			_Target.OnDestruction -= OnTargetDestroyed;
 			_Target.OnDestroyed -= OnTargetDestroyed;
 

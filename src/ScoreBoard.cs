@@ -35,6 +35,12 @@ public class ScoreBoard : MonoBehaviour
 	
 	}
 
+    void OnDestroy()
+    {
+        if (ScoreSource != null)
+            ScoreSource.OnScoreChanged -= RefreshScore;
+    }
+
     public void RefreshScore()
     {
         ScoreText.text = ScoreSource.ScorePoints.ToString();

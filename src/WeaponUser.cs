@@ -42,11 +42,11 @@ public class WeaponUser : MonoBehaviour
         if (transform.parent != null)
         {
 
-            // Sibling weapons under the parent are added; this object itself is a sibling, so its
-            // own weapon can appear twice.
+            // Sibling weapons under the parent are added; this object itself is skipped, as its own
+            // weapon is already listed.
             foreach (Transform ParentsChildTransform in transform.parent)
             {
-                if (ParentsChildTransform.GetComponent<Weapon>() != null)
+                if (ParentsChildTransform != transform && ParentsChildTransform.GetComponent<Weapon>() != null)
                 {
                     AvailableWeapons.Add(ParentsChildTransform.GetComponent<Weapon>());
                 }
