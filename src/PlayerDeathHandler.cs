@@ -77,6 +77,11 @@ public class PlayerDeathHandler : MonoBehaviour
     private bool Destroyed = false;
 
     /// <summary>
+    /// The run's end has begun: DestroyAfterFire runs once, whatever calls it again
+    /// </summary>
+    private bool Leaving = false;
+
+    /// <summary>
     /// Meghalt a játékos
     /// </summary>
     /// <param name="source"></param>
@@ -118,6 +123,14 @@ public class PlayerDeathHandler : MonoBehaviour
 
     private IEnumerator DestroyAfterFire()
     {
+        // A second Escape, or a purchase dialog ending during an escape, must not pay the credits
+        // and save the score again.
+        if (Leaving)
+        {
+            yield break;
+        }
+        Leaving = true;
+
         if (EscapeSound != null)
         {
             AudioManager.PlaySoundOnTarget(gameObject, gameObject, EscapeSound, false);

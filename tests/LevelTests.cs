@@ -349,7 +349,7 @@ public class LevelTests : World
 	}
 
 	[Fact]
-	public void AShipWithOneGunAndNoAnimatedModelListsItAtTheTopAndStillEndsItsRun()
+	public void AShipWithOneGunAndNoAnimatedModelListsItAtTheTopAndEndsItsRunOnce()
 	{
 		Play();
 		Assert.Equal(1f, Find<ScrollRect>("view").verticalNormalizedPosition);
@@ -357,11 +357,15 @@ public class LevelTests : World
 		Object.DestroyImmediate(Player.GetComponentInChildren<Animator>());
 		Wait(1f);
 		HostInput.PressKey(KeyCode.Escape);
-		Wait(1.2f);
+		Wait(0.5f);
+		// Escape pressed again while the ship leaves changes nothing: the credits shown are those paid.
+		HostInput.PressKey(KeyCode.Escape);
+		Wait(0.7f);
 		CustomPlayerPrefs.Load();
 		Assert.Equal("200", CustomPlayerPrefs.GetString("HighScore", ""));
 		Wait(2.5f);
 		Assert.Null(GameObject.Find("player"));
+		Assert.Equal(Find<Text>("credit").text, StoreInventory.GetItemBalance("currency_credit").ToString());
 	}
 
 	[Fact]
