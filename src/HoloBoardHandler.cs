@@ -12,6 +12,7 @@ public class HoloBoardHandler : MonoBehaviour {
     int _CurrentHoloBoard;
 
     List<HoloBoardHandler> _OtherHandlers;
+    int _TakenSteps;
 
     public RectTransform LightHolder;
 
@@ -57,24 +58,30 @@ public class HoloBoardHandler : MonoBehaviour {
 
     /// <summary>
     /// Steps one more board in the same direction when another handler shows the same index; the
-    /// button handlers restart the timer in that case.
+    /// button handlers restart the timer in that case. When every board is taken, it stops once
+    /// each has been tried.
     /// </summary>
     void CheckIfIndexIsTaken(bool increment)
     {
+        if(_TakenSteps >= HoloBoardHolder.childCount)
+        {
+            return;
+        }
         foreach(HoloBoardHandler otherHandler in _OtherHandlers)
         {
             if(_CurrentHoloBoard == otherHandler._CurrentHoloBoard)
             {
+                // Recursion continues until a free index is found or every board was tried.
+                _TakenSteps++;
                 if(increment)
                 {
-                    // Recursion continues until a free index is found; if every board is taken by
-                    // other handlers this never ends.
                     OnNextButtonPressed();
                 }
                 else
                 {
                     OnPrevButtonPressed();
                 }
+                _TakenSteps--;
                 break;
             }
         }

@@ -31,6 +31,22 @@ public class HangarBoardTests : World
 	}
 
 	[Fact]
+	public void ABoardPressedWhenTheOtherHandlersShowEveryBoardStaysShown()
+	{
+		HoloBoardHandler[] handlers = new HoloBoardHandler[2];
+		for (int i = 0; i < 2; i++)
+		{
+			handlers[i] = new GameObject("Boards" + i).AddComponent<HoloBoardHandler>();
+			handlers[i].HoloBoardHolder = handlers[i].transform;
+			new GameObject("Board" + i).transform.SetParent(handlers[i].transform);
+		}
+		Frames(1);
+		handlers[0].OnNextButtonPressed();
+		handlers[1].OnPrevButtonPressed();
+		Assert.True(Shown("Board0") && Shown("Board1"));
+	}
+
+	[Fact]
 	public void ThePromoShowsInTheHangarUntilItsLinkIsOpened()
 	{
 		PrefabFile.LoadIntoScene(Scene("FocPromo"));
