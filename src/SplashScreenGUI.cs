@@ -133,7 +133,12 @@ public class SplashScreenGUI : MonoBehaviour
         yield return _WWW;
 
         if (_WWW.error != null)
+        {
             print("[OBB] Error in download: " + _WWW.error);
+            // Tries again after a while, so the download goes on once the connection is back.
+            yield return new WaitForSeconds(2.0f);
+            StartCoroutine(FetchOBBFromWelsato());
+        }
         else
         {
             string expPath = GooglePlayDownloader.GetExpansionFilePath();

@@ -108,4 +108,16 @@ public class AdTests : World
 		Wait(1);
 		Assert.Equal("Hangar", Application.loadedLevelName);
 	}
+
+	[Fact]
+	public void AFailedDownloadIsTriedAgainOnceTheServerAnswers()
+	{
+		int port = new Uri(Environment.GetEnvironmentVariable("GAME_SERVER_URL")).Port;
+		GameServer.GameServerHost.Stop();
+		Load("Splash");
+		Wait(2);
+		GameServer.GameServerHost.Start(port);
+		Wait(4);
+		Assert.Equal("Hangar", Application.loadedLevelName);
+	}
 }
