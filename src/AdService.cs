@@ -131,6 +131,8 @@ public class AdService : MonoBehaviour
 
     public void HandleAdFailedToLoad(object sender, System.EventArgs args)
     {
+        // The interstitial will not load, so ShowInterstitial stops waiting for it.
+        StopCoroutine("ShowInterstitial");
         HandleResult(UnityEngine.Advertisements.ShowResult.Failed);
     }
 
@@ -163,7 +165,7 @@ public class AdService : MonoBehaviour
             AdRequest fullscreenRequest = new AdRequest.Builder().Build();
             _interstitial.LoadAd(fullscreenRequest);
 
-            StartCoroutine(ShowInterstitial());
+            StartCoroutine("ShowInterstitial");
         }
         else 
         {
@@ -213,7 +215,7 @@ public class AdService : MonoBehaviour
     /// </summary>
     IEnumerator ShowInterstitial()
     {
-        // Polls every 0.3 seconds with no timeout. If the load fails, this keeps waiting.
+        // Polls every 0.3 seconds with no timeout; a failed load stops it (HandleAdFailedToLoad).
         while (!_interstitial.IsLoaded())
         {
             Debug.Log("-interstitial not yet loaded");
