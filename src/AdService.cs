@@ -158,8 +158,12 @@ public class AdService : MonoBehaviour
         {
             Debug.Log("Show AdMob AD");
 
-            // A new interstitial is created and loaded on every call, so earlier ones are
-            // replaced.
+            // A new interstitial is created and loaded on every call; the earlier one is
+            // destroyed first.
+            if (_interstitial != null)
+            {
+                _interstitial.Destroy();
+            }
             _interstitial = new InterstitialAd("YOUR_ADMOB_INTERSTITIAL_ID");
             InitializeAdMob();
             AdRequest fullscreenRequest = new AdRequest.Builder().Build();

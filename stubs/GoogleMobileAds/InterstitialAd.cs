@@ -1,6 +1,6 @@
 // Stand-in for the mobile ad SDK's interstitial (GoogleMobileAds.Api): nothing is shown; a load request
-// makes the ad loaded, and showing it is logged and reported as closed. Written from what the game's
-// scripts call.
+// makes the ad loaded, showing it is logged and reported as closed, and destroying it is logged. Written
+// from what the game's scripts call.
 using System;
 using UnityEngine;
 
@@ -31,6 +31,13 @@ namespace GoogleMobileAds.Api
 		}
 
 		public bool IsLoaded() { return loaded; }
+
+		/// <summary>Frees the ad: it is no longer loaded.</summary>
+		public void Destroy()
+		{
+			loaded = false;
+			Debug.Log("InterstitialAd.Destroy: " + adUnitId);
+		}
 
 		/// <summary>Logs the ad and reports it closed; an ad that was never loaded fails to load instead.</summary>
 		public void Show()
