@@ -103,7 +103,8 @@ public static class LocalizationUtils
     private static int GetIndexByAmount(int Amount)
     {
         // Returns the plural form column: 0 for 1, 1 for 2 to 4, 2 for 0 and 5 to 20; above 20
-        // only the last digit decides, so 21 gives 0, 23 gives 1 and 25 gives 2.
+        // the last two digits decide while they are 20 or less, else the last digit, so 21 gives 0,
+        // 23 gives 1, 25 gives 2 and 112 gives 2.
         if (Amount == 1)
         {
             return 0;
@@ -122,9 +123,9 @@ public static class LocalizationUtils
                 }
                 else
                 {
-                    // For 30 the last digit is 0, so it gives form 2; negative amounts and values
-                    // such as 111 follow the same last-digit rule.
-                    int LastNumber = Amount % 10;
+                    // For 30 the last digit is 0, so it gives form 2; negative amounts follow the
+                    // same rule.
+                    int LastNumber = Amount % 100 <= 20 ? Amount % 100 : Amount % 10;
                     if (LastNumber != Amount)
                     {
                         return GetIndexByAmount(LastNumber);
