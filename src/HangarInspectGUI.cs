@@ -261,12 +261,12 @@ public class HangarInspectGUI : MonoBehaviour
 
 	/// <summary>
 	/// Wraps the index around rather than clamping it: with 3 ships, 3 becomes 0 and -1 becomes 2.
-	/// Returns false only when no ships are owned. Has the side effect of writing the result back
-	/// to the account.
+	/// Returns false only when there is no account or no ships are owned. Has the side effect of
+	/// writing the result back to the account.
 	/// </summary>
 	private bool CheckShipIndexValidity(int ShipIndex)
 	{
-		if ( _ShipOwnerAccRef.OwnedShipCount == 0 )
+		if ( _ShipOwnerAccRef == null || _ShipOwnerAccRef.OwnedShipCount == 0 )
 		{
 			return false;
 		}
@@ -443,8 +443,8 @@ public class HangarInspectGUI : MonoBehaviour
 
 		if ( _ShouldCloseDropdown )
 		{
-			// Restores the perk panel that was hidden while the list was open.
-			PerkHolder.gameObject.SetActive(true && shipPrefab.Perk != null);
+			// Restores the perk panel hidden while the list was open, by SetInspectedShip's check.
+			PerkHolder.gameObject.SetActive(shipPrefab.Perk != null && !string.IsNullOrEmpty(shipPrefab.Perk.Name));
 			_ShouldCloseDropdown = !_ShouldCloseDropdown;
 			//Rolling up
 			while ( ShipListHolder.sizeDelta.y > MenuRollSpeed/5.0f )
