@@ -42,8 +42,9 @@ public class ShipTests : World
 	}
 
 	[Fact]
-	public void AShipArrowRefusedWithNoShipsLeavesTheIndexWhereItWas()
+	public void AShipArrowRefusedWithNoShipsOrTheGeneratorFocusedLeavesTheIndexWhereItWas()
 	{
+		StoreInventory.GiveItem("res_generator_red", 1);
 		Load("Hangar");
 		Press("Next");
 		StoreInventory.GiveItem("ship_frog", 1);
@@ -52,6 +53,14 @@ public class ShipTests : World
 
 		Press("Next");
 		Assert.Equal("48", GameObject.Find("CurrentShip").GetComponentInChildren<Text>().text);
+
+		Host.Program.Run("touch 640 360");
+		Wait(1.5f);
+		Press("Next");
+		Host.Program.Run("key Escape");
+		Wait(1.5f);
+		Press("Next");
+		Assert.Equal(2, Object.FindObjectOfType<ShipOwnerAccount>().CurrentShip);
 	}
 
 	[Fact]
