@@ -131,6 +131,8 @@ public class AdService : MonoBehaviour
 
     public void HandleAdFailedToLoad(object sender, System.EventArgs args)
     {
+        // The interstitial will not load, so ShowInterstitial stops waiting for it.
+        StopCoroutine("ShowInterstitial");
         HandleResult(UnityEngine.Advertisements.ShowResult.Failed);
     }
 
@@ -156,14 +158,18 @@ public class AdService : MonoBehaviour
         {
             Debug.Log("Show AdMob AD");
 
-            // A new interstitial is created and loaded on every call, so earlier ones are
-            // replaced.
+            // A new interstitial is created and loaded on every call; the earlier one is
+            // destroyed first.
+            if (_interstitial != null)
+            {
+                _interstitial.Destroy();
+            }
             _interstitial = new InterstitialAd("YOUR_ADMOB_INTERSTITIAL_ID");
             InitializeAdMob();
             AdRequest fullscreenRequest = new AdRequest.Builder().Build();
             _interstitial.LoadAd(fullscreenRequest);
 
-            StartCoroutine(ShowInterstitial());
+            StartCoroutine("ShowInterstitial");
         }
         else 
         {
@@ -213,7 +219,7 @@ public class AdService : MonoBehaviour
     /// </summary>
     IEnumerator ShowInterstitial()
     {
-        // Polls every 0.3 seconds with no timeout. If the load fails, this keeps waiting.
+        // Polls every 0.3 seconds with no timeout; a failed load stops it (HandleAdFailedToLoad).
         while (!_interstitial.IsLoaded())
         {
             Debug.Log("-interstitial not yet loaded");
