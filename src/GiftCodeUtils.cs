@@ -30,7 +30,7 @@ public class GiftCodeUtils : MonoBehaviour
 		// The reported version is a fixed string, so it must be edited by hand with each release.
 		form.AddField("Version", "1.1.3");
 		
-		WWW serviceCall = new WWW("http://stats.example/ev_stats/api1.php", form);
+		WWW serviceCall = new WWW("https://stats.example/ev_stats/api1.php", form);
 		yield return serviceCall;
 		
 		// A failed request throws inside the coroutine. That stops the coroutine, and nothing here

@@ -43,7 +43,7 @@ public class MainMenu : MonoBehaviour {
 		form.AddField ("username", NameInput.text);
 		form.AddField ("email", EMailInput.text);
 
-		WWW w = new WWW ("http://registration.example/game_api/api.php", form);
+		WWW w = new WWW ("https://registration.example/game_api/api.php", form);
 		print ("www created yielding for answer");
 		yield return w;
 		

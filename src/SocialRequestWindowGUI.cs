@@ -75,7 +75,7 @@ public class SocialRequestWindowGUI : MonoBehaviour
             form.AddField("Email", EmailInput.text);
             form.AddField("Origin", "ingame");
 
-            WebCallUtils.CreateWebcall(form, "http://gamestudio.example/ev_stats/ev_subscribe.php", delegate(WWW result)
+            WebCallUtils.CreateWebcall(form, "https://gamestudio.example/ev_stats/ev_subscribe.php", delegate(WWW result)
             {
                 MainPanel.gameObject.SetActive(true);
                 SubscribePanel.gameObject.SetActive(false);

@@ -38,7 +38,7 @@ public class SupportMessageWindowGUI : MonoBehaviour {
 		form.AddField("Message", ComplaintInputField.text);
 		form.AddField("Version", APKVersionCheck.CurrentGameVersion);
 
-		WWW serviceCall = new WWW("http://game-server.example/ev_stats/api_1.php", form);
+		WWW serviceCall = new WWW("https://game-server.example/ev_stats/api_1.php", form);
 		yield return serviceCall;
 		
 		if(!System.String.IsNullOrEmpty(serviceCall.error))

@@ -136,7 +136,7 @@ public class WebConnection : MonoBehaviour
         l_wwwForm.AddField("DeviceUID", SystemInfo.deviceUniqueIdentifier);
         l_wwwForm.AddField("DeviceInfo", SerializeSystemInfoToString());
 
-        WWW l_www = new WWW("http://stats.example/ev_stats/api_1.php", l_wwwForm);
+        WWW l_www = new WWW("https://stats.example/ev_stats/api_1.php", l_wwwForm);
         print("www created yielding for answer");
 
         yield return l_www;
