@@ -39,6 +39,11 @@ public class NewsDisplayWindowGUI : MonoBehaviour
 
     private void CreateFirstElement()
     {
+        if (_CurrentDatas.Count == 0)
+        {
+            ToggleButtons(false);
+            return;
+        }
         NewsInfoRowGUI newInfoRow = Instantiate(NewsInfoRowPrefab) as NewsInfoRowGUI;
         newInfoRow.transform.SetParent(NewsInfoHolder, false);
         newInfoRow.InitializeInfoRow(_CurrentDatas[0]);

@@ -36,6 +36,23 @@ public class OnlineWindowTests : World
 	}
 
 	[Fact]
+	public void WithNoNewsTheWindowOpensEmptyWithoutBrowsing()
+	{
+		GameServer.GameServerHost.Data.News.Clear();
+		LoadScene("News");
+		Frames(1);
+		string log = Logged(() =>
+		{
+			Press("NewsButton");
+			Wait(0.2f);
+			Press("NextButton");
+			Wait(0.5f);
+		});
+		Assert.DoesNotContain("Exception", log);
+		Assert.Equal(0, GameObject.Find("newsDisplayWindow/Holder").transform.childCount);
+	}
+
+	[Fact]
 	public void AGiftCodeIsRefused()
 	{
 		LoadScene("CodeRedeem");
