@@ -35,7 +35,6 @@ public class PvpEventJobExtension : BaseJobExtension
 		if (jobResult > PlayerPrefs.GetFloat(EventID + "_progress", 0f))
 		{
 			Debug.LogWarning("Progress is eligible for commit, call the api");
-			PlayerPrefs.SetFloat(EventID + "_progress", jobResult);
 			
 			WWWForm form = new WWWForm();
 			
@@ -50,6 +49,7 @@ public class PvpEventJobExtension : BaseJobExtension
 					Debug.LogError("There was an error in the webcall:\n" + result.error);
 					return;
 				}
+				PlayerPrefs.SetFloat(EventID + "_progress", jobResult);
 				
 				Debug.LogWarning("Result of the call: " + result.text);
 			});

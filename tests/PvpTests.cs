@@ -189,6 +189,24 @@ public class PvpTests : World
 	}
 
 	[Fact]
+	public void AnEventScoreThatCouldNotBeSentIsSentAfterTheNextRun()
+	{
+		Hangar(100);
+		Press("PvpEvents");
+		Press("Enter");
+		string server = Environment.GetEnvironmentVariable("GAME_SERVER_URL");
+		Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:1/");   // the network is down
+		Survive(3);
+		Environment.SetEnvironmentVariable("GAME_SERVER_URL", server);
+
+		Press("PvpEvents");
+		Press("Enter");
+		Survive(3);
+		Press("PvpEvents");
+		Assert.Equal("4", Object.FindObjectOfType<PvpLeaderboardPlayerRowGUI>().PlayerScoreText.text);
+	}
+
+	[Fact]
 	public void EqualEventScoresAreBothRankedAndThePrizeIsClaimedAfterTheEnd()
 	{
 		Hangar(100);
