@@ -122,6 +122,9 @@ public class PvpChallengeJobExtension : BaseJobExtension
 			if (!string.IsNullOrEmpty(result.error))
 			{
 				Debug.LogError("There was an error in the webcall.\n" + result.error);
+				// The level still loads; there the opponent's score is fetched again.
+				_JobRef.JobOwner.TakeJob(_JobRef, -1);
+				LoadingUtils.LoadLevel(_JobRef.LevelToLoad);
 				return;
 			}
 			

@@ -159,6 +159,22 @@ public class PvpTests : World
 	}
 
 	[Fact]
+	public void AnAcceptedChallengeIsPlayedWhenTheNetworkIsDown()
+	{
+		AnnChallengesBen("Bet10", 1);
+
+		As(Ben);
+		Hangar(300);
+		Press("PvpChallenges");
+		Ok();
+		Object.FindObjectOfType<ChallengeInfoRowGUI>().GetComponent<Button>().Press();
+		Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:1/");
+		Ok();
+		Wait(0.5f);
+		Assert.Equal("Metropolis", Application.loadedLevelName);
+	}
+
+	[Fact]
 	public void AnEventIsEnteredForItsFeeAndTheScoreReachesItsLeaderboard()
 	{
 		Application.LoadLevel("Hangar");
