@@ -35,6 +35,15 @@ public class CodeRedeemWindowGUI : MonoBehaviour
 		}
 	}
 
+	private void OnDestroy()
+	{
+		WebConnection connection = FindObjectOfType<WebConnection>();
+		if(connection != null)
+		{
+			connection.OnInternetAvailable -= OnInternetAvailable;
+		}
+	}
+
 	private void TogglePanels()
 	{
 		MainHolder.gameObject.SetActive(!MainHolder.gameObject.activeSelf);
@@ -53,7 +62,7 @@ public class CodeRedeemWindowGUI : MonoBehaviour
 			connection.OnInternetAvailable -= OnInternetAvailable;
 		}
 
-		PopupGUI popup = Instantiate(ConfirmationPopupPrefab) as PopupGUI;
+		PopupGUI popup = APKVersionCheck.IsGameUpToDate ? null : Instantiate(ConfirmationPopupPrefab) as PopupGUI;
 		if(popup != null)
 		{
 			MainCanvasGroup.alpha = 0.5f;

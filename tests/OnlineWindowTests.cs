@@ -59,9 +59,7 @@ public class OnlineWindowTests : World
 		Frames(1);
 		Press("CodeRedeemButton");
 		Wait(0.2f);
-		PopupGUI update = Object.FindObjectOfType<PopupGUI>();
-		Assert.Equal("44", update.MessageText.text);
-		update.CancelButton.Press();
+		Assert.Null(Object.FindObjectOfType<PopupGUI>());   // the game is up to date: no update prompt
 
 		CodeRedeemWindowGUI window = Object.FindObjectOfType<CodeRedeemWindowGUI>();
 		window.OnInputFieldValueChanged("ABCDE1234");
@@ -86,7 +84,6 @@ public class OnlineWindowTests : World
 		Frames(1);
 		Press("CodeRedeemButton");
 		Wait(0.2f);
-		Object.FindObjectOfType<PopupGUI>().CancelButton.Press();
 		CodeRedeemWindowGUI window = Object.FindObjectOfType<CodeRedeemWindowGUI>();
 		window.CodeInputField.text = "ABCDE12345";
 		window.OnInputFieldValueChanged("ABCDE12345");
@@ -106,7 +103,6 @@ public class OnlineWindowTests : World
 		Frames(1);
 		Press("CodeRedeemButton");
 		Wait(0.2f);
-		Object.FindObjectOfType<PopupGUI>().CancelButton.Press();
 		Press("SupportButton");
 		SupportMessageWindowGUI support = Object.FindObjectOfType<SupportMessageWindowGUI>();
 		support.EmailInputField.text = "pilot@example.org";
