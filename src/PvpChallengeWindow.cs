@@ -94,6 +94,7 @@ public class PvpChallengeWindow : MonoBehaviour
                             {
                                 Destroy(Child.gameObject);
                             }
+                            int AddedElements = 0;
                             string Text = result.text.Replace("OK!", string.Empty).Split(':')[1];
                             string[] Lines = Text.Split(';');
                             foreach (string Challenge in Lines)
@@ -124,10 +125,11 @@ public class PvpChallengeWindow : MonoBehaviour
                                     }
                                 }
                                 ChallengeRow.InitializeChallengeInfo(Data, OtherPlayer);
+                                AddedElements++;
                             }
-                            if (ContentHolder.childCount > 0)
+                            if (AddedElements > 0)
                             {
-                                ContentHolder.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, (ContentHolder.GetChild(0) as RectTransform).rect.height * ContentHolder.childCount);
+                                ContentHolder.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, (ContentHolder.GetChild(0) as RectTransform).rect.height * AddedElements);
                             }
                         }
                     }
@@ -194,6 +196,11 @@ public class PvpChallengeWindow : MonoBehaviour
     public void OnCloseButtonPressed()
     {
         HangarInspectUtils.TogglePvpChallengeWindow(null);
+    }
+
+    private void OnDestroy()
+    {
+        ProfileEvents.OnGetContactsFinished -= OnGetContactsFinished;
     }
 
     public void OnRefreshButtonPressed()

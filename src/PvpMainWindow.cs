@@ -52,4 +52,9 @@ public class PvpMainWindow : MonoBehaviour
 	{
 		GameObject.Destroy(this.gameObject);
 	}
+
+	private void OnDestroy()
+	{
+		ProfileEvents.OnGetContactsFinished -= OnGetContactsFinished;
+	}
 }
