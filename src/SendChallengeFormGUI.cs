@@ -7,6 +7,7 @@ public class SendChallengeFormGUI : MonoBehaviour
 {
     private Soomla.Profile.UserProfile _ChallengedUser;
     private string _JobTypeClassName;
+    private Texture2D _FriendTexture;
 
     public RawImage FriendImage;
     public Text FriendNameText;
@@ -37,10 +38,10 @@ public class SendChallengeFormGUI : MonoBehaviour
             else
             {
                 // set the picture of the user
-                Texture2D imaheTexture = new Texture2D(1024, 1024);
-                result.LoadImageIntoTexture(imaheTexture);
+                _FriendTexture = new Texture2D(1024, 1024);
+                result.LoadImageIntoTexture(_FriendTexture);
 
-                FriendImage.texture = imaheTexture;
+                FriendImage.texture = _FriendTexture;
                 FriendImage.color = Color.white;
             }
         });
@@ -75,7 +76,8 @@ public class SendChallengeFormGUI : MonoBehaviour
     //----------------- onPressed handlers -----------------
     public void OnChallengePressed()
     {
-        if(StoreInventory.GetItemBalance("currency_credit") < GetBetAmount())
+        int bet = GetBetAmount();
+        if(StoreInventory.GetItemBalance("currency_credit") < bet)
         {
             PopupGUI popup = Instantiate(Resources.Load<PopupGUI>("notificationPopup")) as PopupGUI;
             popup.InitializePopup("You do not possess the necessary amount of credit to execute the desired action.");
@@ -87,7 +89,7 @@ public class SendChallengeFormGUI : MonoBehaviour
         newForm.AddField("Challenger", Soomla.Profile.SoomlaProfile.GetStoredUserProfile(Soomla.Profile.Provider.FACEBOOK).ProfileId);
         newForm.AddField("Opponent", _ChallengedUser.ProfileId);
         newForm.AddField("Mission", PvpUtils.JobTypeToInt(_JobTypeClassName));
-        newForm.AddField("Bet", GetBetAmount());
+        newForm.AddField("Bet", bet);
 
         WebCallUtils.CreateWebcall("CHALLENGE", newForm, "http://eventserver.example/ev_stats/ev_challenge.php", delegate(WWW result)
         {
@@ -112,7 +114,7 @@ public class SendChallengeFormGUI : MonoBehaviour
                     }
 
                     // Deduct the bet from the challanger's credits
-                    StoreInventory.TakeItem("currency_credit", GetBetAmount());
+                    StoreInventory.TakeItem("currency_credit", bet);
 
                     string challengeID = rawResultArray[1];
                     // create the job instance
@@ -130,6 +132,11 @@ public class SendChallengeFormGUI : MonoBehaviour
     public void OnCancelPressed()
     {
         GameObject.Destroy(this.gameObject);
+    }
+
+    private void OnDestroy()
+    {
+        Destroy(_FriendTexture);
     }
 
     public void OnJobTypeToggleSelected(string className)
