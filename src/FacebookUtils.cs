@@ -242,17 +242,9 @@ public static class FacebookUtils
 
         if (Soomla.Profile.SoomlaProfile.IsLoggedIn(_Provider))
         {
-            // Subscribes a new handler on every call that gets this far, and none is ever removed,
-            // so handlers pile up across calls.
-            ProfileEvents.OnUserRatingEvent += () =>
-            {
-                // The rated flag is set only when the rating event fires, not when the page opens,
-                // so a user who leaves the page without rating can be asked again.
-                _AlreadyRatedTheGame = true;
-                CustomPlayerPrefs.SetEntry("alreadyRatedTheGame", true);
-                PlayerPrefs.SetString("alreadyRatedTheGame", true.ToString());
-                PlayerPrefs.Save();
-            };
+            // The handler is subscribed once, however many calls get this far.
+            ProfileEvents.OnUserRatingEvent -= OnUserRatingEvent;
+            ProfileEvents.OnUserRatingEvent += OnUserRatingEvent;
 
             Soomla.Profile.SoomlaProfile.OpenAppRatingPage();
             
@@ -260,6 +252,16 @@ public static class FacebookUtils
         }
 
         return false;
+    }
+
+    private static void OnUserRatingEvent()
+    {
+        // The rated flag is set only when the rating event fires, not when the page opens,
+        // so a user who leaves the page without rating can be asked again.
+        _AlreadyRatedTheGame = true;
+        CustomPlayerPrefs.SetEntry("alreadyRatedTheGame", true);
+        PlayerPrefs.SetString("alreadyRatedTheGame", true.ToString());
+        PlayerPrefs.Save();
     }
     #endregion
 

@@ -119,14 +119,9 @@ public class MainMenuGUI : MonoBehaviour
 
 		if (! SoomlaProfile.IsLoggedIn(myprovider) ) 
 		{
-			// A new handler is added on every login attempt and never removed, so repeated
-			// attempts log the event several times per login.
-			ProfileEvents.OnLoginFinished += delegate(UserProfile arg1, string arg2) 
-			{
-				GoogleAnalyticsHandler.GoogleAnalytics.LogEvent(new EventHitBuilder()
-				                                                .SetEventCategory("Facebook")
-				                                                .SetEventAction("Login"));
-			};
+			// The handler is added once, however many login attempts are made.
+			ProfileEvents.OnLoginFinished -= OnLoginFinished;
+			ProfileEvents.OnLoginFinished += OnLoginFinished;
 
 			SoomlaProfile.Login(myprovider,string.Empty);
 		} 
@@ -134,6 +129,13 @@ public class MainMenuGUI : MonoBehaviour
 		{
 			SoomlaProfile.Logout(myprovider);
 		}
+	}
+
+	private static void OnLoginFinished(UserProfile arg1, string arg2) 
+	{
+		GoogleAnalyticsHandler.GoogleAnalytics.LogEvent(new EventHitBuilder()
+		                                                .SetEventCategory("Facebook")
+		                                                .SetEventAction("Login"));
 	}
 
 	public void ToggleStartButton(bool isEnabled)
