@@ -48,9 +48,8 @@ public class MainMenu : MonoBehaviour {
 		yield return w;
 		
 		print ("WWW returned: " + w.text + " error " + w.error);		
-		// Only the literal reply "WAT???" counts as failure; a network error with any other body
-		// still reaches the JSON parse.
-		if (w.text != "WAT???") {
+		// A network error or the literal reply "WAT???" counts as failure.
+		if (string.IsNullOrEmpty(w.error) && w.text != "WAT???") {
 			print ("w.text " + w.text);
 
 			var res = JSON.Parse(w.text);

@@ -207,7 +207,7 @@ public class PvpEventInfoPanelGUI : MonoBehaviour
 
                 try
                 {
-                    Soomla.Store.PurchasableVirtualItem rewardItem = Soomla.Store.StoreInfo.GetItemByItemId(result.text.Split('=')[1]) as Soomla.Store.PurchasableVirtualItem;
+                    Soomla.Store.PurchasableVirtualItem rewardItem = (Soomla.Store.PurchasableVirtualItem)Soomla.Store.StoreInfo.GetItemByItemId(result.text.Split('=')[1]);
                     PurchaseNotificationDisplayGUI newRewardDisplay = Instantiate(RewardNotificationWindow) as PurchaseNotificationDisplayGUI;
                     newRewardDisplay.InitializePurchaseNotificationDisplay(rewardItem);
                     rewardItem.Give(1);
