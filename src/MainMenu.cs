@@ -43,14 +43,13 @@ public class MainMenu : MonoBehaviour {
 		form.AddField ("username", NameInput.text);
 		form.AddField ("email", EMailInput.text);
 
-		WWW w = new WWW ("http://registration.example/game_api/api.php", form);
+		WWW w = new WWW ("https://registration.example/game_api/api.php", form);
 		print ("www created yielding for answer");
 		yield return w;
 		
 		print ("WWW returned: " + w.text + " error " + w.error);		
-		// Only the literal reply "WAT???" counts as failure; a network error with any other body
-		// still reaches the JSON parse.
-		if (w.text != "WAT???") {
+		// A network error or the literal reply "WAT???" counts as failure.
+		if (string.IsNullOrEmpty(w.error) && w.text != "WAT???") {
 			print ("w.text " + w.text);
 
 			var res = JSON.Parse(w.text);

@@ -36,15 +36,30 @@ public class OnlineWindowTests : World
 	}
 
 	[Fact]
+	public void WithNoNewsTheWindowOpensEmptyWithoutBrowsing()
+	{
+		GameServer.GameServerHost.Data.News.Clear();
+		LoadScene("News");
+		Frames(1);
+		string log = Logged(() =>
+		{
+			Press("NewsButton");
+			Wait(0.2f);
+			Press("NextButton");
+			Wait(0.5f);
+		});
+		Assert.DoesNotContain("Exception", log);
+		Assert.Equal(0, GameObject.Find("newsDisplayWindow/Holder").transform.childCount);
+	}
+
+	[Fact]
 	public void AGiftCodeIsRefused()
 	{
 		LoadScene("CodeRedeem");
 		Frames(1);
 		Press("CodeRedeemButton");
 		Wait(0.2f);
-		PopupGUI update = Object.FindObjectOfType<PopupGUI>();
-		Assert.Equal("44", update.MessageText.text);
-		update.CancelButton.Press();
+		Assert.Null(Object.FindObjectOfType<PopupGUI>());   // the game is up to date: no update prompt
 
 		CodeRedeemWindowGUI window = Object.FindObjectOfType<CodeRedeemWindowGUI>();
 		window.OnInputFieldValueChanged("ABCDE1234");
@@ -69,7 +84,6 @@ public class OnlineWindowTests : World
 		Frames(1);
 		Press("CodeRedeemButton");
 		Wait(0.2f);
-		Object.FindObjectOfType<PopupGUI>().CancelButton.Press();
 		CodeRedeemWindowGUI window = Object.FindObjectOfType<CodeRedeemWindowGUI>();
 		window.CodeInputField.text = "ABCDE12345";
 		window.OnInputFieldValueChanged("ABCDE12345");
@@ -89,7 +103,6 @@ public class OnlineWindowTests : World
 		Frames(1);
 		Press("CodeRedeemButton");
 		Wait(0.2f);
-		Object.FindObjectOfType<PopupGUI>().CancelButton.Press();
 		Press("SupportButton");
 		SupportMessageWindowGUI support = Object.FindObjectOfType<SupportMessageWindowGUI>();
 		support.EmailInputField.text = "pilot@example.org";

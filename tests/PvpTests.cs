@@ -159,6 +159,22 @@ public class PvpTests : World
 	}
 
 	[Fact]
+	public void AnAcceptedChallengeIsPlayedWhenTheNetworkIsDown()
+	{
+		AnnChallengesBen("Bet10", 1);
+
+		As(Ben);
+		Hangar(300);
+		Press("PvpChallenges");
+		Ok();
+		Object.FindObjectOfType<ChallengeInfoRowGUI>().GetComponent<Button>().Press();
+		Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:1/");
+		Ok();
+		Wait(0.5f);
+		Assert.Equal("Metropolis", Application.loadedLevelName);
+	}
+
+	[Fact]
 	public void AnEventIsEnteredForItsFeeAndTheScoreReachesItsLeaderboard()
 	{
 		Application.LoadLevel("Hangar");
@@ -186,6 +202,24 @@ public class PvpTests : World
 		Assert.Equal("1.", top.PlacingText.text);
 		Assert.Equal("Ann", top.PlayerNameText.text);
 		Assert.Equal("4", top.PlayerScoreText.text);
+	}
+
+	[Fact]
+	public void AnEventScoreThatCouldNotBeSentIsSentAfterTheNextRun()
+	{
+		Hangar(100);
+		Press("PvpEvents");
+		Press("Enter");
+		string server = Environment.GetEnvironmentVariable("GAME_SERVER_URL");
+		Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:1/");   // the network is down
+		Survive(3);
+		Environment.SetEnvironmentVariable("GAME_SERVER_URL", server);
+
+		Press("PvpEvents");
+		Press("Enter");
+		Survive(3);
+		Press("PvpEvents");
+		Assert.Equal("4", Object.FindObjectOfType<PvpLeaderboardPlayerRowGUI>().PlayerScoreText.text);
 	}
 
 	[Fact]
