@@ -1558,9 +1558,6 @@ public class EVShopAssets : IStoreAssets {
 			SHIP_DUCK_ID,									// item id
 			new PurchaseWithVirtualItem(CREDIT_CURRENCY_ID, 50000)			// the way this virtual good is purchased
 			);
-	/// <summary>
-	/// This ship is registered in GetGoods, but SHIPS_CATEGORY does not list its id.
-	/// </summary>
 	public static VirtualGood SHIP_ARROW = new SingleUseVG(
 			"40",										// name
 			"40",								// description
@@ -1987,7 +1984,7 @@ public class EVShopAssets : IStoreAssets {
 	public static VirtualCategory SHIPS_CATEGORY = new VirtualCategory(
 		"Ships",
 		new List<string>(new string[] {
-			SHIP_FROG_ID, SHIP_FLEE_ID, SHIP_DUCK_ID, SHIP_BUMBLEBEE_ID
+			SHIP_FROG_ID, SHIP_FLEE_ID, SHIP_DUCK_ID, SHIP_ARROW_ID, SHIP_BUMBLEBEE_ID
 		})
 		);
 	/// <summary>
@@ -2011,7 +2008,7 @@ public class EVShopAssets : IStoreAssets {
 	/// category changes, or devices keep serving the old catalogue.
 	/// </summary>
 	public int GetVersion() {
-		return 14;
+		return 15;
 	}
 	/// <summary>
 	/// Both currencies must be registered here, because every pack and every

@@ -176,18 +176,17 @@ public class ShipOwnerAccount : MonoBehaviour
 	/// <param name="ShipID"> The unique ID of the ship to add</param>
 	public void AddShip(int ShipID)
 	{
-		_OwnedShips.Add (ShipID);
+		Soomla.Store.StoreInventory.GiveItem(ShipPrefabList.GetShipPrefab(ShipID).Name, 1);
 		
-		// The upgrade is keyed by the list index. Because the list is rebuilt on each access,
-		// LastIndexOf is searching a fresh copy.
-		_ShipUpgrades.Add(_OwnedShips.LastIndexOf(ShipID), new ShipUpgrade(ShipID));
+		// The upgrade is keyed by the list index, which the list rebuilt from the store now holds.
+		_ShipUpgrades[_OwnedShips.LastIndexOf(ShipID)] = new ShipUpgrade(ShipID);
 	}
 
 	public void AddShip(int ShipID, int InitialDropMagnet, int InitialManeuverability)
 	{
-		_OwnedShips.Add (ShipID);
+		Soomla.Store.StoreInventory.GiveItem(ShipPrefabList.GetShipPrefab(ShipID).Name, 1);
 		
-		_ShipUpgrades.Add(_OwnedShips.LastIndexOf(ShipID), new ShipUpgrade(ShipID, InitialDropMagnet, InitialManeuverability));
+		_ShipUpgrades[_OwnedShips.LastIndexOf(ShipID)] = new ShipUpgrade(ShipID, InitialDropMagnet, InitialManeuverability);
 	}
 	
 	/// <summary>
@@ -197,10 +196,12 @@ public class ShipOwnerAccount : MonoBehaviour
 	/// <returns> True if the ship was successfully removed. False if it did not exist</returns>
 	public bool RemoveShip(int ShipIndex)
 	{
-		if (_OwnedShips.Contains(ShipIndex))
+		if (ShipIndex >= 0 && ShipIndex < _OwnedShips.Count)
 		{
 			_ShipUpgrades.Remove (ShipIndex);
-			return _OwnedShips.Remove (ShipIndex);
+			string shipName = ShipPrefabList.GetShipPrefab(_OwnedShips[ShipIndex]).Name;
+			Soomla.Store.StoreInventory.TakeItem(shipName, Soomla.Store.StoreInventory.GetItemBalance(shipName));
+			return true;
 		}
 		return false;
 	}

@@ -84,6 +84,32 @@ public class ShipTests : World
 	}
 
 	[Fact]
+	public void TheShopOffersEveryShipOfTheList()
+	{
+		Load("Shop");
+		ShipPurchaseGUI page = Object.FindObjectOfType<ShipPurchaseGUI>();
+		for (int i = 0; i < 3; i++) page.OnShipSwitchButtonClicked(true);
+		Frames(2);
+		Assert.Equal("100000", GameObject.Find("Buy").GetComponentInChildren<Text>().text);
+	}
+
+	[Fact]
+	public void ShipsAddedAndRemovedByTheAccountAreKeptInTheStore()
+	{
+		StoreInventory.GiveItem("ship_frog", 1);
+		Load("Hangar");
+		ShipOwnerAccount ships = Object.FindObjectOfType<ShipOwnerAccount>();
+		ships.AddShip(2);
+		ships.AddShip(1);
+		Assert.Equal(3, ships.OwnedShipCount);
+		Assert.Equal(1, StoreInventory.GetItemBalance("ship_flee"));
+
+		Assert.True(ships.RemoveShip(2));
+		Assert.Equal(0, StoreInventory.GetItemBalance("ship_duck"));
+		Assert.Equal(2, ships.OwnedShipCount);
+	}
+
+	[Fact]
 	public void TheChosenShipIsBuiltInALevelWithItsPerk()
 	{
 		StoreInventory.GiveItem("ship_frog", 1);
