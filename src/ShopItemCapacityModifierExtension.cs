@@ -75,11 +75,12 @@ public class ShopItemCapacityModifierExtension : ShopItemExtension
 		{
 			if (CurrentCapacity.ResourceType == ResourceType)
 			{
+				return true;
 			}
 		}
 		
-		// Reached for any ship with a capacity list, whether or not it lists ResourceType.
-		return true;
+		// False when the current ship has no capacity entry for ResourceType.
+		return false;
 	}
 
 	

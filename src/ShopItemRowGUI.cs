@@ -68,7 +68,7 @@ public class ShopItemRowGUI : MonoBehaviour
 		OnInitializeShopItemRow();
 	}
 
-	private void OnEnable()
+	protected virtual void OnEnable()
 	{
 		if (_ShouldUpdateOnNextEnable)
 		{

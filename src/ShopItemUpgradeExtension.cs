@@ -70,9 +70,9 @@ public class ShopItemUpgradeExtension : ShopItemExtension
 		}
 		
 		
-		// The prefab is fetched with the current ship's index, unlike the capacity and weapon
-		// extensions which first map it to a ship ID.
-		Ship CurrentShip = ShipPrefabList.GetShipPrefab(Buyer3.CurrentShip);
+		// The current ship's index is first mapped to its ship ID, as in the capacity and weapon
+		// extensions.
+		Ship CurrentShip = ShipPrefabList.GetShipPrefab(Buyer3.GetShipIDByIndex(Buyer3.CurrentShip));
 		
 		if (CurrentShip == null)
 		{
@@ -133,7 +133,7 @@ public class ShopItemUpgradeExtension : ShopItemExtension
 		}
 		
 		
-		Ship CurrentShip = ShipPrefabList.GetShipPrefab(Buyer3.CurrentShip);
+		Ship CurrentShip = ShipPrefabList.GetShipPrefab(Buyer3.GetShipIDByIndex(Buyer3.CurrentShip));
 
 		if (CurrentShip == null)
 		{

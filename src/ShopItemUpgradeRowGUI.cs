@@ -13,11 +13,14 @@ public class ShopItemUpgradeRowGUI : ShopItemRowGUI {
 
     public RectTransform ProgressBar;
     public float SlideSpeed = 5f;
+    Coroutine _Slide;
 
 
-    private void OnEnable() {
+    protected override void OnEnable() {
+        base.OnEnable();
         if(_ShouldUpdateOnEnable) {
             GetProgress(false);
+            _ShouldUpdateOnEnable = false;
         }
     }
 
@@ -30,7 +33,11 @@ public class ShopItemUpgradeRowGUI : ShopItemRowGUI {
         if(_RepresentedItem.GetProgressStatus(FindObjectOfType<CurrencyOwnerAccount>(), out current, out max)) {
             ProgressBar.gameObject.SetActive(true);
 
-            StartCoroutine(SlideProgressBar((float)current / (float)Mathf.Max(1, max), UseSlide));
+            // A slide still running toward an older value is stopped so only one pulls the bar.
+            if(_Slide != null) {
+                StopCoroutine(_Slide);
+            }
+            _Slide = StartCoroutine(SlideProgressBar((float)current / (float)Mathf.Max(1, max), UseSlide));
         } else {
             ProgressBar.gameObject.SetActive(false);
         }

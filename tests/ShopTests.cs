@@ -209,6 +209,30 @@ public class ShopTests : World
 	}
 
 	[Fact]
+	public void ALegacyUpgradeRowInitialisedWhileHiddenIsFilledInWhenShown()
+	{
+		OpenShop();
+		GameObject hidden = InShop("LegacyRows/legacyUpgradeRow");
+		ShopItemRowGUI row = hidden.GetComponent<ShopItemRowGUI>();
+		row.InitializeShopItemRow(ShopItemPrefabList.GetShopItemPrefab(0));
+		hidden.SetActive(true);
+		Frames(2);
+		Assert.Equal("100", row.PurchaseButton.GetComponentInChildren<Text>().text);
+	}
+
+	[Fact]
+	public void ALegacyCapacityItemIsNotOfferedForAResourceTheShipHasNoCapacityFor()
+	{
+		StoreInventory.GiveItem("ship_frog", 1);
+		OpenShop();
+		Object.Instantiate(Resources.Load("Ships/shipPrefabList"));
+		ShopItem item = new GameObject("capacityItem").AddComponent<ShopItem>();
+		item.RequiredCurrency = "currency_crystal";
+		item.gameObject.AddComponent<ShopItemCapacityModifierExtension>().ResourceType = ResourceTypes.RED;
+		Assert.False(item.CanBePurchased(Object.FindObjectOfType<CurrencyOwnerAccount>()));
+	}
+
+	[Fact]
 	public void ARunEarnsCreditsForItsTimeAndScore()
 	{
 		Application.LoadLevel("Asteroids");
