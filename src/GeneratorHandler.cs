@@ -82,7 +82,7 @@ public static class GeneratorHandler
 
     public static int GetMaxCapacity(ResourceTypes ResourceType)
     {
-        if (_ResourceGeneratorStatuses.ContainsKey(ResourceType))
+        if (_ResourceGeneratorStatuses.ContainsKey(ResourceType) && _ResourceGeneratorStatuses[ResourceType].ContainsKey("maxCapacity"))
             return (int)_ResourceGeneratorStatuses[ResourceType]["maxCapacity"];
 
         return -1;

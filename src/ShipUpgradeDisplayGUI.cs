@@ -41,8 +41,9 @@ public class ShipUpgradeDisplayGUI : MonoBehaviour
 
 		// The following is just more GUI cosmetics. Smaller panel name tabs.
 		int smallestFontSize = int.MaxValue;
-		// Each row's best-fit size is only known after its text has been laid out, so this relies
-		// on the rows having been generated.
+		// Each row's best-fit size is only known after its text has been laid out, so the new rows
+		// are measured a frame later.
+		yield return new WaitForEndOfFrame();
 		ShipUpgradeRowGUI[] rows = RowClientArea.GetComponentsInChildren<ShipUpgradeRowGUI>();
 		
 		// Find the smallest fontsize used among the rows.
