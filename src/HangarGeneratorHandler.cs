@@ -22,6 +22,8 @@ public class HangarGeneratorHandler : MonoBehaviour
         // Enabling rebuilds all generator states from saved prefs and the store.
         GeneratorHandler.InitializeGenerators();
 
+        // A bar animation stopped by deactivation never counted itself down.
+        _AnimatedBars = 0;
         StartCoroutine("SetupBars");
     }
 

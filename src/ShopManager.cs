@@ -205,9 +205,9 @@ public class ShopManager : MonoBehaviour
             // frame end, so old children are still present in this frame.
             RemovePreviousItems();
             
-            // This is the category's own list from StoreInfo; the Add and Remove below change that
-            // shared list, not a copy.
-            List<string> CategoryItems = GetItemsIDsInCategory(shopCategory);
+            // A copy of the category's own list from StoreInfo, so the Add and Remove below leave
+            // the shared list unchanged.
+            List<string> CategoryItems = new List<string>(GetItemsIDsInCategory(shopCategory));
 
 			// The "Resources" page also shows "Resource Generator" items, skipping any already
 			// present.

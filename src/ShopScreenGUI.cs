@@ -35,8 +35,8 @@ public class ShopScreenGUI : MonoBehaviour {
     }
 
     void Update() {
-        // GetKey fires every frame while held, so the scene load may be requested repeatedly.
-        if(Input.GetKey(KeyCode.Escape)) {
+        // GetKeyDown fires once per press, so the scene load is requested once.
+        if(Input.GetKeyDown(KeyCode.Escape)) {
             LeaveShopScene();
         }
     }

@@ -112,7 +112,7 @@ public class ShopTests : World
 		finally
 		{
 			SoomlaStore.MarketPurchasesPay = false;
-			// The shop removed no_ads from the catalogue's own category list, which outlives this game.
+			// Puts no_ads back should a page have taken it from the catalogue's own category list, which outlives this game.
 			if (!hardCurrency.Contains("no_ads")) hardCurrency.Insert(0, "no_ads");
 		}
 	}
