@@ -112,7 +112,7 @@ public class ShopTests : World
 		finally
 		{
 			SoomlaStore.MarketPurchasesPay = false;
-			// The shop removed no_ads from the catalogue's own category list, which outlives this game.
+			// Puts no_ads back should a page have taken it from the catalogue's own category list, which outlives this game.
 			if (!hardCurrency.Contains("no_ads")) hardCurrency.Insert(0, "no_ads");
 		}
 	}
@@ -206,6 +206,30 @@ public class ShopTests : World
 
 		Assert.Equal(50, account.GetCurrencyAmount("currency_crystal"));
 		Assert.Equal(500, account.GetCurrencyAmount("currency_credit"));
+	}
+
+	[Fact]
+	public void ALegacyUpgradeRowInitialisedWhileHiddenIsFilledInWhenShown()
+	{
+		OpenShop();
+		GameObject hidden = InShop("LegacyRows/legacyUpgradeRow");
+		ShopItemRowGUI row = hidden.GetComponent<ShopItemRowGUI>();
+		row.InitializeShopItemRow(ShopItemPrefabList.GetShopItemPrefab(0));
+		hidden.SetActive(true);
+		Frames(2);
+		Assert.Equal("100", row.PurchaseButton.GetComponentInChildren<Text>().text);
+	}
+
+	[Fact]
+	public void ALegacyCapacityItemIsNotOfferedForAResourceTheShipHasNoCapacityFor()
+	{
+		StoreInventory.GiveItem("ship_frog", 1);
+		OpenShop();
+		Object.Instantiate(Resources.Load("Ships/shipPrefabList"));
+		ShopItem item = new GameObject("capacityItem").AddComponent<ShopItem>();
+		item.RequiredCurrency = "currency_crystal";
+		item.gameObject.AddComponent<ShopItemCapacityModifierExtension>().ResourceType = ResourceTypes.RED;
+		Assert.False(item.CanBePurchased(Object.FindObjectOfType<CurrencyOwnerAccount>()));
 	}
 
 	[Fact]
