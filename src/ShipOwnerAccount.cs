@@ -42,9 +42,8 @@ public class ShipOwnerAccount : MonoBehaviour
                 {
                     toReturn.Add(currentIndex);
                 }
-                // currentIndex only advances for non-null ships that are owned. A recorded index
-                // is therefore the count of owned ships before it, not the ship's position in
-                // PrefabList.
+                // currentIndex advances for every non-null ship, owned or not, so a recorded index
+                // is the ship's position in PrefabList.
                 currentIndex++;
             }
 
