@@ -99,7 +99,6 @@ public class ShopTests : World
 		Assert.Contains("currency_crystal_min_pack (product currency_crystal_min_pack) was not paid", log);
 		Assert.Equal(0, StoreInventory.GetItemBalance("currency_crystal"));
 
-		List<string> hardCurrency = EVShopAssets.HARD_CURRENCY_CATEGORY.GoodItemIds;
 		SoomlaStore.MarketPurchasesPay = true;
 		try
 		{
@@ -112,8 +111,6 @@ public class ShopTests : World
 		finally
 		{
 			SoomlaStore.MarketPurchasesPay = false;
-			// Puts no_ads back should a page have taken it from the catalogue's own category list, which outlives this game.
-			if (!hardCurrency.Contains("no_ads")) hardCurrency.Insert(0, "no_ads");
 		}
 	}
 
